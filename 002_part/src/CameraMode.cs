@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum CameraMode : int
+{
+	ThirdPerson = 0,
+	FirstPerson = 1,
+}

@@ -1,0 +1,221 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CameraTrackControl : MonoBehaviour
+{
+	public bool movieMode = true;
+	
+	public bool travelMode;
+	
+	public Transform[] trackStarts;
+	
+	public Transform[] trackEnds;
+	
+	public GameObject cameraTrackMask;
+	
+	public GameObject line1Mask;
+	
+	public GameObject line2Mask;
+	
+	private float speed = 10f;
+	
+	private float rotateSpeed = 0.5f;
+	
+	private float disFromEnd = 10f;
+	
+	private float maskSpeed = 150;
+	
+	private int num;
+	
+	private bool over;
+	
+	private float stayTime;
+	
+	private float lastStayTime;
+	
+	private bool firstTime = true;
+	
+	private bool once = true;
+	
+	private bool isAnimAsideMask;
+	
+	public virtual void Init ()
+	{
+		if (trackStarts.Length == 0) {
+			gameObject.active = false;
+		} else {
+			num = 0;
+			over = false;
+			firstTime = true;
+			ActiveMasks (true);
+		}
+	}
+	
+	public virtual void ActiveMasks (bool @bool)
+	{
+		cameraTrackMask.active = @bool;
+		if (line1Mask != null && line2Mask != null) {
+			line1Mask.active = @bool;
+			line2Mask.active = @bool;
+		}
+	}
+	
+	public virtual void Update ()
+	{
+		if (isAnimAsideMask) {
+			AnimAsideMask ();
+		}
+		if (over) {
+			return;
+		}
+		if (movieMode) {
+			MovieMode ();
+		} else if (travelMode) {
+			TravelMode ();
+		}
+	}
+	
+	public virtual void MovieMode ()
+	{
+		CameraTrack cameraTrack = null;
+		if (firstTime == true) {
+			CurtainUp ();
+			transform.position = trackStarts[num].transform.position;
+			transform.rotation = trackStarts[num].transform.rotation;
+			firstTime = false;
+			cameraTrack = (CameraTrack)trackStarts[num].GetComponent (typeof(CameraTrack));
+			cameraTrack.ShowAside ();
+			cameraTrack.ArriveEvent ();
+			speed = cameraTrack.speed;
+			rotateSpeed = cameraTrack.rotateSpeed;
+			disFromEnd = cameraTrack.disFromEnd;
+			maskSpeed = cameraTrack.maskSpeed;
+			isAnimAsideMask = true;
+			once = true;
+		}
+		var vector = trackEnds[num].position - trackStarts[num].position;
+		vector = vector.normalized;
+		var num2 = speed * Time.deltaTime;
+		transform.position = transform.position + vector * num2;
+		transform.rotation = Quaternion.Slerp (transform.rotation, trackEnds[num].rotation, rotateSpeed * Time.deltaTime);
+		var num3 = Vector3.Distance (trackEnds[num].position, transform.position);
+		if (num3 < disFromEnd && once) {
+			CurtainDown ();
+			once = false;
+		}
+		if (num2 > num3) {
+			transform.position = trackEnds[num].position;
+			transform.rotation = trackEnds[num].rotation;
+			cameraTrack = (CameraTrack)trackEnds[num].GetComponent (typeof(CameraTrack));
+			cameraTrack.ResetAside ();
+			cameraTrack.ArriveEvent ();
+			isAnimAsideMask = false;
+			ResetAsideMask ();
+			num++;
+			if (num == trackEnds.Length) {
+				over = true;
+				var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+				component.TravelEnd ();
+				cameraTrackMask.active = false;
+			}
+			firstTime = true;
+		}
+	}
+	
+	public virtual void TravelMode ()
+	{
+		CameraTrack cameraTrack = null;
+		if (firstTime == true) {
+			CurtainUp ();
+			transform.position = trackStarts[num].transform.position;
+			transform.rotation = trackStarts[num].transform.rotation;
+			firstTime = false;
+			cameraTrack = (CameraTrack)trackStarts[num].GetComponent (typeof(CameraTrack));
+			stayTime = cameraTrack.stayTime;
+			cameraTrack.ShowAside ();
+			cameraTrack.ArriveEvent ();
+			speed = cameraTrack.speed;
+			rotateSpeed = cameraTrack.rotateSpeed;
+			maskSpeed = cameraTrack.maskSpeed;
+			isAnimAsideMask = true;
+			lastStayTime = Time.time;
+			once = true;
+		}
+		if (Time.time - lastStayTime > stayTime) {
+			var vector = trackStarts[num + 1].position - trackStarts[num].position;
+			vector = vector.normalized;
+			var num2 = speed * Time.deltaTime;
+			transform.position = transform.position + vector * num2;
+			transform.rotation = Quaternion.Lerp (transform.rotation, trackStarts[num + 1].rotation, Time.deltaTime * rotateSpeed);
+			var num3 = Vector3.Distance (trackStarts[num + 1].position, transform.position);
+			if (num3 < disFromEnd && num == trackStarts.Length - 2 && once) {
+				CurtainDown ();
+				once = false;
+			}
+			if (num2 > num3) {
+				transform.position = trackStarts[num + 1].position;
+				ResetAsideMask ();
+				cameraTrack = (CameraTrack)trackStarts[num + 1].GetComponent (typeof(CameraTrack));
+				cameraTrack.ResetAside ();
+				stayTime = cameraTrack.stayTime;
+				cameraTrack.ShowAside ();
+				cameraTrack.ArriveEvent ();
+				speed = cameraTrack.speed;
+				rotateSpeed = cameraTrack.rotateSpeed;
+				maskSpeed = cameraTrack.maskSpeed;
+				isAnimAsideMask = true;
+				lastStayTime = Time.time;
+				num++;
+				if (num == trackStarts.Length - 1) {
+					over = true;
+					var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+					component.TravelEnd ();
+					cameraTrackMask.active = false;
+				}
+			}
+		}
+	}
+	
+	public virtual void CurtainUp ()
+	{
+		var component = (gui_CameraTrackMask)cameraTrackMask.GetComponent (typeof(gui_CameraTrackMask));
+		component.@type = Type.Start;
+	}
+	
+	public virtual void CurtainDown ()
+	{
+		var component = (gui_CameraTrackMask)cameraTrackMask.GetComponent (typeof(gui_CameraTrackMask));
+		component.@type = Type.Dest;
+	}
+	
+	public virtual void AnimAsideMask ()
+	{
+		if (line1Mask == null || line2Mask == null) {
+			return;
+		}
+		float num = line1Mask.guiTexture.pixelInset.x + (Time.deltaTime * maskSpeed);
+		var pixelInset = line1Mask.guiTexture.pixelInset;
+		pixelInset.x = num;
+		line1Mask.guiTexture.pixelInset = pixelInset;
+		if (line1Mask.guiTexture.pixelInset.x >= Screen.width) {
+			float num3 = line2Mask.guiTexture.pixelInset.x + (Time.deltaTime * maskSpeed);
+			var pixelInset2 = line2Mask.guiTexture.pixelInset;
+			pixelInset2.x = num3;
+			line2Mask.guiTexture.pixelInset = pixelInset2;
+		}
+	}
+	
+	public virtual void ResetAsideMask ()
+	{
+		if (line1Mask == null || line2Mask == null) {
+			return;
+		}
+		var pixelInset = line1Mask.guiTexture.pixelInset;
+		pixelInset.x = 0;
+		line1Mask.guiTexture.pixelInset = pixelInset;
+		var pixelInset2 = line2Mask.guiTexture.pixelInset;
+		pixelInset2.x = 0;
+		line2Mask.guiTexture.pixelInset = pixelInset2;
+	}
+}

@@ -1,0 +1,258 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Cannon_Player : MonoBehaviour
+{
+	private Cannon cannon = new Cannon();
+	
+	public UIProgressBar HPFill;
+	
+	public UIProgressBar HPBack;
+	
+	public UIProgressBar MPFill;
+	
+	public UIProgressBar MPBack;
+	
+	public GameObject energy;
+	
+	public GameObject getEnergy;
+	
+	public SkillManager skillManager;
+	
+	public PropertyManager propManager;
+	
+	private SubLevelManager ptrSubLevelManager;
+	
+	private bool hasInitData;
+	
+	public bool inShield;
+	
+	private float maxSize = 3f;
+	
+	public GameObject fireStone;
+	
+	public GameObject windStone;
+	
+	public GameObject iceStone;
+	
+	public GameObject flashStone;
+	
+	public Material heavyMat;
+	
+	public Material fireMat;
+	
+	public Material windMat;
+	
+	public Material iceMat;
+	
+	public Material flashMat;
+	
+	public GameObject attackedEffect;
+	
+	private bool attacked;
+	
+	private float attackedCounter;
+	
+	private float attackedTime = 0.5f;
+	
+	public virtual void Start ()
+	{
+		HPBack.Value = 1;
+		MPBack.Value = 1;
+		attacked = false;
+		attackedEffect.active = false;
+		InitData ();
+		ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+	}
+	
+	public virtual void InitHpMp ()
+	{
+		var self = this;
+		if (!hasInitData) {
+			return;
+		}
+		cannon.curHp = (int)cannon.maxHp;
+		cannon.curEnergy = (int)cannon.energyMax;
+		self.UpdateHP ();
+		self.UpdateMP ();
+	}
+	
+	public virtual void InitData ()
+	{
+		var self = this;
+		cannon.attack = PlayerData.Cannon_Attack;
+		cannon.maxHp = PlayerData.Cannon_HPMax;
+		cannon.energyMax = PlayerData.Cannon_EngMax;
+		cannon.lucky = PlayerData.Cannon_Lucky;
+		cannon.attackRange = PlayerData.Cannon_Range;
+		cannon.armor = PlayerData.Cannon_Armor;
+		cannon.reduceEnergy = PlayerData.Cannon_Reduce;
+		cannon.curHp = (int)cannon.maxHp;
+		cannon.curEnergy = (int)cannon.energyMax;
+		self.UpdateHP ();
+		self.UpdateMP ();
+		skillManager.UpdateEnergy (cannon.curEnergy);
+		propManager.Init (PlayerData.Prop_Get, PlayerData.Prop_Use, cannon.curEnergy);
+		hasInitData = true;
+	}
+	
+	public virtual void SaveData ()
+	{
+		PlayerData.Cannon_Attack = (int)cannon.attack;
+		PlayerData.Cannon_HPMax = cannon.maxHp;
+		PlayerData.Cannon_EngMax = cannon.energyMax;
+		PlayerData.Cannon_Lucky = cannon.lucky;
+		PlayerData.Cannon_Range = cannon.attackRange;
+		PlayerData.Cannon_Armor = cannon.armor;
+		PlayerData.Cannon_Reduce = cannon.reduceEnergy;
+	}
+	
+	public virtual void SetCurUseProp (int index)
+	{
+		var self = this;
+		PlayerData.Prop_Use = index;
+		self.ChangeProperty (index);
+	}
+	
+	public virtual void PropGet (int prop)
+	{
+		PlayerData.Prop_Get = prop;
+	}
+	
+	private void UpdateHP ()
+	{
+		HPFill.Value = (float)cannon.curHp / cannon.maxHp;
+		HPFill.Text = string.Empty + cannon.curHp + "/" + cannon.maxHp;
+	}
+	
+	private void UpdateMP ()
+	{
+		MPFill.Value = (float)cannon.curEnergy / cannon.energyMax;
+		MPFill.Text = string.Empty + cannon.curEnergy + "/" + cannon.energyMax;
+		float num = MPFill.Value * maxSize;
+		energy.particleEmitter.minSize = num;
+		energy.particleEmitter.maxSize = num;
+		skillManager.UpdateEnergy (cannon.curEnergy);
+	}
+	
+	public virtual void ChangeHP (float hp)
+	{
+		var self = this;
+		cannon.curHp = (int)(cannon.curHp + hp);
+		if (cannon.curHp <= 0) {
+			cannon.curHp = 0;
+			attackedEffect.active = false;
+			attacked = false;
+			ptrSubLevelManager.GameOver ();
+		} else if (cannon.curHp > cannon.maxHp) {
+			cannon.curHp = (int)cannon.maxHp;
+		}
+		self.UpdateHP ();
+		attacked = true;
+	}
+	
+	public virtual void ChangeEnergy (float value)
+	{
+		var self = this;
+		cannon.curEnergy = (int)(cannon.curEnergy + value);
+		if (cannon.curEnergy < 0) {
+			cannon.curEnergy = 0;
+		} else if (cannon.curEnergy > cannon.energyMax) {
+			cannon.curEnergy = (int)cannon.energyMax;
+		}
+		self.UpdateMP ();
+	}
+	
+	public virtual Cannon GetData ()
+	{
+		return cannon;
+	}
+	
+	private void ChangeProperty (int index)
+	{
+		fireStone.active = false;
+		windStone.active = false;
+		iceStone.active = false;
+		flashStone.active = false;
+		Material material = null;
+		int num = index;
+		if (num == 0) {
+			material = heavyMat;
+		} else if (num == 1) {
+			fireStone.active = true;
+			material = fireMat;
+		} else if (num == 2) {
+			windStone.active = true;
+			material = windMat;
+		} else if (num == 3) {
+			iceStone.active = true;
+			material = iceMat;
+		} else if (num == 4) {
+			flashStone.active = true;
+			material = flashMat;
+		}
+		energy.renderer.material = material;
+	}
+	
+	public virtual void UpgradeAttack (float value)
+	{
+		cannon.attack = 100 * (1 + value / 100);
+	}
+	
+	public virtual void UpgradeHP (float value)
+	{
+		var self = this;
+		float num = cannon.curHp / cannon.maxHp;
+		cannon.maxHp = 100 * (1 + value / 100);
+		cannon.curHp = (int)(num * cannon.maxHp);
+		self.UpdateHP ();
+	}
+	
+	public virtual void UpgradeMP (float value)
+	{
+		var self = this;
+		float num = (float)cannon.curEnergy / cannon.energyMax;
+		cannon.energyMax = 100 * (1 + value / 100);
+		cannon.curEnergy = (int)(num * cannon.energyMax);
+		self.UpdateMP ();
+	}
+	
+	public virtual void UpgradeRange (float value)
+	{
+		cannon.attackRange = 30 + value;
+	}
+	
+	public virtual void UpgradeArmor (float value)
+	{
+		cannon.armor = (100 - value) / 100;
+	}
+	
+	public virtual void UpgradeCritical (float value)
+	{
+		cannon.lucky = value;
+	}
+	
+	public virtual void UpgradeReduceEnergy (float value)
+	{
+		cannon.reduceEnergy = (100 - value) / 100;
+	}
+	
+	public virtual void Update ()
+	{
+		if (attacked) {
+			attackedEffect.active = true;
+			attackedCounter = attackedCounter + Time.deltaTime;
+			if (attackedCounter > attackedTime) {
+				attacked = false;
+				attackedEffect.active = false;
+				attackedCounter = 0;
+			}
+		}
+	}
+	
+	public virtual void SetAttacked ()
+	{
+		attacked = true;
+	}
+}

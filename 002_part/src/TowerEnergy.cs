@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TowerEnergy : MonoBehaviour {
+	public float speed;
+	private Vector3 energyLeft;
+	private Vector3 energyRight;
+	private Vector3 dest;
+
+	public void Start () {
+		energyLeft = GobalGameObjects.GetAt(10).transform.position;
+		energyRight = GobalGameObjects.GetAt(11).transform.position;
+		float dis1 = Vector3.Distance(energyLeft, transform.position);
+		float dis2 = Vector3.Distance(energyRight, transform.position);
+		if (dis1 > dis2) dest = energyRight;
+		else dest = energyLeft;
+	}
+	
+	public void Update () {
+		// update position
+		Vector3 dir = dest - transform.position;
+		dir = dir.normalized;
+		transform.position += Time.deltaTime * speed * dir;
+		float dis = Vector3.Distance(transform.position, dest);
+		if (dis < 1)
+		{
+			SubLevelManager discreteTrack = GobalGameObjects.GetAt(1).GetComponent<SubLevelManager>();
+			SubLevel subLevel = discreteTrack.GetCurSubLevel();
+			subLevel.CollectEnergy();
+			Destroy(gameObject);
+		}
+	}
+}

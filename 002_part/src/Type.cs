@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum Type : int
+{
+	Start = 0,
+	Dest = 1,
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+
+[System.Serializable]
+public class gui_CameraTrackMask : MonoBehaviour {
+	
+	public enum Type
+	{
+		Start,
+		Dest,
+	}
+	
+	public Type	type;
+	public float delta;
+	
+	public gui_CameraTrackMask()
+	{
+		delta = 0.001f;
+	}
+	
+	// Use this for initialization
+	
+	public virtual void Start () {
+		
+		guiTexture.pixelInset = new Rect( 0, 0, Screen.width, Screen.height );
+		
+		if( type == Type.Start )
+		{
+			Color tempColor = guiTexture.color;
+			tempColor.a	= 0.5f;
+			
+			guiTexture.color = tempColor;
+		}
+		
+		else if( type == Type.Dest )
+		{
+			Color tempColor2 = guiTexture.color;
+			tempColor2.a = 0;
+			
+			guiTexture.color = tempColor2;
+		}
+	}
+	
+	// Update is called once per frame
+	
+	public virtual void Update () {
+		
+		if( type == Type.Start )
+		{
+			float tempAlpha = guiTexture.color.a - delta;
+			Color tempColor = guiTexture.color;
+			tempColor.a	= tempAlpha;
+			guiTexture.color = tempColor;
+			
+			if( guiTexture.color.a < 0 )
+			{
+				Color tempColor2 = guiTexture.color;
+				tempColor2.a = 0;
+				guiTexture.color = tempColor2;
+			}
+		}
+		
+		else if( type == Type.Dest ) 
+		{
+			float tempAlpha2 = guiTexture.color.a + delta;
+			Color tempColor3 = guiTexture.color;
+			tempColor3.a = tempAlpha2;
+			guiTexture.color = tempColor3;
+			
+			
+			if( guiTexture.color.a > 0.5f )
+			{
+				Color tempColor4 = guiTexture.color;
+				tempColor4.a = 0.5f;
+				guiTexture.color = tempColor4;
+			}
+		}
+	}
+}
