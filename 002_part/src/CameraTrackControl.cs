@@ -180,13 +180,13 @@ public class CameraTrackControl : MonoBehaviour
 	public virtual void CurtainUp ()
 	{
 		var component = (gui_CameraTrackMask)cameraTrackMask.GetComponent (typeof(gui_CameraTrackMask));
-		component.@type = Type.Start;
+		component.@type = gui_CameraTrackMask.Type.Start;
 	}
 	
 	public virtual void CurtainDown ()
 	{
 		var component = (gui_CameraTrackMask)cameraTrackMask.GetComponent (typeof(gui_CameraTrackMask));
-		component.@type = Type.Dest;
+		component.@type = gui_CameraTrackMask.Type.Dest;
 	}
 	
 	public virtual void AnimAsideMask ()

@@ -5,7 +5,6 @@
  * flags are set, ice is applied first and grass follows after another changeLag.
  */
 using System;
-using Boo.Lang.Builtins;
 using Boo.Lang.Runtime;
 
 [Serializable()]

@@ -7,7 +7,6 @@
  * from GobalGameObjects slots 1 and 4.
  */
 using System;
-using Boo.Lang.Builtins;
 using Boo.Lang.Runtime;
 
 [Serializable()]

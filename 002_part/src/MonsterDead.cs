@@ -198,7 +198,7 @@ public class MonsterDead : MonoBehaviour
 		FreshPointObject = GameObject.Find("FreshPoint");
 		if(FreshPointObject != null)
 		{
-			f scriptFreshPoint = (f)FreshPointObject.GetComponent(typeof(f));
+			TalentPointsLeft scriptFreshPoint = (TalentPointsLeft)FreshPointObject.GetComponent(typeof(TalentPointsLeft));
 			if(scriptFreshPoint != null)
 				{scriptFreshPoint.FreshPoint();}
 		}

@@ -36,7 +36,7 @@ public class PauseMenu : MonoBehaviour
 		gameObject = GameObject.Find("FreshPoint");
 		if (gameObject != null)
 		{
-			FreshPointManager freshPoint = (FreshPointManager) gameObject.GetComponent(typeof(FreshPointManager));
+			TalentPointsLeft freshPoint = (TalentPointsLeft) gameObject.GetComponent(typeof(TalentPointsLeft));
 			if (freshPoint != null)
 			{
 				freshPoint.FreshPoint();
