@@ -249,7 +249,7 @@ namespace UnityEngine
 			{
 				// As in Unity: the error is logged and the frame goes on.
 				errors.Add(e.InnerException);
-				Console.Error.WriteLine(e.InnerException.GetType().Name + " in " + b.GetType().Name + "." + name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+				Console.Error.WriteLine(e.InnerException.GetType().Name + " in " + b.GetType().Name + "." + name + ": " + e.InnerException.Message + "\n" + (e.InnerException.StackTrace ?? "").Split('\n')[0]);
 				return true;
 			}
 			if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result);

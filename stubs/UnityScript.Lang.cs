@@ -35,7 +35,8 @@ namespace UnityScript.Lang
 			return result;
 		}
 
-		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+		// Over a copy: the scripts add and remove while they loop.
+		public IEnumerator GetEnumerator() { return items.ToArray().GetEnumerator(); }
 		int ICollection.Count { get { return items.Count; } }
 		bool ICollection.IsSynchronized { get { return false; } }
 		object ICollection.SyncRoot { get { return this; } }

@@ -1,0 +1,501 @@
+// The scenes Unity would load, built as objects: only what the scripts find by name, tag or slot and
+// the fields they read. Art is blank placeholders.
+using UnityEngine;
+
+public static class Scenes
+{
+	public static readonly string[] Levels = { "1. burning village", "2. save the village", "3. ocean" };
+
+	public static void RegisterAll()
+	{
+		Host.Register("PreLoad", () => Make<PreLoad>("PreLoad"));
+		Host.Register("MainMenu", MainMenuScene);
+		foreach (string level in Levels)
+		{
+			string name = level;
+			Host.Register(name, () => Battle(false));
+			Host.Register(name + "_Survival", () => Battle(true));
+		}
+		Host.Register("EndMenu", EndMenuScene);
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.position = new Vector3(x, y, z);
+		return go;
+	}
+
+	public static T Make<T>(string name, GameObject parent = null) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	static UIStateToggleBtn Toggle(string name, GameObject parent, params string[] states)
+	{
+		var t = Make<UIStateToggleBtn>(name, parent);
+		t.states = states;
+		return t;
+	}
+
+	static Collider Box(GameObject go, float sx, float sy, float sz, float cy = 0)
+	{
+		var c = go.AddComponent<Collider>();
+		c.size = new Vector3(sx, sy, sz);
+		c.center = new Vector3(0, cy, 0);
+		return c;
+	}
+
+	static LoadingMenu Loading()
+	{
+		var loading = Make<LoadingMenu>("Loading");
+		loading.loadingBackGround = new[] { Obj("LoadingBackGround1", loading.gameObject), Obj("LoadingBackGround2", loading.gameObject) };
+		loading.frontCenter = Obj("LoadingFront", loading.gameObject);
+		foreach (GameObject g in loading.loadingBackGround) g.active = false;
+		loading.frontCenter.active = false;
+		return loading;
+	}
+
+	static UIButton[] Buttons(GameObject parent, params string[] names)
+	{
+		var result = new UIButton[names.Length];
+		for (int i = 0; i < names.Length; i++) result[i] = Make<UIButton>(names[i] + "Button", parent);
+		return result;
+	}
+
+	static Options OptionsPanel(GameObject parent)
+	{
+		var options = Make<Options>("Options", parent);
+		options.music = Toggle("Music", options.gameObject, "On", "Off");
+		options.sound = Toggle("Sound", options.gameObject, "On", "Off");
+		options.trajectory = Toggle("Trajectory", options.gameObject, "On", "Off");
+		options.sensitive = Make<UISlider>("Sensitive", options.gameObject);
+		return options;
+	}
+
+	public static void MainMenuScene()
+	{
+		var levelManager = Make<LevelManager>("LevelManager");
+		Loading();
+		var menu = Make<MainMenu>("MainMenu");
+		GameObject m = menu.gameObject;
+		menu.ptrLevelManager = levelManager;
+		menu.firstMenu = Obj("FirstMenu", m);
+		Buttons(menu.firstMenu, "Start", "Options", "MoreGames", "Review", "Quit");
+		menu.secondMenu = Obj("SecondMenu", m);
+		UIButton[] second = Buttons(menu.secondMenu, "NewGame", "Resume", "Survival", "SecondBack");
+		menu.resume = second[1];
+		menu.survivalButton = second[2];
+		menu.moregamesMenu = Obj("MoreGamesMenu", m);
+		Buttons(menu.moregamesMenu, "FaceBook", "Twitter", "CrazyFist", "MiniFighters", "DodgeTalent");
+		menu.newGameNotice = Obj("NewGameNotice", m);
+		menu.requireReview = Obj("ReviewPanel", m);
+		menu.Reward = Obj("RewardPanel", m);
+		menu.loadingLeadBoard = Obj("LoadingLeadBoard", m);
+		menu.gameCenter = Obj("GameCenter", m);
+		menu.options = OptionsPanel(m).gameObject;
+
+		var survival = Make<Survival>("Survival", m);
+		GameObject s = survival.gameObject;
+		s.AddComponent<AudioSource>();
+		survival.selectAudio = new AudioClip();
+		UIButton[] stages = Buttons(s, "Stage1", "Stage2", "Stage3");
+		survival.survival1 = stages[0]; survival.survival2 = stages[1]; survival.survival3 = stages[2];
+		survival.survival1_Lock = Obj("Stage1Lock", s);
+		survival.survival2_Lock = Obj("Stage2Lock", s);
+		survival.survival3_Lock = Obj("Stage3Lock", s);
+		survival.selectCircle = Obj("SelectCircle", s);
+		menu.survival = s;
+
+		var sound = Make<SoundManager>("SoundManager");
+		sound.backGround = sound.gameObject.AddComponent<AudioSource>();
+		sound.sound = new[] { s.audio };
+
+		foreach (GameObject g in new[] { menu.secondMenu, menu.moregamesMenu, menu.newGameNotice, menu.requireReview, menu.Reward, menu.options, s })
+			g.SetActiveRecursively(false);
+	}
+
+	public static void EndMenuScene()
+	{
+		Loading();
+		var end = Make<EndMenu>("EndMenu");
+		end.text = new[] { Obj("EndText1", end.gameObject), Obj("EndText2", end.gameObject) };
+		end.endMenu = Obj("EndMenuButtons", end.gameObject);
+		end.loadingMenu = GameObject.Find("Loading").GetComponent<LoadingMenu>();
+	}
+
+	// A prefab: an object outside the scene that Instantiate copies.
+	static GameObject Prefab(string name, string tag = "Untagged")
+	{
+		GameObject p = Host.Prefab(name);
+		p.tag = tag;
+		return p;
+	}
+
+	static Transform MonsterPrefab(string name)
+	{
+		GameObject shot = Prefab("MonsterShot", "MonsterBullet");
+		var bullet = shot.AddComponent<MonsterBullet>();
+		bullet.speed = 20;
+		bullet.orbit = Orbit.Line;
+		shot.AddComponent<AudioSource>();
+		Box(shot, 0.5f, 0.5f, 0.5f);
+		Host.Prefab("ShotMesh", shot.transform).AddComponent<MeshRenderer>();
+
+		GameObject p = Prefab(name, "Monster");
+		var monster = p.AddComponent<Monsters>();
+		var controller = p.AddComponent<CharacterController>();
+		controller.center = new Vector3(0, 1, 0);
+		p.AddComponent<MonsterDead>().bloodPrefab = Prefab("Blood").transform;
+		p.AddComponent<DeBuff>();
+		p.AddComponent<Animation>();
+		p.AddComponent<AudioSource>();
+		Host.Prefab("Body", p.transform).AddComponent<SkinnedMeshRenderer>();
+		Host.Prefab("BulletPoint", p.transform).transform.localPosition = new Vector3(0, 1, 1);
+		monster.bulletPrefab = shot.transform;
+		monster.birthEffectPrefab = Prefab("BirthEffect").transform;
+		monster.attackedSound = new AudioClip[0];
+		monster.score = 1;
+		monster.speed = 4;
+		monster.birthTime = 1;
+		monster.destroyEffectTime = 1.5f;
+		monster.attackInterval = 3;
+		return p.transform;
+	}
+
+	static Transform Shell(string name, Property property, bool missile)
+	{
+		GameObject p = Prefab(name);
+		var bullet = p.AddComponent<Bullet>();
+		bullet.property = property;
+		bullet.missile = missile;
+		bullet.explosionPrefab = Prefab("Explosion").transform;
+		bullet.explosionPrefab_Double = Prefab("ExplosionDouble").transform;
+		bullet.explosionOnOceanPrefab = Prefab("OceanSplash").transform;
+		bullet.explosionOnOceanPrefab_Double = Prefab("OceanSplashDouble").transform;
+		return p.transform;
+	}
+
+	// One battle scene serves every level; a "_Survival" level gets an infinite monster manager.
+	public static void Battle(bool survivalMode)
+	{
+		// The cannon first: its Start takes the stats before SubLevelManager's Start reads the save.
+		GameObject cannon = Obj("Cannon", null, 0, 5, 0);
+		var player = cannon.AddComponent<Cannon_Player>();
+		var father = Make<MonsterManagerFather>("MonsterManagerFather");
+		var subLevels = Make<SubLevelManager>("SubLevelManager");
+		var dest = Make<DestManager>("DestManager");
+		var tracks = Make<TrackManager>("TrackManager");
+		GameObject attackPoint = Obj("AttackPoint_Cannon", cannon, 0, 3, 0);
+		Box(attackPoint, 6, 6, 6);
+		var score = Make<Score>("Score");
+		score.ptrText = Make<SpriteText>("ScoreText", score.gameObject);
+		GameObject energyDest = Obj("EnergyDest", null, 0, 5, 2);
+		var sceneStyle = Make<ChangeSceneStyle>("ChangeSceneStyle");
+		sceneStyle.grassScene = Obj("GrassScene", sceneStyle.gameObject);
+		sceneStyle.iceScene = Obj("IceScene", sceneStyle.gameObject);
+		sceneStyle.iceScene.active = false;
+		GameObject snow = Obj("IceDragonSnow");
+		var hpText = Make<HPTextControl>("HPText");
+		hpText.textPrefab = Host.Prefab("HPNumber").AddComponent<TextMesh>();
+		hpText.upSpeed = 2; hpText.upTime = 1;
+		GameObject energyLeft = Obj("EnergyLeft", null, -10, 5, 0);
+		GameObject energyRight = Obj("EnergyRight", null, 10, 5, 0);
+		GameObject village = Obj("Village", null, 0, 0, -10);
+		var villageHP = Make<VillageHP>("VillageHP");
+		var villageDest = Make<DestManager>("VillageDestManager");
+
+		var gobal = Make<GobalGameObjects>("GobalGameObjects");
+		gobal.objectName = new[] { "MonsterManagerFather", "SubLevelManager", "DestManager", "TrackManager", "Cannon",
+			"AttackPoint_Cannon", "Score", "EnergyDest", "IceDragonSnow", "HPText", "EnergyLeft", "EnergyRight",
+			"Village", "VillageHP", "ChangeSceneStyle", "VillageDestManager" };
+
+		// The ground the monsters walk on and the shells fall on.
+		Box(Obj("Ground", null, 0, -0.5f, 50), 400, 1, 400);
+
+		// Destinations near the cannon and the village.
+		dest.destPoints = new Transform[4];
+		for (int i = 0; i < 4; i++) dest.destPoints[i] = Obj("Dest" + i, dest.gameObject, -9 + 6 * i, 0, 12).transform;
+		dest.record = new Transform[4];
+		villageDest.destPoints = new[] { Obj("VillageDest", villageDest.gameObject, 0, 0, -4).transform };
+		villageDest.record = new Transform[1];
+
+		// One group of tracks from far off towards the cannon.
+		var group = Make<TrackGroup>("TrackGroup", tracks.gameObject);
+		group.tracks = new GameObject[6];
+		for (int i = 0; i < group.tracks.Length; i++)
+		{
+			var track = Make<Track>("Track" + i, group.gameObject);
+			track.monsterTrack = new[] { Obj("Start", track.gameObject, 5 + 5 * i, 0, 65), Obj("Middle", track.gameObject, -5 + 4 * i, 0, 40) };
+			group.tracks[i] = track.gameObject;
+		}
+		tracks.trackGroups = new[] { group.gameObject };
+
+		// The cannon: its HP and energy bars, stones, and the tube that fires.
+		player.HPFill = Make<UIProgressBar>("HPFill", cannon); player.HPBack = Make<UIProgressBar>("HPBack", cannon);
+		player.MPFill = Make<UIProgressBar>("MPFill", cannon); player.MPBack = Make<UIProgressBar>("MPBack", cannon);
+		player.energy = Obj("EnergyGlow", cannon);
+		player.energy.AddComponent<ParticleEmitter>();
+		player.energy.AddComponent<MeshRenderer>();
+		player.getEnergy = Obj("GetEnergy", cannon);
+		player.fireStone = Obj("FireStone", cannon); player.windStone = Obj("WindStone", cannon);
+		player.iceStone = Obj("IceStone", cannon); player.flashStone = Obj("FlashStone", cannon);
+		player.heavyMat = new Material(); player.fireMat = new Material(); player.windMat = new Material();
+		player.iceMat = new Material(); player.flashMat = new Material();
+		player.attackedEffect = Obj("AttackedEffect", cannon);
+		villageHP.player = player;
+		villageHP.HP = 100;
+		villageHP.fill = Make<UIProgressBar>("VillageFill", villageHP.gameObject);
+		villageHP.point = Make<UIProgressBar>("VillagePoint", villageHP.gameObject);
+		villageHP.background = Make<UIProgressBar>("VillageBack", villageHP.gameObject);
+
+		GameObject tubeSlot = Obj("TubeSlot", cannon, 0, 6, 0);
+		GameObject tube = Obj("CannonTube", cannon, 0, 6, 0);
+		var shoot = tube.AddComponent<Shoot>();
+		tube.AddComponent<LineRenderer>();
+		tube.AddComponent<AudioSource>();
+		shoot.bulletPrefab = Shell("HeavyShell", Property.None, false);
+		shoot.fireBulletPrefab = Shell("FireShell", Property.Fire, false);
+		shoot.windBulletPrefab = Shell("WindShell", Property.Wind, true);
+		shoot.iceBulletPrefab = Shell("IceShell", Property.Ice, false);
+		shoot.flashBulletPrefab = Shell("FlashShell", Property.Flash, false);
+		shoot.dropPointPrefab = Prefab("DropPoint").transform;
+		shoot.aim = Obj("Aim", tube);
+		shoot.aim.AddComponent<MeshRenderer>();
+		shoot.tubeTransform = tubeSlot.transform;
+		shoot.animDistance = 1; shoot.a = -50; shoot.originalSpeed = 10; shoot.recoverySpeed = 5;
+
+		// The cameras: the main one behind the cannon with the touch pad, and the tilt object.
+		var acceleration = Make<AccelerationScript>("Acceleration");
+		acceleration.gameObject.AddComponent<MeshRenderer>();
+		acceleration.GO_Bullet = Prefab("Bullet_PositionSetting");
+		acceleration.GO_Bullet.AddComponent<Bullet_PositionSetting>();
+		GameObject mainCamera = Obj("Main Camera", null, 0, 12, -10);
+		mainCamera.tag = "MainCamera";
+		mainCamera.AddComponent<Camera>();
+		var view = mainCamera.AddComponent<MainCamera>();
+		view.moveTouchPad = Make<Joystick>("Joystick");
+		view.cannon = cannon.transform;
+		view.cannonTube = new[] { tube.transform };
+		view.firstPersonTrans = Obj("FirstPerson", cannon, 0, 7, 1).transform;
+		view.Acceleration = acceleration.gameObject;
+		view.iceModel = Obj("IceModel", mainCamera);
+		view.iceModel.active = false;
+
+		// The HUD.
+		GameObject hud = Obj("AttackGUI");
+		Obj("FireButton", hud).AddComponent<MeshRenderer>();
+		var progress = Make<MonsterProgress>("MonsterProgress", hud);
+		progress.fill = Make<UIProgressBar>("ProgressFill", progress.gameObject);
+		progress.point = Make<UIProgressBar>("ProgressPoint", progress.gameObject);
+		progress.background = Make<UIProgressBar>("ProgressBack", progress.gameObject);
+		var points = Make<TalentPointsLeft>("FreshPoint", hud);
+		points.ptrPointLeft = Make<SpriteText>("PointsText", points.gameObject);
+
+		// Skills: Injection, Double, Time Stop, Shield, Atomic Bomb, and the HP and MP items.
+		var skills = Make<SkillManager>("SkillManager", hud);
+		string[] skillNames = { "InjectEnergy", "Double", "TimeStop", "Shield", "AtomicBomb", "ItemHP", "ItemMP" };
+		skills.skills = new UIButton[7]; skills.masks = new UIProgressBar[7]; skills.effects = new GameObject[7];
+		for (int i = 0; i < 7; i++)
+		{
+			skills.skills[i] = Make<UIButton>(skillNames[i] + "Button", skills.gameObject);
+			skills.masks[i] = Make<UIProgressBar>(skillNames[i] + "Mask", skills.gameObject);
+			var effect = Make<AnimController>(skillNames[i] + "Effect", skills.gameObject);
+			effect.gameObject.AddComponent<Animation>();
+			effect.animName = "";
+			effect.unLastEffects = new GameObject[0];
+			effect.lastEffect = new GameObject[0];
+			skills.effects[i] = effect.gameObject;
+		}
+		skills.ptrPointLeft = points.ptrPointLeft;
+		skills.cannonData = player;
+		skills.shoot = shoot;
+		GameObject bomb = Prefab("AtomicBomb");
+		bomb.AddComponent<AtomicBomb>().explosionPrefab = Prefab("AtomicExplosion").transform;
+		skills.bombPrefab = bomb.transform;
+		Obj("ShillEffect_AtmoicTarget", hud);
+		player.skillManager = skills;
+
+		// Energy stones: four toggles, the entrance and the fires.
+		var property = Make<PropertyManager>("PropertyManager", hud);
+		string[] stoneNames = { "Fire", "Wind", "Ice", "Flash" };
+		property.energys = new UIStateToggleBtn[4];
+		for (int i = 0; i < 4; i++) property.energys[i] = Toggle(stoneNames[i] + "Stone", property.gameObject, "Normal", "Selected");
+		property.backGround = Obj("StonePanel", property.gameObject);
+		property.entrance = Toggle("StoneEntrance", property.gameObject, "Closed", "Open", "Selected", "Disabled");
+		property.fires = new GameObject[5];
+		GameObject fires = Obj("Fires", hud);
+		for (int i = 0; i < 5; i++) { property.fires[i] = Obj("Fire" + i, fires); property.fires[i].AddComponent<UIButton>(); }
+		property.data = player;
+		property.ptrShoot = shoot;
+		property.ptrCamera = view;
+		player.propManager = property;
+
+		var gain = Make<GainStones>("GainStones");
+		gain.gameObject.AddComponent<AudioSource>();
+		gain.stones = new GameObject[4]; gain.description = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			gain.stones[i] = Obj("GainedStone" + i, gain.gameObject);
+			gain.stones[i].AddComponent<Animation>();
+			gain.description[i] = Obj("StoneDescription" + i, gain.gameObject);
+			gain.stones[i].active = false; gain.description[i].active = false;
+		}
+		gain.ptrProperty = property;
+
+		// Talents: the panel with its twelve toggles and texts, and the data behind it.
+		var talents = Make<TalnetStateManager>("TalnetStateManager");
+		GameObject t = talents.gameObject;
+		t.AddComponent<AudioSource>();
+		talents.sounds = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+		talents.ptrPointLeft = points.ptrPointLeft;
+		talents.content = Obj("TalnetContent", t);
+		talents.button_NextLevel = Obj("NextLevelButton", t);
+		talents.button_Menu = Obj("MenuButton", t);
+		talents.button_Back = Obj("BackButton", t);
+		talents.button_Upgrade = Make<UIButton>("UpgradeButton", t);
+		talents.TapjoyButton = Obj("TapjoyButton", t);
+		talents.requireReview = Obj("TalnetReview", t);
+		talents.descriptionTitle = Make<SpriteText>("TalnetTitle", t);
+		talents.description = Make<SpriteText>("TalnetDescription", t);
+		talents.pointLeft = Make<SpriteText>("TalnetPoints", t);
+		talents.selectCircle = Make<UIProgressBar>("TalnetSelect", t);
+		talents.skillsManager = skills;
+		talents.talnetUI = new UIStateToggleBtn[12];
+		talents.talnetLevelTexts = new SpriteText[12];
+		for (int i = 0; i < 12; i++)
+		{
+			talents.talnetUI[i] = Toggle("Talnet" + i, talents.content, "Open", "Locked");
+			talents.talnetLevelTexts[i] = Make<SpriteText>("TalnetLevel" + i, talents.content);
+		}
+		var talentData = Make<TalnetData>("TalnetData");
+		talentData.talnetManager = talents;
+		talentData.ChineseDesc = new GameObject[0];
+		talents.talnet = talentData;
+		skills.talnetManager = talents;
+		Obj("GetFreePoint", t);
+		GameObject backUp = Obj("TalnetBackUp");
+		backUp.AddComponent<Animation>();
+		GameObject backDown = Obj("TalnetBackDown");
+		backDown.AddComponent<Animation>();
+		backDown.AddComponent<AudioSource>();
+		var background = backDown.AddComponent<TalnetBackground>();
+		background.openSound = new AudioClip(); background.closeSound = new AudioClip();
+		background.ptrSubLevelManager = subLevels;
+
+		// The pause menu with its options, stones and control modes.
+		var pause = Make<PauseMenu>("PauseMenu");
+		GameObject pm = pause.gameObject;
+		pm.AddComponent<UIButton>();
+		pause.options = OptionsPanel(pm).gameObject;
+		pause.options.GetComponent<Options>().ptrShoot = shoot;
+		var stones = Make<MagicStonesManager>("MagicStones", pm);
+		stones.energys = new UIStateToggleBtn[4];
+		for (int i = 0; i < 4; i++) stones.energys[i] = Toggle("MagicStone" + i, stones.gameObject, "Normal", "Selected");
+		stones.title = Make<SpriteText>("MagicStoneTitle", stones.gameObject);
+		stones.description = Make<SpriteText>("MagicStoneDescription", stones.gameObject);
+		pause.magicStones = stones.gameObject;
+		pause.magicStonesButton = Obj("MagicStonesButton", pm);
+		pause.options.GetComponent<Options>().magicStones = pause.magicStonesButton;
+		pause.talnetBackUp = backUp; pause.talnetBackDown = backDown;
+		pause.talnetBackUpNoAnim = Obj("TalnetBackUpNoAnim", pm);
+		pause.talnetBackDownNoAnim = Obj("TalnetBackDownNoAnim", pm);
+		pause.ptrSubLevelManager = subLevels;
+		pause.ptrTalnetManager = talents;
+		pause.Acceleration = acceleration.gameObject;
+		pause.GO_MainCamera = mainCamera;
+		pause.ControlModeUIs = Obj("ControlModeUIs", pm);
+		pause.JoystickButton = Make<UIRadioBtn>("JoystickRadio", pause.ControlModeUIs);
+		pause.Position_01Button = Make<UIRadioBtn>("Position01Radio", pause.ControlModeUIs);
+		pause.Position_02Button = Make<UIRadioBtn>("Position02Radio", pause.ControlModeUIs);
+
+		// The end of a round or of the game.
+		var clear = Make<LevelClear>("LevelClear");
+		clear.gameObject.AddComponent<SpriteText>();
+		clear.gameObject.AddComponent<Animation>();
+		clear.gameObject.AddComponent<AudioSource>();
+		clear.praise = new[] { "Well done!", "Great!", "Excellent!" };
+		LoadingMenu loading = Loading();
+		var gameOver = Make<GameOverGUI>("GameOverGUI");
+		GameObject go = gameOver.gameObject;
+		gameOver.background = Obj("GameOverBack", go);
+		gameOver.gameOver = Obj("GameOverText", go);
+		gameOver.level1 = Buttons(go, "Retry", "Quit");
+		gameOver.level2 = new[] { Obj("QuitYesButton", go), Obj("QuitNoButton", go) };
+		gameOver.yourScore_Font = Obj("YourScoreFont", go);
+		gameOver.yourScore = Make<SpriteText>("YourScore", go);
+		gameOver.bestScore_Font = Obj("BestScoreFont", go);
+		gameOver.bestScore = Make<SpriteText>("BestScore", go);
+		gameOver.score = Make<SpriteText>("GameOverScore", go);
+		gameOver.newRecord = Obj("NewRecord", go);
+		gameOver.reportState = Make<SpriteText>("ReportState", go);
+		gameOver.ptrSubLevelManager = subLevels;
+		gameOver.loadingMenu = loading;
+		gameOver.ptrScore = score;
+		gameOver.stageNum = System.Array.IndexOf(Levels, Application.loadedLevelName.Replace("_Survival", "")) + 1;
+
+		// The monsters: a normal manager per sublevel (an infinite one in survival), fed by the tracks.
+		Transform monster = MonsterPrefab("Goblin");
+		var bullKing = Make<MonsterManager>("BullKingManager", father.gameObject);
+		bullKing.isBullKing = true;
+		bullKing.specifiedCreate = true;
+		bullKing.monsterNum = new int[0];
+
+		subLevels.survivalMode = survivalMode;
+		subLevels.level = new GameObject[survivalMode ? 1 : 3];
+		for (int i = 0; i < subLevels.level.Length; i++)
+		{
+			var sub = Make<SubLevel>("SubLevel" + i, subLevels.gameObject);
+			sub.enabled = false;
+			sub.travelGui = new GameObject[0];
+			sub.cannonTube = tube;
+			var manager = Make<MonsterManager>("MonsterManager" + i, father.gameObject);
+			manager.monsterPrefab = new[] { monster };
+			manager.monsterNum = new[] { 3 + i };
+			manager.monsterGrade = new[] { 0 };
+			manager.maxNum = 3;
+			manager.clock = 0.5f;
+			manager.appearLag = 0;
+			if (survivalMode)
+			{
+				var grade = monster.gameObject.AddComponent<MonsterGrade>();
+				grade.gradeIndex = new[] { monster };
+				grade.clock = 3;
+				grade.maxNum = 3;
+				manager.infinite = true;
+				manager.monsterNum = new[] { 60 };
+			}
+			manager.gameObject.active = false;
+			sub.monsterManager = manager.gameObject;
+			sub.monsterNum = survivalMode ? 0 : 3 + i;
+			sub.countdownTime = i == 1 ? 90 : 0;
+			subLevels.level[i] = sub.gameObject;
+		}
+		subLevels.attackGUI = hud;
+		subLevels.skillsGUI = skills.gameObject;
+		subLevels.pause = pm;
+		subLevels.fires = fires;
+		subLevels.entrance = property.entrance.gameObject;
+		subLevels.talnetBackUp = backUp;
+		subLevels.talnetBackDown = backDown;
+		subLevels.ptrTalnetManager = talents;
+		subLevels.levelClear = clear;
+		subLevels.cannonData = player;
+		subLevels.talnetData = talentData;
+		subLevels.ptrMonsterProgress = progress;
+		subLevels.gemObjects = new Transform[0];
+		subLevels.getEnergy = new GameObject[0];
+		subLevels.ptrCountDown = Make<SpriteText>("CountDown", hud);
+		subLevels.ptrVillageHP = villageHP;
+		subLevels.ptrProperty = property;
+		subLevels.ptrGameOverGUI = gameOver;
+		subLevels.loadingMenu = loading;
+		subLevels.ptrGainStones = gain;
+		subLevels.unlockSurvival = Obj("UnlockSurvival");
+		subLevels.unlockSurvival.active = false;
+
+		foreach (GameObject g in new[] { talents.content, pause.options, stones.gameObject, pause.ControlModeUIs, clear.gameObject, gameOver.gameObject })
+			g.SetActiveRecursively(false);
+	}
+}
