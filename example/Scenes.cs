@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		Host.Register("PreLoad", () => Make<PreLoad>("PreLoad"));
 		Host.Register("MainMenu", MainMenuScene);
+		Host.Register("MainMenu_Pad", MainMenuScene);
 		foreach (string level in Levels)
 		{
 			string name = level;
@@ -108,6 +109,18 @@ public static class Scenes
 		survival.selectCircle = Obj("SelectCircle", s);
 		menu.survival = s;
 
+		Make<TapjoyController>("TapjoyObj");
+		var shop = Make<Shop>("Shop");
+		shop.Desc_01 = Make<SpriteText>("ShopText1", shop.gameObject);
+		shop.Desc_02 = Make<SpriteText>("ShopText2", shop.gameObject);
+		shop.Desc_03 = Make<SpriteText>("ShopText3", shop.gameObject);
+		shop.BuyYes = Obj("BuyYes", shop.gameObject);
+		shop.BuyNo = Obj("BuyNo", shop.gameObject);
+		shop.CantBuyYes = Obj("CantBuyOK", shop.gameObject);
+		shop.BG_Level_normal = Obj("ShopBackground", shop.gameObject);
+		shop.BG_Level_02 = Obj("ShopBackground2", shop.gameObject);
+		shop.BG_Level_03 = Obj("ShopBackground3", shop.gameObject);
+
 		var sound = Make<SoundManager>("SoundManager");
 		sound.backGround = sound.gameObject.AddComponent<AudioSource>();
 		sound.sound = new[] { s.audio };
@@ -133,7 +146,7 @@ public static class Scenes
 		return p;
 	}
 
-	static Transform MonsterPrefab(string name)
+	static Transform MonsterShot()
 	{
 		GameObject shot = Prefab("MonsterShot", "MonsterBullet");
 		var bullet = shot.AddComponent<MonsterBullet>();
@@ -142,6 +155,12 @@ public static class Scenes
 		shot.AddComponent<AudioSource>();
 		Box(shot, 0.5f, 0.5f, 0.5f);
 		Host.Prefab("ShotMesh", shot.transform).AddComponent<MeshRenderer>();
+		return shot.transform;
+	}
+
+	static Transform MonsterPrefab(string name)
+	{
+		Transform shot = MonsterShot();
 
 		GameObject p = Prefab(name, "Monster");
 		var monster = p.AddComponent<Monsters>();
@@ -153,7 +172,7 @@ public static class Scenes
 		p.AddComponent<AudioSource>();
 		Host.Prefab("Body", p.transform).AddComponent<SkinnedMeshRenderer>();
 		Host.Prefab("BulletPoint", p.transform).transform.localPosition = new Vector3(0, 1, 1);
-		monster.bulletPrefab = shot.transform;
+		monster.bulletPrefab = shot;
 		monster.birthEffectPrefab = Prefab("BirthEffect").transform;
 		monster.attackedSound = new AudioClip[0];
 		monster.score = 1;
@@ -174,6 +193,60 @@ public static class Scenes
 		bullet.explosionPrefab_Double = Prefab("ExplosionDouble").transform;
 		bullet.explosionOnOceanPrefab = Prefab("OceanSplash").transform;
 		bullet.explosionOnOceanPrefab_Double = Prefab("OceanSplashDouble").transform;
+		return p.transform;
+	}
+
+	static GameObject BossTrack(string name, float x, float z)
+	{
+		var track = Make<Track>(name);
+		track.monsterTrack = new[] { Obj("Start", track.gameObject, x, 0, z), Obj("End", track.gameObject, x, 0, z - 20) };
+		return track.gameObject;
+	}
+
+	static MonsterProgress BossBar(string name, GameObject hud)
+	{
+		var bar = Make<MonsterProgress>(name, hud);
+		bar.fill = Make<UIProgressBar>(name + "Fill", bar.gameObject);
+		bar.point = Make<UIProgressBar>(name + "Point", bar.gameObject);
+		bar.background = Make<UIProgressBar>(name + "Back", bar.gameObject);
+		return bar;
+	}
+
+	// A boss's body: controller, animation, sound, a "Bone02" for its weapon and a shadow.
+	static GameObject BossBody(string name, string tag)
+	{
+		GameObject p = Prefab(name, tag);
+		var controller = p.AddComponent<CharacterController>();
+		controller.center = new Vector3(0, 1, 0);
+		controller.radius = 2; controller.height = 4;
+		p.AddComponent<Animation>();
+		p.AddComponent<AudioSource>();
+		Host.Prefab("Body", p.transform).AddComponent<SkinnedMeshRenderer>();
+		Host.Prefab("Bone02", p.transform).transform.localPosition = new Vector3(0, 2, 1);
+		GameObject weapon = Prefab(name + "Weapon");
+		weapon.AddComponent<MeshRenderer>();
+		p.AddComponent<Weapon>().weaponPrefab = weapon.transform;
+		return p;
+	}
+
+	static Transform BullKingPrefab()
+	{
+		GameObject p = BossBody("BullKing", "BullKing");
+		var boss = p.AddComponent<BullKing>();
+		var wander = p.AddComponent<WanderManager>();
+		wander.mainTracks = new[] { new Vector3(-10, 0, 30), new Vector3(10, 0, 30), new Vector3(0, 0, 25) };
+		wander.secondaryTracks = wander.mainTracks;
+		boss.bulletPrefab = MonsterShot();
+		boss.smiteEffect = Host.Prefab("SmiteEffect", p.transform).transform;
+		boss.shadow = Host.Prefab("Shadow", p.transform);
+		boss.birthEffectPrefab = Prefab("BirthEffect").transform;
+		GameObject blink = Prefab("BlinkEffect");
+		blink.AddComponent<BlinkEffect>();
+		blink.AddComponent<AudioSource>();
+		boss.blinkEffect = blink.transform;
+		boss.roarSound = new AudioClip(); boss.attackedSound = new AudioClip(); boss.deadSound = new AudioClip();
+		boss.standTimeMin = 1; boss.standTimeMax = 2;
+		boss.HP = 1000;
 		return p.transform;
 	}
 
@@ -441,6 +514,18 @@ public static class Scenes
 		bullKing.isBullKing = true;
 		bullKing.specifiedCreate = true;
 		bullKing.monsterNum = new int[0];
+		bullKing.monsterPrefab = new[] { BullKingPrefab() };
+		bullKing.specifiedTrack = new[] { BossTrack("BullKingTrack", 0, 60) };
+		subLevels.ptrBullKingProgress = BossBar("BullKingProgress", hud);
+		for (int i = 1; i <= 3; i++)
+		{
+			var jays = Make<MonsterManager>("BullJayManager" + i, father.gameObject);
+			jays.specifiedCreate = true;
+			jays.isBullJay = true;
+			jays.monsterPrefab = new[] { monster, monster };
+			jays.specifiedTrack = new[] { BossTrack("JayTrack" + i + "a", -10, 50), BossTrack("JayTrack" + i + "b", 10, 50) };
+			jays.monsterNum = new int[0];
+		}
 
 		subLevels.survivalMode = survivalMode;
 		subLevels.level = new GameObject[survivalMode ? 1 : 3];

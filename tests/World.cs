@@ -1,22 +1,54 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The engine's state is static: the tests run one at a time, each in a new world.
+// The engine's state is static: the tests run one at a time, each in a new world, with the
+// scripts' static fields as the program starts with them.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public abstract class World : IDisposable
 {
+	static readonly Dictionary<FieldInfo, object> statics = typeof(PreLoad).Assembly.GetTypes()
+		.Where(t => !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => Copy(f.GetValue(null)));
+
+	static object Copy(object v) { return v is Array ? ((Array)v).Clone() : v; }
+
+	protected readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
 	protected World()
 	{
+		foreach (var pair in statics) pair.Key.SetValue(null, Copy(pair.Value));
+		TapjoyController.m_pIns = null;
 		Host.Reset();
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		Console.SetOut(output);
+		Scenes.RegisterAll();
 	}
 
 	public virtual void Dispose()
 	{
+		Console.SetOut(console);
 		File.Delete(PlayerPrefs.path);
 		Assert.Empty(Host.errors);
+	}
+
+	// Loads a scene as the game does and runs its first frame (every Start).
+	protected static void Load(string scene)
+	{
+		Host.LoadLevel(scene);
+		Host.RunFrames(1);
+	}
+
+	protected static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
 	}
 }
