@@ -153,7 +153,7 @@ public static class Scenes
 		bullet.speed = 20;
 		bullet.orbit = Orbit.Line;
 		shot.AddComponent<AudioSource>();
-		Box(shot, 0.5f, 0.5f, 0.5f);
+		Box(shot, 2, 2, 2);
 		Host.Prefab("ShotMesh", shot.transform).AddComponent<MeshRenderer>();
 		return shot.transform;
 	}
@@ -166,8 +166,18 @@ public static class Scenes
 		var monster = p.AddComponent<Monsters>();
 		var controller = p.AddComponent<CharacterController>();
 		controller.center = new Vector3(0, 1, 0);
-		p.AddComponent<MonsterDead>().bloodPrefab = Prefab("Blood").transform;
-		p.AddComponent<DeBuff>();
+		GameObject blood = Prefab("Blood");
+		blood.AddComponent<Blood>();
+		blood.AddComponent<MeshRenderer>();
+		var dead = p.AddComponent<MonsterDead>();
+		dead.bloodPrefab = blood.transform;
+		dead.knockSound = new AudioClip[0];
+		var debuff = p.AddComponent<DeBuff>();
+		debuff.fireDebuffPrefab = Prefab("FireDebuff");
+		debuff.iceDebuffPrefab = Prefab("IceDebuff");
+		debuff.iceExploPrefab = Prefab("IceBurst");
+		debuff.flashDebuffPrefab = Prefab("FlashDebuff");
+		Host.Prefab("FirePoint", p.transform).transform.localPosition = new Vector3(0, 2, 0);
 		p.AddComponent<Animation>();
 		p.AddComponent<AudioSource>();
 		Host.Prefab("Body", p.transform).AddComponent<SkinnedMeshRenderer>();
@@ -272,6 +282,7 @@ public static class Scenes
 		GameObject snow = Obj("IceDragonSnow");
 		var hpText = Make<HPTextControl>("HPText");
 		hpText.textPrefab = Host.Prefab("HPNumber").AddComponent<TextMesh>();
+		hpText.textPrefab.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 		hpText.upSpeed = 2; hpText.upTime = 1;
 		GameObject energyLeft = Obj("EnergyLeft", null, -10, 5, 0);
 		GameObject energyRight = Obj("EnergyRight", null, 10, 5, 0);
@@ -318,6 +329,7 @@ public static class Scenes
 		player.iceMat = new Material(); player.flashMat = new Material();
 		player.attackedEffect = Obj("AttackedEffect", cannon);
 		villageHP.player = player;
+		villageHP.gameObject.AddComponent<AudioSource>();
 		villageHP.HP = 100;
 		villageHP.fill = Make<UIProgressBar>("VillageFill", villageHP.gameObject);
 		villageHP.point = Make<UIProgressBar>("VillagePoint", villageHP.gameObject);
@@ -337,7 +349,7 @@ public static class Scenes
 		shoot.aim = Obj("Aim", tube);
 		shoot.aim.AddComponent<MeshRenderer>();
 		shoot.tubeTransform = tubeSlot.transform;
-		shoot.animDistance = 1; shoot.a = -50; shoot.originalSpeed = 10; shoot.recoverySpeed = 5;
+		shoot.animDistance = 1; shoot.a = 10; shoot.originalSpeed = 10; shoot.recoverySpeed = 5;
 
 		// The cameras: the main one behind the cannon with the touch pad, and the tilt object.
 		var acceleration = Make<AccelerationScript>("Acceleration");
@@ -569,6 +581,7 @@ public static class Scenes
 		subLevels.cannonData = player;
 		subLevels.talnetData = talentData;
 		subLevels.ptrMonsterProgress = progress;
+		subLevels.ptrGemProgress = BossBar("GemProgress", hud);
 		subLevels.gemObjects = new Transform[0];
 		subLevels.getEnergy = new GameObject[0];
 		subLevels.ptrCountDown = Make<SpriteText>("CountDown", hud);
@@ -580,7 +593,9 @@ public static class Scenes
 		subLevels.unlockSurvival = Obj("UnlockSurvival");
 		subLevels.unlockSurvival.active = false;
 
-		foreach (GameObject g in new[] { talents.content, pause.options, stones.gameObject, pause.ControlModeUIs, clear.gameObject, gameOver.gameObject })
+		foreach (GameObject g in new[] { talents.content, pause.options, stones.gameObject, pause.ControlModeUIs, clear.gameObject })
 			g.SetActiveRecursively(false);
+		foreach (Transform part in gameOver.gameObject.GetComponentsInChildren<Transform>())
+			if (part != gameOver.transform) part.gameObject.active = false;
 	}
 }

@@ -170,6 +170,9 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			Vector3 min, max;
 			Bounds(out min, out max);
+			// As in Unity, a ray that starts inside a collider does not hit it.
+			Vector3 o0 = ray.origin;
+			if (o0.x >= min.x && o0.x <= max.x && o0.y >= min.y && o0.y <= max.y && o0.z >= min.z && o0.z <= max.z) return false;
 			float t0 = 0, t1 = distance;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };

@@ -37,7 +37,7 @@ public abstract class World : IDisposable
 	{
 		Console.SetOut(console);
 		File.Delete(PlayerPrefs.path);
-		Assert.Empty(Host.errors);
+		Assert.True(Host.errors.Count == 0, string.Join("\n", Host.errors.Select(e => e.GetType().Name + ": " + e.StackTrace)));
 	}
 
 	// Loads a scene as the game does and runs its first frame (every Start).
@@ -50,5 +50,24 @@ public abstract class World : IDisposable
 	protected static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// A script's private state, read as the engine's inspector would.
+	protected static T Field<T>(object o, string name)
+	{
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null) return (T)f.GetValue(o);
+		}
+		throw new ArgumentException(name);
+	}
+
+	// A battle of level one with its first wave born and walking.
+	protected static Monsters[] Battle(string level = "1. burning village")
+	{
+		Load(level);
+		Host.RunFrames(80);
+		return Host.All<Monsters>();
 	}
 }

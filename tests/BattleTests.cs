@@ -1,0 +1,394 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : World
+{
+	// A roll that always comes out lowest: the 10 % critical chance always hits.
+	class Lucky : System.Random
+	{
+		public override int Next(int min, int max) { return min; }
+		public override double NextDouble() { return 0; }
+	}
+
+	static float Angle(Quaternion q) { return Quaternion.Angle(Quaternion.identity, q); }
+
+	[Fact]
+	public void TheStickTurnsCannonAndTubeWithinTheirLimits()
+	{
+		Load("1. burning village");
+		Transform cannon = GameObject.Find("Cannon").transform, tube = GameObject.Find("CannonTube").transform;
+		Find<Joystick>("Joystick").position = new Vector2(0.5f, 0.2f);
+		Host.RunFrames(10);
+		Assert.Equal(25f, Angle(cannon.rotation), 1);
+		Assert.Equal(10f, Angle(tube.localRotation), 1);
+		Transform camera = GameObject.Find("Main Camera").transform;
+		Assert.True(camera.position.y > cannon.position.y && Vector3.Distance(camera.position, cannon.position + cannon.forward) > Vector3.Distance(camera.position, cannon.position));
+		Host.RunFrames(30);
+		Assert.Equal(45f, Angle(cannon.rotation), 1);
+		Assert.Equal(30f, Angle(tube.localRotation), 1);
+		Time.timeScale = 0;
+		Find<Joystick>("Joystick").position = new Vector2(-1, 0);
+		Host.RunFrames(5);
+		Assert.Equal(45f, Angle(cannon.rotation), 1);
+	}
+
+	[Fact]
+	public void TiltAndTheEditorMouseAimToo()
+	{
+		Load("1. burning village");
+		var view = Find<MainCamera>("Main Camera");
+		view.SetControlMode("Acceleration");
+		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
+		Input.acceleration = new Vector3(-0.8f, -0.2f, -0.5f);
+		Host.RunFrames(4);
+		Assert.Equal(1f, Find<AccelerationScript>("Acceleration").Horizontal, 3);
+		Assert.Equal(10f, Angle(GameObject.Find("Cannon").transform.rotation), 1);
+		Application.isEditor = true;
+		Input.acceleration = Vector3.zero;
+		Host.Axis("Mouse X", -1);
+		Host.RunFrames(2);
+		Assert.Equal(0f, Angle(GameObject.Find("Cannon").transform.rotation), 1);
+	}
+
+	[Fact]
+	public void CameraModesShakeAndIceHoldFireAndComeBack()
+	{
+		Load("1. burning village");
+		var view = Find<MainCamera>("Main Camera");
+		var shoot = Find<Shoot>("CannonTube");
+		view.SwitchCameraMode();
+		Host.RunFrames(1);
+		shoot.Fire();
+		Assert.Null(GameObject.Find("HeavyShell(Clone)"));
+		Host.RunFrames(60);
+		Assert.Equal(CameraMode.FirstPerson, view.GetCurMode());
+		Assert.Equal(view.firstPersonTrans.position, view.transform.position);
+		float x = view.transform.localPosition.x;
+		view.StartCoroutine(view.Shake());
+		Host.RunFrames(2);
+		Assert.NotEqual(x, view.transform.localPosition.x);
+		Host.RunFrames(30);
+		Assert.Equal(x, view.transform.localPosition.x);
+		view.Ice();
+		Assert.True(view.iceModel.active);
+		Host.RunFrames(31);
+		Assert.False(view.iceModel.active);
+		shoot.Fire();
+		Assert.NotNull(GameObject.Find("HeavyShell(Clone)"));
+	}
+
+	[Fact]
+	public void FireSpawnsTheStoneShellBeforeTheMuzzleAndRecoils()
+	{
+		Load("1. burning village");
+		var shoot = Find<Shoot>("CannonTube");
+		Vector3 muzzle = shoot.transform.position + shoot.transform.forward * 5;
+		shoot.Fire();
+		var shell = GameObject.Find("HeavyShell(Clone)").GetComponent<Bullet>();
+		Assert.Equal(muzzle, shell.transform.position);
+		Assert.Equal(100f, Field<float>(shell, "damage"));
+		Assert.Equal(AttackType.Normal, Shoot.attackType);
+		Assert.Equal(1, shoot.GetComponent<AudioSource>().plays);
+		Host.RunFrames(2);
+		Assert.True(Vector3.Distance(shoot.transform.position, shoot.tubeTransform.position) > 0.1f);
+		Host.RunFrames(30);
+		Assert.Equal(shoot.tubeTransform.position, shoot.transform.position);
+
+		shoot.StartDouble();
+		Find<Cannon_Player>("Cannon").GetData().lucky = 2;
+		UnityEngine.Random.generator = new Lucky();
+		shoot.Fire();
+		Assert.Equal(AttackType.Critical, Shoot.attackType);
+		Assert.Equal(400f, Field<float>(GameObject.Find("HeavyShell(Clone)").GetComponent<Bullet>(), "damage"));
+	}
+
+	[Fact]
+	public void TheTrajectoryLineAndDropPointFollowTheAim()
+	{
+		Load("1. burning village");
+		Host.RunFrames(1);
+		var line = GameObject.Find("CannonTube").GetComponent<LineRenderer>();
+		Assert.True(line.enabled);
+		Assert.Equal(15, line.points.Count);
+		Assert.Equal(0f, GameObject.Find("DropPoint(Clone)").transform.position.y, 2);
+		PlayerData.Trajectory = 0;
+		Host.RunFrames(1);
+		Assert.False(line.enabled);
+		Find<Shoot>("CannonTube").SwitchEnergyStone(2);
+		Host.RunFrames(1);
+		Assert.False(GameObject.Find("DropPoint(Clone)"));
+		Find<Shoot>("CannonTube").Fire();
+		var missile = GameObject.Find("WindShell(Clone)").transform;
+		Vector3 start = missile.position;
+		Host.RunFrames(1);
+		Assert.Equal(GameObject.Find("CannonTube").transform.forward, (missile.position - start).normalized);
+	}
+
+	// A shell dropped onto the first monster, frozen in place.
+	static Bullet DropShell(Monsters monster, Transform prefab, float attack)
+	{
+		Find<MonsterManagerFather>("MonsterManagerFather").TimeStop(true);
+		var shell = Object.Instantiate(prefab, monster.transform.position + new Vector3(0, 4, 0), Quaternion.identity).GetComponent<Bullet>();
+		shell.Init(attack, 30, 0, 0, 0);
+		return shell;
+	}
+
+	[Fact]
+	public void AShellDamagesTheMonsterItHitsAndThoseAroundIt()
+	{
+		Monsters[] monsters = Battle();
+		Assert.Equal(3, monsters.Length);
+		Monsters target = monsters[0], near = monsters[1];
+		near.transform.position = target.transform.position + new Vector3(15, 0, 0);
+		DropShell(target, Find<Shoot>("CannonTube").bulletPrefab, 60);
+		Host.RunFrames(30);
+		Assert.Equal(40f, Field<float>(target, "curHP"), 1);
+		Assert.InRange(Field<float>(near, "curHP"), 69f, 71f);
+		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+	}
+
+	[Fact]
+	public void IceShellsFreezeWithSeventyPercentDamage()
+	{
+		Monsters target = Battle()[0];
+		DropShell(target, Find<Shoot>("CannonTube").iceBulletPrefab, 50);
+		Host.RunFrames(30);
+		Assert.Equal(65f, Field<float>(target, "curHP"), 1);
+		Assert.True(Field<bool>(target, "isIced"));
+		Assert.NotNull(GameObject.Find("IceDebuff(Clone)"));
+		Host.RunFrames(60);
+		Assert.False(Field<bool>(target, "isIced"));
+		Assert.NotNull(GameObject.Find("IceBurst(Clone)"));
+	}
+
+	[Fact]
+	public void HittingAnEnemyShotDestroysItForEnergy()
+	{
+		Battle();
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeEnergy(-50);
+		var prefab = Find<Shoot>("CannonTube").bulletPrefab;
+		var shot = Object.Instantiate(GameObject.Find("Goblin(Clone)").GetComponent<Monsters>().bulletPrefab, new Vector3(0, 1, 40), Quaternion.identity);
+		var shell = Object.Instantiate(prefab, new Vector3(0, 4, 40), Quaternion.identity).GetComponent<Bullet>();
+		shell.Init(100, 30, 0, 0, 0);
+		Host.RunFrames(20);
+		Assert.False(shot);
+		Assert.Equal(70, cannon.GetData().curEnergy);
+	}
+
+	[Fact]
+	public void AClockedManagerSpawnsItsWaveAndTheRoundEndsWhenItDies()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Monsters[] monsters = Battle();
+		var father = Find<MonsterManagerFather>("MonsterManagerFather");
+		Assert.Equal(3, monsters.Length);
+		Assert.Equal(1, father.GetLength());
+		foreach (Monsters m in monsters) father.CalcDamage(m.transform.position, 500, 1, Buff.None, m.transform);
+		Assert.Equal(0, father.GetLength());
+		Assert.True(Find<SubLevelManager>("SubLevelManager").LevelClear());
+		Assert.Equal(1, PlayerPrefs.GetInt("SubLevel"));
+		Assert.Equal(23, PlayerData.Talnet_PointsLeft);
+		Assert.Equal("3", Find<TalentPointsLeft>("FreshPoint").ptrPointLeft.Text);
+		Assert.Equal(30, Find<Score>("Score").GetScore());
+		Host.RunFrames(200);
+		Assert.Empty(Host.All<Monsters>());
+	}
+
+	[Fact]
+	public void ASpecifiedManagerSpawnsItsSetAtOnce()
+	{
+		Battle();
+		var jays = Find<MonsterManager>("BullJayManager1");
+		jays.CreateMonster();
+		Monsters[] all = Host.All<Monsters>();
+		Assert.Equal(5, all.Length);
+		Assert.Equal(new Vector3(-10, 0, 50), all[3].transform.position);
+		Assert.Equal(2, Find<MonsterManagerFather>("MonsterManagerFather").GetLength());
+	}
+
+	[Fact]
+	public void ASurvivalManagerKeepsSpawning()
+	{
+		Load("1. burning village_Survival");
+		Host.RunFrames(45);
+		Monsters[] first = Host.All<Monsters>();
+		Assert.NotEmpty(first);
+		foreach (Monsters m in first) Find<MonsterManagerFather>("MonsterManagerFather").CalcDamage(m.transform.position, 500, 1, Buff.None, m.transform);
+		Host.RunFrames(200);
+		Assert.Contains(Host.All<Monsters>(), m => !first.Contains(m));
+		Assert.False(Find<SubLevelManager>("SubLevelManager").LevelClear());
+	}
+
+	[Fact]
+	public void DestinationsGoToTheNearestFreePointAndComeBack()
+	{
+		Load("1. burning village");
+		var dest = Find<DestManager>("DestManager");
+		Transform a = new GameObject("A").transform, b = new GameObject("B").transform;
+		a.position = b.position = dest.destPoints[1].position;
+		Assert.Equal(dest.destPoints[1], dest.FindDest(a));
+		Assert.NotEqual(dest.destPoints[1], dest.FindDest(b));
+		dest.RecycleDest(a);
+		Assert.Equal(dest.destPoints[1], dest.FindDest(a));
+	}
+
+	[Fact]
+	public void MonstersWalkAttackAndDie()
+	{
+		Monsters monster = Battle()[0];
+		Vector3 born = monster.transform.position;
+		Host.RunFrames(10);
+		Assert.True(monster.transform.position.z < born.z);
+		Assert.Equal("walk", monster.animation.Playing);
+		Assert.Equal(0f, monster.transform.position.y, 2);
+
+		monster.gameObject.SendMessage("Attack");
+		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
+
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeEnergy(-50);
+		Assert.True(monster.Attacked(100));
+		Assert.Equal(60, cannon.GetData().curEnergy);
+		Assert.Equal(10, Find<Score>("Score").GetScore());
+		Assert.Equal(1, PlayerData.Talnet_PointsLeft);
+		Assert.NotNull(GameObject.Find("Blood(Clone)"));
+		Vector3 dead = monster.transform.position;
+		Host.RunFrames(5);
+		Assert.NotEqual(dead, monster.transform.position);
+		Host.RunFrames(150);
+		Assert.False(monster);
+	}
+
+	[Fact]
+	public void AWeakMonsterRunsAwayAndCriticalHitsShowNumbers()
+	{
+		Monsters monster = Battle()[0];
+		monster.runAway = true;
+		Shoot.attackType = AttackType.Critical;
+		Assert.False(monster.Attacked(85));
+		Assert.Equal("85!", GameObject.Find("HPNumber(Clone)").GetComponent<TextMesh>().text);
+		Host.RunFrames(40);
+		Assert.False(GameObject.Find("HPNumber(Clone)"));
+		Assert.Equal(State.RunAway, Field<State>(monster, "state"));
+	}
+
+	[Fact]
+	public void FireDebuffBurnsFiveTimesAndARepeatRefreshes()
+	{
+		Monsters monster = Battle()[0];
+		var debuff = monster.GetComponent<DeBuff>();
+		var manager = Find<MonsterManager>("MonsterManager0");
+		debuff.Buffed(Buff.Fired, manager.gameObject);
+		Assert.Equal(1f, monster.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0].material.color.r);
+		Assert.Equal(0.2f, monster.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0].material.color.g);
+		Host.RunFrames(62);
+		Assert.Equal(60f, Field<float>(monster, "curHP"), 1);
+		debuff.Buffed(Buff.Fired, manager.gameObject);
+		Host.RunFrames(160);
+		Assert.Equal(State.Dead, Field<State>(monster, "state"));
+	}
+
+	[Fact]
+	public void EnemyShotsHurtTheCannonUnlessShielded()
+	{
+		Load("1. burning village");
+		var cannon = Find<Cannon_Player>("Cannon");
+		Transform target = GameObject.Find("AttackPoint_Cannon").transform;
+		Transform prefab = Find<MonsterManager>("MonsterManager0").monsterPrefab[0].GetComponent<Monsters>().bulletPrefab;
+		var shot = Object.Instantiate(prefab, new Vector3(0, 8, 30), Quaternion.identity).GetComponent<MonsterBullet>();
+		shot.blow = true;
+		shot.Init(shot.transform.position, target.position, 10);
+		Host.RunFrames(60);
+		Assert.Equal(90, cannon.GetData().curHp);
+		Assert.False(shot.gameObject.GetComponentsInChildren<MeshRenderer>()[0].enabled);
+		Host.RunFrames(30);
+		Assert.False(shot);
+
+		cannon.inShield = true;
+		shot = Object.Instantiate(prefab, new Vector3(0, 8, 30), Quaternion.identity).GetComponent<MonsterBullet>();
+		shot.ice = true;
+		shot.Init(shot.transform.position, target.position, 10);
+		Host.RunFrames(60);
+		Assert.Equal(90, cannon.GetData().curHp);
+		Assert.False(Find<MainCamera>("Main Camera").iceModel.active);
+	}
+
+	[Fact]
+	public void SwordsEggsAndEnergyReachTheirTargets()
+	{
+		Monsters[] monsters = Battle();
+		var cannon = Find<Cannon_Player>("Cannon");
+		var sword = new GameObject("Sword").AddComponent<Sword>();
+		sword.transform.position = new Vector3(0, 8, 30);
+		sword.speed = 30;
+		Host.RunFrames(1);
+		sword.Launch();
+		Host.RunFrames(40);
+		Assert.Equal(95, cannon.GetData().curHp);
+
+		var egg = new GameObject("Egg").AddComponent<Egg>();
+		egg.gameObject.AddComponent<Animation>();
+		egg.speed = 10;
+		egg.transform.position = new Vector3(0, 0, 60);
+		egg.Init(GameObject.Find("BullJayManager1"), GameObject.Find("JayTrack1a"));
+		Host.RunFrames(40);
+		Assert.Equal("poke", egg.animation.Playing);
+		egg.gameObject.SendMessage("Poke");
+		Assert.Equal(monsters.Length + 2, Host.All<Monsters>().Length);
+
+		cannon.ChangeEnergy(-50);
+		var energy = new GameObject("Energy").AddComponent<Energy>();
+		energy.gameObject.SendMessage("FillEnergy", 30);
+		Assert.Equal(80, cannon.GetData().curEnergy);
+		var towerEnergy = new GameObject("TowerEnergy").AddComponent<TowerEnergy>();
+		towerEnergy.speed = 20;
+		Find<SubLevel>("SubLevel0").energyNeed = 1;
+		Host.RunFrames(30);
+		Assert.False(towerEnergy);
+		Assert.True(Find<SubLevelManager>("SubLevelManager").LevelClear());
+	}
+
+	[Fact]
+	public void TheCannonsHpAndEnergyBarsClampAndEndTheGame()
+	{
+		Load("1. burning village");
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeEnergy(-40);
+		Assert.Equal(0.6f, cannon.MPFill.Value, 3);
+		Assert.Equal("60/100", cannon.MPFill.Text);
+		Assert.Equal(1.8f, cannon.energy.particleEmitter.maxSize, 3);
+		cannon.ChangeEnergy(500);
+		Assert.Equal("100/100", cannon.MPFill.Text);
+		cannon.ChangeHP(-30);
+		Assert.Equal("70/100", cannon.HPFill.Text);
+		Host.RunFrames(1);
+		Assert.True(cannon.attackedEffect.active);
+		Host.RunFrames(20);
+		Assert.False(cannon.attackedEffect.active);
+		cannon.UpgradeAttack(20);
+		cannon.UpgradeHP(50);
+		cannon.UpgradeRange(10);
+		cannon.UpgradeArmor(20);
+		cannon.UpgradeReduceEnergy(10);
+		Cannon data = cannon.GetData();
+		float[] expected = { 120f, 150f, 105f, 40f, 0.8f, 0.9f }, actual = { data.attack, data.maxHp, data.curHp, data.attackRange, data.armor, data.reduceEnergy };
+		for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i], actual[i], 3);
+		cannon.ChangeHP(-1000);
+		Assert.Equal(0, cannon.GetData().curHp);
+		Assert.True(Find<SubLevelManager>("SubLevelManager").ptrGameOverGUI.gameOver.active);
+	}
+
+	[Fact]
+	public void TheVillageLosesHpAndEndsTheGameAtZero()
+	{
+		Load("1. burning village");
+		var village = Find<VillageHP>("VillageHP");
+		village.Attacked(25);
+		Assert.Equal(0.75f, village.fill.Value);
+		Assert.Equal(55f, village.point.transform.localPosition.x);
+		village.Attacked(80);
+		Assert.True(Find<SubLevelManager>("SubLevelManager").ptrGameOverGUI.gameOver.active);
+	}
+}
