@@ -397,7 +397,11 @@ public static class Scenes
 		skills.cannonData = player;
 		skills.shoot = shoot;
 		GameObject bomb = Prefab("AtomicBomb");
-		bomb.AddComponent<AtomicBomb>().explosionPrefab = Prefab("AtomicExplosion").transform;
+		bomb.transform.rotation = Quaternion.LookRotation(new Vector3(0.3f, -1, 0));
+		bomb.AddComponent<MeshRenderer>();
+		var atomic = bomb.AddComponent<AtomicBomb>();
+		atomic.explosionPrefab = Prefab("AtomicExplosion").transform;
+		atomic.orginalSpeed = 20;
 		skills.bombPrefab = bomb.transform;
 		Obj("ShillEffect_AtmoicTarget", hud);
 		player.skillManager = skills;
@@ -425,6 +429,7 @@ public static class Scenes
 			gain.stones[i] = Obj("GainedStone" + i, gain.gameObject);
 			gain.stones[i].AddComponent<Animation>();
 			gain.description[i] = Obj("StoneDescription" + i, gain.gameObject);
+			gain.description[i].AddComponent<SpriteText>();
 			gain.stones[i].active = false; gain.description[i].active = false;
 		}
 		gain.ptrProperty = property;
@@ -459,7 +464,9 @@ public static class Scenes
 		talentData.ChineseDesc = new GameObject[0];
 		talents.talnet = talentData;
 		skills.talnetManager = talents;
-		Obj("GetFreePoint", t);
+		GameObject freePoint = Obj("GetFreePoint", t);
+		freePoint.AddComponent<MeshRenderer>();
+		freePoint.AddComponent<BlingScript>();
 		GameObject backUp = Obj("TalnetBackUp");
 		backUp.AddComponent<Animation>();
 		GameObject backDown = Obj("TalnetBackDown");
