@@ -1,6 +1,7 @@
 /*
  * Applies periodic area damage through the monster manager while its CollisionDetect reports
- * contact, looking up that manager and the cannon's Shoot component at start.
+ * contact, a ray 10 units along its forward axis, looking up that manager and the cannon's Shoot
+ * component at start.
  */
 using System;
 using UnityEngine;
@@ -44,7 +45,7 @@ public class FireLine : MonoBehaviour
 	
 	public virtual bool CollisionDetect()
 	{
-		return false;
+		return Physics.Raycast(transform.position, transform.forward, out hit, 10.0f);
 	}
 	
 	public virtual void Main()
