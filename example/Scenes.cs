@@ -256,8 +256,47 @@ public static class Scenes
 		boss.blinkEffect = blink.transform;
 		boss.roarSound = new AudioClip(); boss.attackedSound = new AudioClip(); boss.deadSound = new AudioClip();
 		boss.standTimeMin = 1; boss.standTimeMax = 2;
+		boss.speed = 4;
 		boss.HP = 1000;
 		return p.transform;
+	}
+
+	static CameraTrack TrackPoint(string name, GameObject parent, float x, float y, float z, GameObject[] managers, params string[] asides)
+	{
+		var point = Make<CameraTrack>(name, parent);
+		point.transform.position = new Vector3(x, y, z);
+		point.transform.rotation = Quaternion.LookRotation(new Vector3(0, 5, 0) - point.transform.position);
+		point.gameObject.AddComponent<MeshRenderer>();
+		point.monsterManagers = managers;
+		point.asides = asides;
+		point.StartFightManagerName = point.StartFightManagerName2 = "";
+		point.thunderPos = new Vector3[0];
+		return point;
+	}
+
+	// A travel camera with one track, its masks and a skip button, which the sublevel turns on.
+	static GameObject TravelCamera(SubLevel sub, GameObject bossManager, MonsterManagerFather father)
+	{
+		GameObject travel = Obj("Travel Camera");
+		var control = travel.AddComponent<CameraTrackControl>();
+		control.trackStarts = new[] { TrackPoint("TrackStart", sub.gameObject, 0, 20, 100, new[] { bossManager }, "The bull king is coming!", "Hold the village!").transform };
+		control.trackEnds = new[] { TrackPoint("TrackEnd", sub.gameObject, 0, 15, 50, new GameObject[0]).transform };
+		control.cameraTrackMask = Obj("CameraTrackMask");
+		control.cameraTrackMask.AddComponent<GUITexture>();
+		control.cameraTrackMask.AddComponent<gui_CameraTrackMask>();
+		control.line1Mask = Obj("AsideMask1");
+		control.line1Mask.AddComponent<GUITexture>();
+		control.line2Mask = Obj("AsideMask2");
+		control.line2Mask.AddComponent<GUITexture>();
+		var skip = Make<gui_Skip>("Skip");
+		skip.curSubLevel = sub.gameObject;
+		skip.stage1 = true;
+		skip.bossManager = bossManager;
+		skip.monsterManagers = new GameObject[0];
+		skip.ptrMonsterManagerFather = father;
+		sub.travelGui = new[] { skip.gameObject };
+		foreach (GameObject g in new[] { travel, control.cameraTrackMask, control.line1Mask, control.line2Mask, skip.gameObject }) g.active = false;
+		return travel;
 	}
 
 	// One battle scene serves every level; a "_Survival" level gets an infinite monster manager.
@@ -290,6 +329,11 @@ public static class Scenes
 		var villageHP = Make<VillageHP>("VillageHP");
 		var villageDest = Make<DestManager>("VillageDestManager");
 
+		var story = Make<StoryManager>("StoryManager");
+		story.guiAsideLine1 = Obj("AsideLine1", story.gameObject);
+		story.guiAsideLine1.AddComponent<GUIText>();
+		story.guiAsideLine2 = Obj("AsideLine2", story.gameObject);
+		story.guiAsideLine2.AddComponent<GUIText>();
 		var gobal = Make<GobalGameObjects>("GobalGameObjects");
 		gobal.objectName = new[] { "MonsterManagerFather", "SubLevelManager", "DestManager", "TrackManager", "Cannon",
 			"AttackPoint_Cannon", "Score", "EnergyDest", "IceDragonSnow", "HPText", "EnergyLeft", "EnergyRight",
@@ -524,6 +568,7 @@ public static class Scenes
 		gameOver.reportState = Make<SpriteText>("ReportState", go);
 		gameOver.ptrSubLevelManager = subLevels;
 		gameOver.loadingMenu = loading;
+		pause.loadingMenu = loading;
 		gameOver.ptrScore = score;
 		gameOver.stageNum = System.Array.IndexOf(Levels, Application.loadedLevelName.Replace("_Survival", "")) + 1;
 
@@ -536,6 +581,10 @@ public static class Scenes
 		bullKing.monsterPrefab = new[] { BullKingPrefab() };
 		bullKing.specifiedTrack = new[] { BossTrack("BullKingTrack", 0, 60) };
 		subLevels.ptrBullKingProgress = BossBar("BullKingProgress", hud);
+		var queen = Make<MonsterManager>("SeaLionQueenManager", father.gameObject);
+		queen.isSeaLionQueen = true;
+		queen.specifiedCreate = true;
+		queen.monsterNum = new int[0];
 		for (int i = 1; i <= 3; i++)
 		{
 			var jays = Make<MonsterManager>("BullJayManager" + i, father.gameObject);
@@ -547,16 +596,26 @@ public static class Scenes
 		}
 
 		subLevels.survivalMode = survivalMode;
-		subLevels.level = new GameObject[survivalMode ? 1 : 3];
-		for (int i = 0; i < subLevels.level.Length; i++)
+		int count = survivalMode ? 1 : new[] { 15, 17, 11 }[System.Math.Max(0, System.Array.IndexOf(Levels, Application.loadedLevelName))];
+		subLevels.level = new GameObject[count];
+		for (int i = 0; i < count; i++)
 		{
 			var sub = Make<SubLevel>("SubLevel" + i, subLevels.gameObject);
 			sub.enabled = false;
 			sub.travelGui = new GameObject[0];
 			sub.cannonTube = tube;
+			subLevels.level[i] = sub.gameObject;
+			if (i == 5 && Application.loadedLevelName == Levels[0])
+			{
+				// The bull king's sublevel: a camera track brings him in, then his fight starts.
+				sub.travelCamera = TravelCamera(sub, bullKing.gameObject, father);
+				sub.mainCamera = mainCamera;
+				sub.startFight = bullKing.gameObject;
+				continue;
+			}
 			var manager = Make<MonsterManager>("MonsterManager" + i, father.gameObject);
 			manager.monsterPrefab = new[] { monster };
-			manager.monsterNum = new[] { 3 + i };
+			manager.monsterNum = new[] { 3 };
 			manager.monsterGrade = new[] { 0 };
 			manager.maxNum = 3;
 			manager.clock = 0.5f;
@@ -572,9 +631,8 @@ public static class Scenes
 			}
 			manager.gameObject.active = false;
 			sub.monsterManager = manager.gameObject;
-			sub.monsterNum = survivalMode ? 0 : 3 + i;
+			sub.monsterNum = survivalMode ? 0 : 3;
 			sub.countdownTime = i == 1 ? 90 : 0;
-			subLevels.level[i] = sub.gameObject;
 		}
 		subLevels.attackGUI = hud;
 		subLevels.skillsGUI = skills.gameObject;
@@ -589,8 +647,19 @@ public static class Scenes
 		subLevels.talnetData = talentData;
 		subLevels.ptrMonsterProgress = progress;
 		subLevels.ptrGemProgress = BossBar("GemProgress", hud);
-		subLevels.gemObjects = new Transform[0];
-		subLevels.getEnergy = new GameObject[0];
+		GameObject gem = Obj("Gem", null, 0, 10, 20);
+		gem.AddComponent<AudioSource>();
+		subLevels.gemObjects = new[] { gem.transform };
+		subLevels.getEnergy = new[] { Obj("GetGemEffect", gem) };
+		subLevels.getEnergy[0].active = false;
+		var stoneLesson = Make<SwitchStoneTeach>("SwitchStoneTeach");
+		stoneLesson.clickEntranceHit = Obj("ClickEntranceHint", stoneLesson.gameObject);
+		stoneLesson.selectWindHit = Obj("SelectWindHint", stoneLesson.gameObject);
+		stoneLesson.clickEntranceHit.active = stoneLesson.selectWindHit.active = false;
+		stoneLesson.attackGUI = hud;
+		stoneLesson.entrance = property.entrance.gameObject;
+		stoneLesson.ptrPropertyManager = property;
+		property.ptrSwitchStoneTeach = subLevels.ptrSwitchStoneTeach = stoneLesson;
 		subLevels.ptrCountDown = Make<SpriteText>("CountDown", hud);
 		subLevels.ptrVillageHP = villageHP;
 		subLevels.ptrProperty = property;

@@ -1,0 +1,391 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelFlowTests : World
+{
+	static SubLevelManager Manager { get { return Find<SubLevelManager>("SubLevelManager"); } }
+
+	static void Kill(Transform monster)
+	{
+		Find<MonsterManagerFather>("MonsterManagerFather").CalcDamage(monster.position, 1000, 1, Buff.None, monster);
+	}
+
+	[Fact]
+	public void LoadLevelStartsASublevelAndACountdownEndsTheGame()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Load("1. burning village");
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeHP(-50);
+		Find<SubLevel>("SubLevel1").countdownTime = 2;
+		Manager.LoadLevel(1);
+		Assert.Equal(100, cannon.GetData().curHp);
+		Assert.False(Find<SubLevel>("SubLevel0").enabled);
+		Assert.True(Manager.GetCurSubLevel().enabled);
+		Assert.Equal("2", Manager.ptrCountDown.Text);
+		Assert.Equal(0.2f, Manager.gemObjects[0].localScale.x);
+		Assert.True(GameObject.Find("MonsterManager1").active);
+		Assert.True(GameObject.Find("FireButton").renderer.enabled);
+		Host.RunFrames(35);
+		Assert.Equal("1", Manager.ptrCountDown.Text);
+		Host.RunFrames(60);
+		Assert.True(Manager.ptrGameOverGUI.gameOver.active);
+		Manager.LoadLevel(7);
+		Assert.Equal(0f, Manager.ptrVillageHP.fill.Value);
+	}
+
+	[Fact]
+	public void CollectedEnergyGrowsTheGemsAndEndsTheRound()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Load("1. burning village");
+		Find<SubLevel>("SubLevel2").energyNeed = 2;
+		Manager.LoadLevel(2);
+		Manager.GetCurSubLevel().CollectEnergy();
+		Assert.Equal(0.5f, Manager.ptrGemProgress.fill.Value);
+		Assert.Equal(0.5f, Manager.gemObjects[0].localScale.x, 3);
+		Assert.True(Manager.getEnergy[0].active);
+		Manager.GetCurSubLevel().CollectEnergy();
+		Assert.True(Manager.LevelClear());
+	}
+
+	[Fact]
+	public void RoundOverRewardsSavesAndOpensTheTalentsThenGoesOn()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		PlayerData.Talnet_PointsLeft = 0;
+		Load("1. burning village");
+		Manager.LoadLevel(4);
+		Manager.RoundOver();
+		Assert.True(GameObject.Find("GainedStone0").active);
+		Assert.Equal(1, PlayerPrefs.GetInt("Prop_Get"));
+		Assert.Equal(5, PlayerPrefs.GetInt("SubLevel"));
+		Assert.Equal(20, PlayerData.Talnet_PointsLeft);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("MonsterBullet"));
+
+		Manager.LoadLevel(14);
+		Manager.RoundOver();
+		Assert.True(Manager.levelClear.gameObject.active);
+		Assert.Contains(Manager.levelClear.GetComponent<SpriteText>().Text, Manager.levelClear.praise);
+		Assert.Equal(1, PlayerPrefs.GetInt("Stage1UnLock"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		Assert.False(GameObject.Find("FireButton").renderer.enabled);
+		Host.RunFrames(155);
+		Assert.False(Manager.levelClear.gameObject.active);
+		Assert.Equal("TalnetUp1", GameObject.Find("TalnetBackUp").animation.Playing);
+		GameObject.Find("TalnetBackDown").SendMessage("Closed");
+		Assert.True(Find<TalnetStateManager>("TalnetStateManager").content.active);
+
+		new GameObject("LevelManager").AddComponent<LevelManager>();
+		Host.RunFrames(1);
+		Manager.SaveAndNext();
+		Host.RunFrames(1);
+		Assert.Equal("2. save the village", Application.loadedLevelName);
+		Assert.True(PlayerPrefs.HasKey("Cannon_Attack"));
+	}
+
+	[Fact]
+	public void AfterStageOnesThirteenthSublevelTheStoneLessonLeadsToTheLast()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		PlayerData.Prop_Get = 1;
+		Load("1. burning village");
+		Manager.LoadLevel(12);
+		Manager.RoundOver();
+		Manager.SaveAndNext();
+		Assert.Equal("SubLevel13", Manager.GetCurSubLevel().name);
+		Manager.RoundOver();
+		Manager.SaveAndNext();
+		var lesson = Find<SwitchStoneTeach>("SwitchStoneTeach");
+		Assert.True(lesson.clickEntranceHit.active);
+		var property = Find<PropertyManager>("PropertyManager");
+		property.Toggle();
+		Assert.True(lesson.selectWindHit.active);
+		property.Wind();
+		Assert.False(lesson.selectWindHit.active);
+		Assert.Equal("SubLevel14", Manager.GetCurSubLevel().name);
+	}
+
+	class Reporter : MonoBehaviour
+	{
+		public string board;
+		public int score;
+		public void SetLeadBoardId(string id) { board = id; }
+		public void ReportScore(int value) { score = value; }
+	}
+
+	[Fact]
+	public void SurvivalGameOverKeepsTheBestScoreAndRetryStartsAgain()
+	{
+		PlayerPrefs.SetInt("Stage1BestScore", 100);
+		Load("1. burning village_Survival");
+		var reporter = new GameObject("GameCenterReportScore").AddComponent<Reporter>();
+		var gui = Manager.ptrGameOverGUI;
+		gui.leadBoardId = "stage1";
+		Find<Score>("Score").AddScore(150);
+		PlayerData.SurvivelReward[0] = true;
+		Manager.GameOver();
+		Assert.True(gui.gameOver.active && gui.newRecord.active);
+		Assert.Equal("150", gui.bestScore.Text);
+		Assert.Equal(150, PlayerPrefs.GetInt("Stage1BestScore"));
+		Assert.Equal(150, reporter.score);
+		Assert.Equal("stage1", reporter.board);
+		Assert.False(PlayerData.SurvivelReward[0]);
+		Host.RunFrames(1);
+		Assert.Empty(Host.All<Monsters>());
+
+		gui.Retry();
+		Assert.False(gui.gameOver.active);
+		Assert.Equal(0, Find<Score>("Score").GetScore());
+		Host.RunFrames(60);
+		Assert.NotEmpty(Host.All<Monsters>());
+	}
+
+	[Fact]
+	public void QuittingAfterGameOverAsksFirst()
+	{
+		Load("1. burning village");
+		var gui = Manager.ptrGameOverGUI;
+		Manager.GameOver();
+		gui.Quit();
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, gui.level1[0].controlState);
+		Assert.True(gui.level2[0].active);
+		gui.QuitNo();
+		Assert.False(gui.level2[0].active);
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, gui.level1[0].controlState);
+		gui.QuitYes();
+		Assert.False(gui.gameOver.active);
+		Host.RunFrames(1);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheCameraTrackBringsTheBossAndThenTheFight()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Load("1. burning village");
+		Manager.LoadLevel(5);
+		var travel = Find<CameraTrackControl>("Travel Camera");
+		Assert.Null(GameObject.Find("Main Camera"));
+		Assert.False(Field<bool>(Find<Shoot>("CannonTube"), "bActive"));
+		Host.RunFrames(1);
+		Assert.Equal("The bull king is coming!", GameObject.Find("AsideLine1").guiText.text);
+		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
+		Host.RunFrames(125);
+		Assert.True(travel.line1Mask.guiTexture.pixelInset.x > 0);
+		Assert.Equal(gui_CameraTrackMask.Type.Dest, travel.cameraTrackMask.GetComponent<gui_CameraTrackMask>().type);
+		Host.RunFrames(60);
+		Assert.NotNull(GameObject.Find("Main Camera"));
+		Assert.False(travel.gameObject.active);
+		Assert.Equal("", GameObject.Find("AsideLine1").guiText.text);
+		Assert.False(Field<bool>(GameObject.Find("BullKing(Clone)").GetComponent<BullKing>(), "bStand"));
+		Assert.Equal(1f, Manager.ptrBullKingProgress.fill.Value);
+	}
+
+	[Fact]
+	public void TravelModeStaysAtEachPointAndSkipEndsAtOnce()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Load("1. burning village");
+		var travel = GameObject.Find("SubLevel5").GetComponent<SubLevel>().travelCamera.GetComponent<CameraTrackControl>();
+		travel.movieMode = false;
+		travel.travelMode = true;
+		travel.trackStarts = new[] { travel.trackStarts[0], travel.trackEnds[0] };
+		travel.trackStarts[0].GetComponent<CameraTrack>().stayTime = 1;
+		Manager.LoadLevel(5);
+		Host.RunFrames(25);
+		Assert.Equal(travel.trackStarts[0].position, travel.transform.position);
+		Host.RunFrames(10);
+		Assert.NotEqual(travel.trackStarts[0].position, travel.transform.position);
+
+		Find<gui_Skip>("Skip").Skip();
+		Assert.NotNull(GameObject.Find("Main Camera"));
+		Assert.False(travel.gameObject.active);
+		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
+	}
+
+	// The tutorial's objects, as level one's scene holds them around its first sublevel.
+	static Teach BuildTeach(GameObject wave)
+	{
+		Teach teach = null;
+		Host.Build(() =>
+		{
+			teach = Scenes.Make<Teach>("Teach");
+			GameObject t = teach.gameObject;
+			foreach (string group in new[] { "ItemGroup", "moveGroup", "fireGroup", "InjectionGroup", "shieldGroup", "TimeStopGroup", "DoubleGroup", "AtomicBombGroup", "PropertyEntranceGroup", "energyGroup", "tips", "nextTip", "progress", "injectionDesc_CN", "shieldDesc_CN" })
+				typeof(Teach).GetField(group).SetValue(teach, Scenes.Obj(group, t));
+			foreach (string text in new[] { "tipAside", "injectionDesc", "energyDesc", "shieldDesc", "MoveTips" })
+				typeof(Teach).GetField(text).SetValue(teach, Scenes.Make<SpriteText>(text, t));
+			foreach (string button in new[] { "fire", "NextStepButton", "injection", "shield", "pause" })
+				typeof(Teach).GetField(button).SetValue(teach, Scenes.Make<UIButton>(button, t));
+			teach.ControlMode_Joystick = Scenes.Make<UIRadioBtn>("JoystickMode", t);
+			teach.ControlMode_Acceleration = Scenes.Make<UIRadioBtn>("TiltMode", t);
+			var monsters = Scenes.Make<MonsterManager>("TeachMonsterManager", GameObject.Find("MonsterManagerFather"));
+			monsters.specifiedCreate = true;
+			monsters.startFightOnCameraTrack = true;
+			monsters.monsterNum = new int[0];
+			Transform prefab = wave.GetComponent<MonsterManager>().monsterPrefab[0];
+			monsters.monsterPrefab = Enumerable.Repeat(prefab, 5).ToArray();
+			monsters.specifiedTrack = GameObject.Find("TrackGroup").GetComponent<TrackGroup>().tracks.Take(5).ToArray();
+			teach.ptrTeachMonsterManager = monsters;
+			teach.ptrSkillManager = Find<SkillManager>("SkillManager");
+			teach.ptrCannon = Find<Cannon_Player>("Cannon");
+			teach.monsterManager = wave;
+			teach.GO_MainCamera = GameObject.Find("Main Camera");
+			teach.Acceleration = GameObject.Find("Acceleration");
+		});
+		Find<Shoot>("CannonTube").ptrTeach = teach;
+		Find<SkillManager>("SkillManager").ptrTeach = teach;
+		return teach;
+	}
+
+	static void Tap(int wait)
+	{
+		Host.RunFrames(wait);
+		Host.Touch(TouchPhase.Ended);
+		Host.RunFrames(1);
+	}
+
+	[Fact]
+	public void TheTutorialWalksThroughMovingFiringAndTheSkills()
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		Load("1. burning village");
+		GameObject wave = GameObject.Find("MonsterManager0");
+		wave.GetComponent<MonsterManager>().Clear();
+		wave.active = false;
+		Teach teach = BuildTeach(wave);
+		teach.ptrTeachMonsterManager.CreateMonster();
+		Host.RunFrames(1);
+		Transform[] pupils = Host.All<Monsters>().Select(m => m.transform).ToArray();
+		teach.Init();
+		Assert.False(teach.fire.gameObject.active);
+		Assert.True(teach.tips.active);
+		Tap(65);
+		Assert.Equal(1, Teach.stage);
+		Assert.True(PlayerPrefs.HasKey("Cannon_Attack"));
+		Tap(35);
+		Assert.True(teach.moveGroup.active);
+		teach.TouchMoveZone();
+		Host.RunFrames(35);
+		Assert.True(teach.NextStepButton.gameObject.active);
+		teach.ToTechMove_B();
+		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
+		teach.ToTechMove_B();
+		Host.RunFrames(1);
+		Assert.True(teach.ControlMode_Joystick.gameObject.active);
+		teach.ToTechMove_B();
+		Host.RunFrames(1);
+		Assert.Equal(3, Teach.stage);
+		Assert.True(teach.fire.gameObject.active);
+
+		Find<Shoot>("CannonTube").Fire();
+		Host.RunFrames(125);
+		Assert.Equal(4, Teach.stage);
+		Tap(65);
+		Assert.Equal(5, Teach.stage);
+		Host.RunFrames(35);
+		Kill(pupils[0]);
+		Assert.Equal(6, Teach.stage);
+		Tap(65);
+		Assert.True(teach.injection.gameObject.active);
+		Find<SkillManager>("SkillManager").InjectEnergy();
+		Assert.True(teach.energyGroup.active);
+		Host.RunFrames(35);
+		foreach (Transform pupil in pupils.Skip(1).Take(3)) Kill(pupil);
+		Assert.Equal(8, Teach.stage);
+		Tap(65);
+		Assert.Equal(9, Teach.stage);
+		Host.RunFrames(35);
+		pupils[4].gameObject.SendMessage("Attack");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(teach.shieldGroup.active);
+		Find<SkillManager>("SkillManager").Shield();
+		Assert.Equal(1f, Time.timeScale);
+		Tap(65);
+		Assert.Equal(11, Teach.stage);
+		Assert.True(teach.pause.gameObject.active && teach.ItemGroup.active && wave.active);
+		Assert.False(teach.TimeStopGroup.active);
+	}
+
+	[Fact]
+	public void PauseMenuStopsTimeAndOpensItsPanels()
+	{
+		Load("1. burning village");
+		var pause = Find<PauseMenu>("PauseMenu");
+		pause.Pause();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(pause.options.active);
+		Assert.True(PlayerPrefs.HasKey("Cannon_Attack"));
+		Assert.False(GameObject.Find("FireButton").renderer.enabled);
+		pause.Talnet();
+		Assert.False(pause.options.active);
+		Assert.True(Find<TalnetStateManager>("TalnetStateManager").button_Back.active);
+		pause.Talnet_Back();
+		Assert.True(pause.options.active);
+		pause.MagicStones();
+		Assert.True(pause.magicStones.active);
+		pause.MagicStones_Back();
+		pause.ControlMode();
+		Assert.True(pause.JoystickButton.defaultValue);
+		Assert.True(pause.ControlModeUIs.active);
+		pause.Position_02();
+		Assert.Equal(2, PlayerPrefs.GetInt("Position"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
+		pause.ControlMode();
+		Assert.True(pause.Position_02Button.defaultValue);
+		pause.ControlMode_Back();
+		Assert.False(pause.magicStonesButton.active);
+		pause.Pause_Back();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(PlayerPrefs.HasKey("Music"));
+		Assert.True(GameObject.Find("FireButton").renderer.enabled);
+		pause.Options_Menu();
+		Host.RunFrames(1);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TiltPresetsAndTheCustomMarkerSetTheNeutral()
+	{
+		PlayerPrefs.SetInt("Position", 2);
+		Load("1. burning village");
+		var tilt = Find<AccelerationScript>("Acceleration");
+		Input.acceleration = new Vector3(0.2f, 0, -1);
+		Vector3 start = tilt.transform.position;
+		Host.RunFrames(1);
+		Assert.Equal(1f, tilt.Vertical, 3);
+		Assert.True(tilt.transform.position.y > start.y);
+		Host.Key("p");
+		Host.RunFrames(1);
+		Vector3 still = tilt.transform.position;
+		Host.RunFrames(1);
+		Assert.False(tilt.renderer.enabled);
+		Assert.Equal(still, tilt.transform.position);
+		Host.Tap(300, 500);
+		Host.RunFrames(2);
+		Assert.Equal(1, PlayerPrefs.GetInt("Position"));
+		Assert.Equal(5f, tilt.Vertical, 3);
+
+		Host.Key("p");
+		Host.RunFrames(1);
+		Host.Tap(600, 500);
+		Host.RunFrames(1);
+		var marker = GameObject.Find("Bullet_PositionSetting(Clone)");
+		Host.Axis("Horizontal", 1);
+		Host.RunFrames(2);
+		Assert.Equal(-1f, marker.transform.position.z);
+		Assert.Equal(0.12f, marker.transform.position.x, 3);
+		Host.RunFrames(200);
+		Assert.Equal(7f, marker.transform.position.x);
+		Host.Tap(600, 600);
+		Host.RunFrames(1);
+		Assert.Equal(0.2f, PlayerPrefs.GetFloat("Position_03_X"));
+		Assert.Equal(0f, marker.transform.position.x);
+		Host.Tap(800, 600);
+		Host.RunFrames(2);
+		Assert.False(marker);
+		Assert.True(tilt.renderer.enabled);
+	}
+}
