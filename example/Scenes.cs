@@ -206,10 +206,10 @@ public static class Scenes
 		return p.transform;
 	}
 
-	static GameObject BossTrack(string name, float x, float z)
+	static GameObject BossTrack(string name, float x, float z, float y = 0)
 	{
 		var track = Make<Track>(name);
-		track.monsterTrack = new[] { Obj("Start", track.gameObject, x, 0, z), Obj("End", track.gameObject, x, 0, z - 20) };
+		track.monsterTrack = new[] { Obj("Start", track.gameObject, x, y, z), Obj("End", track.gameObject, x, y, z - 20) };
 		return track.gameObject;
 	}
 
@@ -223,9 +223,13 @@ public static class Scenes
 	}
 
 	// A boss's body: controller, animation, sound, a "Bone02" for its weapon and a shadow.
-	static GameObject BossBody(string name, string tag)
+	static GameObject BossBody(string name, string tag, params Vector3[] wanderPoints)
 	{
 		GameObject p = Prefab(name, tag);
+		var wander = p.AddComponent<WanderManager>();
+		wander.mainTracks = wanderPoints;
+		wander.secondaryTracks = new[] { new Vector3(-10, 25, 30), new Vector3(10, 25, 30) };
+		Host.Prefab("BulletPoint", p.transform).transform.localPosition = new Vector3(0, 2, 2);
 		var controller = p.AddComponent<CharacterController>();
 		controller.center = new Vector3(0, 1, 0);
 		controller.radius = 2; controller.height = 4;
@@ -241,11 +245,8 @@ public static class Scenes
 
 	static Transform BullKingPrefab()
 	{
-		GameObject p = BossBody("BullKing", "BullKing");
+		GameObject p = BossBody("BullKing", "BullKing", new Vector3(-10, 0, 30), new Vector3(10, 0, 30), new Vector3(0, 0, 25));
 		var boss = p.AddComponent<BullKing>();
-		var wander = p.AddComponent<WanderManager>();
-		wander.mainTracks = new[] { new Vector3(-10, 0, 30), new Vector3(10, 0, 30), new Vector3(0, 0, 25) };
-		wander.secondaryTracks = wander.mainTracks;
 		boss.bulletPrefab = MonsterShot();
 		boss.smiteEffect = Host.Prefab("SmiteEffect", p.transform).transform;
 		boss.shadow = Host.Prefab("Shadow", p.transform);
@@ -275,12 +276,16 @@ public static class Scenes
 	}
 
 	// A travel camera with one track, its masks and a skip button, which the sublevel turns on.
-	static GameObject TravelCamera(SubLevel sub, GameObject bossManager, MonsterManagerFather father)
+	static GameObject TravelCamera(SubLevel sub, MonsterManager boss, MonsterManagerFather father)
 	{
-		GameObject travel = Obj("Travel Camera");
+		GameObject travel = Obj("Travel Camera"), bossManager = boss.gameObject;
 		var control = travel.AddComponent<CameraTrackControl>();
-		control.trackStarts = new[] { TrackPoint("TrackStart", sub.gameObject, 0, 20, 100, new[] { bossManager }, "The bull king is coming!", "Hold the village!").transform };
-		control.trackEnds = new[] { TrackPoint("TrackEnd", sub.gameObject, 0, 15, 50, new GameObject[0]).transform };
+		CameraTrack start = TrackPoint("TrackStart", sub.gameObject, 0, 20, 100, new[] { bossManager }, boss.monsterPrefab[0].name + " is coming!", "Hold the village!");
+		CameraTrack end = TrackPoint("TrackEnd", sub.gameObject, 0, 15, 50, new GameObject[0]);
+		start.swordMasterAppear = boss.isSwordMaster;
+		if (boss.isSeaLionQueen) end.StartFightManagerName = "BullKingManager";
+		control.trackStarts = new[] { start.transform };
+		control.trackEnds = new[] { end.transform };
 		control.cameraTrackMask = Obj("CameraTrackMask");
 		control.cameraTrackMask.AddComponent<GUITexture>();
 		control.cameraTrackMask.AddComponent<gui_CameraTrackMask>();
@@ -290,13 +295,98 @@ public static class Scenes
 		control.line2Mask.AddComponent<GUITexture>();
 		var skip = Make<gui_Skip>("Skip");
 		skip.curSubLevel = sub.gameObject;
-		skip.stage1 = true;
+		skip.boss = true;
 		skip.bossManager = bossManager;
 		skip.monsterManagers = new GameObject[0];
 		skip.ptrMonsterManagerFather = father;
 		sub.travelGui = new[] { skip.gameObject };
 		foreach (GameObject g in new[] { travel, control.cameraTrackMask, control.line1Mask, control.line2Mask, skip.gameObject }) g.active = false;
 		return travel;
+	}
+
+	static Transform SeaLionQueenPrefab()
+	{
+		GameObject p = BossBody("SeaLionQueen", "Untagged", new Vector3(-8, 10, 35), new Vector3(8, 10, 35));
+		var queen = p.AddComponent<SeaLionQueen>();
+		queen.bulletPrefab = MonsterShot();
+		queen.attackModeMat = new Material();
+		queen.iceExplo = Prefab("IceBurst").transform;
+		queen.reviveCirclePrefab = Prefab("ReviveCircle").transform;
+		queen.revivedPrefab = Prefab("Revived").transform;
+		queen.healPrefab = Prefab("Heal").transform;
+		queen.attackedSound = queen.deadSound = queen.groundSound = queen.changeStateSound = new AudioClip();
+		queen.standTimeMin = 1; queen.standTimeMax = 2;
+		queen.HP = 600; queen.speed = 4;
+		return p.transform;
+	}
+
+	static Transform IceDragonPrefab()
+	{
+		GameObject p = BossBody("IceDragon", "Untagged", new Vector3(-10, 0, 35), new Vector3(10, 0, 35));
+		var dragon = p.AddComponent<IceDragon>();
+		dragon.bulletPrefab = MonsterShot();
+		GameObject egg = Prefab("Egg", "Egg");
+		var eggScript = egg.AddComponent<Egg>();
+		eggScript.hp = 100; eggScript.speed = 5;
+		eggScript.explosionPrefab = Prefab("EggBurst").transform;
+		egg.AddComponent<Animation>();
+		Box(egg, 2, 2, 2);
+		dragon.eggPrefab = egg.transform;
+		dragon.shadow = Host.Prefab("Shadow", p.transform);
+		dragon.blowSound = new[] { new AudioClip(), new AudioClip() };
+		dragon.roarSound = dragon.deadSound = new AudioClip();
+		dragon.standTimeMin = 1; dragon.standTimeMax = 2;
+		dragon.HP = 1000; dragon.speed = 5;
+		return p.transform;
+	}
+
+	static Transform SwordMasterPrefab()
+	{
+		GameObject p = BossBody("SwordMaster", "SwordMaster", new Vector3(-10, 0, 30), new Vector3(10, 0, 30));
+		var master = p.AddComponent<SwordMaster>();
+		master.bulletPrefab = MonsterShot();
+		GameObject sword = Prefab("Sword");
+		sword.AddComponent<Sword>().speed = 40;
+		master.swordPrefab = sword.transform;
+		master.flashPrefab = Prefab("Flash").transform;
+		master.shadow = Host.Prefab("Shadow", p.transform);
+		master.attackedSound = master.mirrorSound = master.deadSound = new AudioClip();
+		master.standTimeMin = 1; master.standTimeMax = 2;
+		master.HP = 1000; master.speed = 4; master.moveSpeed = 8; master.attack = 5;
+		return p.transform;
+	}
+
+	static Transform CorsairPrefab()
+	{
+		GameObject p = Prefab("Corsair", "Corsair");
+		var ship = p.AddComponent<Corsair>();
+		var wander = p.AddComponent<WanderManager>();
+		wander.mainTracks = new Vector3[8];
+		for (int i = 0; i < 8; i++) wander.mainTracks[i] = new Vector3(-20 + 5 * i, 5, 40 + (i % 2) * 5);
+		p.AddComponent<AudioSource>();
+		Box(p, 6, 4, 12, 2);
+		ship.fontBulletPrefab = ship.sideBulletPrefab = MonsterShot();
+		ship.sparkPrefab = Prefab("Spark").transform;
+		ship.frontCannon = Host.Prefab("FrontCannon", p.transform).transform;
+		ship.leftCannons = new Transform[4];
+		ship.rightCannons = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			ship.leftCannons[i] = Host.Prefab("LeftCannon" + i, p.transform).transform;
+			ship.rightCannons[i] = Host.Prefab("RightCannon" + i, p.transform).transform;
+		}
+		ship.HP = 1000; ship.speed = 5; ship.moveSpeed = 5;
+		return p.transform;
+	}
+
+	static MonsterManager BossManager(string name, GameObject father, Transform prefab, GameObject track)
+	{
+		var manager = Make<MonsterManager>(name, father);
+		manager.specifiedCreate = true;
+		manager.monsterNum = new int[0];
+		manager.monsterPrefab = new[] { prefab };
+		manager.specifiedTrack = new[] { track };
+		return manager;
 	}
 
 	// One battle scene serves every level; a "_Survival" level gets an infinite monster manager.
@@ -319,6 +409,7 @@ public static class Scenes
 		sceneStyle.iceScene = Obj("IceScene", sceneStyle.gameObject);
 		sceneStyle.iceScene.active = false;
 		GameObject snow = Obj("IceDragonSnow");
+		snow.AddComponent<ParticleEmitter>().enabled = false;
 		var hpText = Make<HPTextControl>("HPText");
 		hpText.textPrefab = Host.Prefab("HPNumber").AddComponent<TextMesh>();
 		hpText.textPrefab.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
@@ -337,10 +428,10 @@ public static class Scenes
 		var gobal = Make<GobalGameObjects>("GobalGameObjects");
 		gobal.objectName = new[] { "MonsterManagerFather", "SubLevelManager", "DestManager", "TrackManager", "Cannon",
 			"AttackPoint_Cannon", "Score", "EnergyDest", "IceDragonSnow", "HPText", "EnergyLeft", "EnergyRight",
-			"Village", "VillageHP", "ChangeSceneStyle", "VillageDestManager" };
+			"Village", "VillageHP", "ChangeSceneStyle", "VillageDestManager", "", "SwordMasterTrack1", "SwordMasterTrack2", "SwordMasterTrack3" };
 
 		// The ground the monsters walk on and the shells fall on.
-		Box(Obj("Ground", null, 0, -0.5f, 50), 400, 1, 400);
+		Box(Obj(Application.loadedLevelName.StartsWith(Levels[2]) ? "dixing" : "Ground", null, 0, -0.5f, 50), 400, 1, 400);
 
 		// Destinations near the cannon and the village.
 		dest.destPoints = new Transform[4];
@@ -574,25 +665,60 @@ public static class Scenes
 
 		// The monsters: a normal manager per sublevel (an infinite one in survival), fed by the tracks.
 		Transform monster = MonsterPrefab("Goblin");
-		var bullKing = Make<MonsterManager>("BullKingManager", father.gameObject);
-		bullKing.isBullKing = true;
-		bullKing.specifiedCreate = true;
-		bullKing.monsterNum = new int[0];
-		bullKing.monsterPrefab = new[] { BullKingPrefab() };
-		bullKing.specifiedTrack = new[] { BossTrack("BullKingTrack", 0, 60) };
+		// Each story level's bosses, with the helpers their code finds by name, and the
+		// sublevels where a camera track brings them in.
+		var bosses = new System.Collections.Generic.Dictionary<int, MonsterManager>();
+		GameObject f = father.gameObject;
 		subLevels.ptrBullKingProgress = BossBar("BullKingProgress", hud);
-		var queen = Make<MonsterManager>("SeaLionQueenManager", father.gameObject);
-		queen.isSeaLionQueen = true;
-		queen.specifiedCreate = true;
-		queen.monsterNum = new int[0];
-		for (int i = 1; i <= 3; i++)
+		subLevels.ptrSealionQueenProgress = BossBar("SeaLionQueenProgress", hud);
+		subLevels.ptrIceDragonProgress = BossBar("IceDragonProgress", hud);
+		subLevels.ptrSowrdMasterProgress = BossBar("SwordMasterProgress", hud);
+		subLevels.ptrCorsairProgress = BossBar("CorsairProgress", hud);
+		if (!survivalMode && Application.loadedLevelName == Levels[0])
 		{
-			var jays = Make<MonsterManager>("BullJayManager" + i, father.gameObject);
-			jays.specifiedCreate = true;
-			jays.isBullJay = true;
-			jays.monsterPrefab = new[] { monster, monster };
-			jays.specifiedTrack = new[] { BossTrack("JayTrack" + i + "a", -10, 50), BossTrack("JayTrack" + i + "b", 10, 50) };
-			jays.monsterNum = new int[0];
+			var bullKing = bosses[5] = BossManager("BullKingManager", f, BullKingPrefab(), BossTrack("BullKingTrack", 0, 60));
+			bullKing.isBullKing = true;
+			bosses[13] = BossManager("SeaLionQueenManager", f, SeaLionQueenPrefab(), BossTrack("SeaLionQueenTrack", 20, 80));
+			bosses[13].isSeaLionQueen = true;
+			for (int i = 1; i <= 3; i++)
+			{
+				var jays = BossManager("BullJayManager" + i, f, monster, BossTrack("JayTrack" + i + "a", -10, 50));
+				jays.isBullJay = true;
+				jays.monsterPrefab = new[] { monster, monster };
+				jays.specifiedTrack = new[] { jays.specifiedTrack[0], BossTrack("JayTrack" + i + "b", 10, 50) };
+			}
+		}
+		if (!survivalMode && Application.loadedLevelName == Levels[1])
+		{
+			bosses[7] = BossManager("IceDragonManager", f, IceDragonPrefab(), BossTrack("IceDragonTrack", 0, 80));
+			bosses[7].isIceDragon = true;
+			Obj("IceDragonSecStateTrack", null, 0, 30, 60);
+			var eggs = Make<EggDragonIndex>("EggDragonIndex");
+			eggs.eggDragonMangers = new GameObject[4];
+			eggs.tracks = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				eggs.tracks[i] = BossTrack("EggTrack" + i, -15 + 10 * i, 45);
+				eggs.eggDragonMangers[i] = BossManager("EggDragonManager" + i, f, monster, eggs.tracks[i]).gameObject;
+			}
+			bosses[16] = BossManager("SwordMasterManager", f, SwordMasterPrefab(), BossTrack("SwordMasterTrack", 0, 60));
+			bosses[16].isSwordMaster = true;
+			Transform mirror = MonsterPrefab("SwordMasterMirror");
+			mirror.GetComponent<Monsters>().isMirror = true;
+			var mirrors = BossManager("SwordMasterMirrorManager", f, mirror, BossTrack("SwordMasterTrack1", -20, 50));
+			mirrors.monsterPrefab = new[] { mirror, mirror };
+			mirrors.specifiedTrack = new[] { mirrors.specifiedTrack[0], BossTrack("SwordMasterTrack2", 0, 55), BossTrack("SwordMasterTrack3", 20, 50) };
+		}
+		if (!survivalMode && Application.loadedLevelName == Levels[2])
+		{
+			bosses[9] = BossManager("CorsairManager", f, CorsairPrefab(), BossTrack("CorsairTrack", 0, 90, 5));
+			bosses[9].isCorsair = true;
+			var jays = Make<MonsterManager>("CorsairJayManager", f);
+			jays.monsterPrefab = new[] { monster };
+			jays.monsterNum = new[] { 4 };
+			jays.monsterGrade = new[] { 0 };
+			jays.maxNum = 2; jays.clock = 1; jays.appearLag = 0;
+			jays.enabled = false;
 		}
 
 		subLevels.survivalMode = survivalMode;
@@ -605,12 +731,12 @@ public static class Scenes
 			sub.travelGui = new GameObject[0];
 			sub.cannonTube = tube;
 			subLevels.level[i] = sub.gameObject;
-			if (i == 5 && Application.loadedLevelName == Levels[0])
+			MonsterManager boss;
+			if (bosses.TryGetValue(i, out boss))
 			{
-				// The bull king's sublevel: a camera track brings him in, then his fight starts.
-				sub.travelCamera = TravelCamera(sub, bullKing.gameObject, father);
+				sub.travelCamera = TravelCamera(sub, boss, father);
 				sub.mainCamera = mainCamera;
-				sub.startFight = bullKing.gameObject;
+				sub.startFight = boss.gameObject;
 				continue;
 			}
 			var manager = Make<MonsterManager>("MonsterManager" + i, father.gameObject);

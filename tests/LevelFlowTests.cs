@@ -170,7 +170,7 @@ public class LevelFlowTests : World
 		Assert.Null(GameObject.Find("Main Camera"));
 		Assert.False(Field<bool>(Find<Shoot>("CannonTube"), "bActive"));
 		Host.RunFrames(1);
-		Assert.Equal("The bull king is coming!", GameObject.Find("AsideLine1").guiText.text);
+		Assert.Equal("BullKing is coming!", GameObject.Find("AsideLine1").guiText.text);
 		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
 		Host.RunFrames(125);
 		Assert.True(travel.line1Mask.guiTexture.pixelInset.x > 0);

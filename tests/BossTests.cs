@@ -1,0 +1,203 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossTests : World
+{
+	static SubLevelManager Manager { get { return Find<SubLevelManager>("SubLevelManager"); } }
+
+	// A story level's boss sublevel, as its camera track starts it.
+	static T Boss<T>(int level, int sublevel) where T : Component
+	{
+		PlayerPrefs.SetInt("Level", level);
+		Load(Scenes.Levels[level]);
+		Find<MonsterManagerFather>("MonsterManagerFather").Clear();
+		Manager.LoadLevel(sublevel);
+		Host.RunFrames(1);
+		return Host.All<T>()[0];
+	}
+
+	static void Hit(string manager, Component boss, float damage)
+	{
+		Find<MonsterManager>(manager).CalcDamage(boss.transform.position, damage, 1, Buff.None, boss.transform);
+	}
+
+	static BossState StateOf(Component boss) { return Field<BossState>(boss, "state"); }
+
+	// Time stop, resume and pause reach the boss's animation, and skipping its movie (the skip
+	// button) sets it at the end of its track ready to fight.
+	static void PausesAndSkips(Component boss, string manager, bool animated = true)
+	{
+		var m = Find<MonsterManager>(manager);
+		Host.RunFrames(1);
+		boss.gameObject.SendMessage("TimeStop");
+		Assert.Equal(BossState.TimeStop, StateOf(boss));
+		if (animated) Assert.All(boss.animation.Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
+		boss.gameObject.SendMessage("TimeResume");
+		boss.gameObject.SendMessage("Pause", true);
+		if (animated) Assert.All(boss.animation.Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
+		boss.gameObject.SendMessage("Pause", false);
+		Assert.NotEqual(BossState.TimeStop, StateOf(boss));
+		Find<gui_Skip>("Skip").Skip();
+		Assert.Equal(m.specifiedTrack[0].GetComponent<Track>().monsterTrack[1].transform.position, boss.transform.position);
+		Assert.Equal(BossState.Attack, StateOf(boss));
+	}
+
+	static void KillJays(int i)
+	{
+		Host.RunFrames(40);
+		foreach (Monsters jay in Host.All<Monsters>().Where(m => Field<State>(m, "state") != State.Dead))
+			Hit("BullJayManager" + i, jay, 500);
+	}
+
+	[Fact]
+	public void BullKingWalksBlinksAwayForHisJaysAndDies()
+	{
+		var king = Boss<BullKing>(0, 5);
+		PausesAndSkips(king, "BullKingManager");
+		Host.RunFrames(60);
+		king.gameObject.SendMessage("StartFurying");
+		king.gameObject.SendMessage("Attack");
+		Assert.True(GameObject.Find("MonsterShot(Clone)").GetComponent<MonsterBullet>().blow);
+
+		Hit("BullKingManager", king, 250);
+		Assert.Equal(0.75f, Manager.ptrBullKingProgress.fill.Value);
+		Assert.Equal(new Vector3(1000, 1000, -200), king.transform.position);
+		Assert.Equal(2, Host.All<Monsters>().Length);
+		KillJays(1);
+		Assert.Equal(-80, (int)king.transform.position.y);
+		Assert.Equal(BossState.Attack, StateOf(king));
+		Hit("BullKingManager", king, 200);
+		KillJays(2);
+		Hit("BullKingManager", king, 200);
+		KillJays(3);
+		Hit("BullKingManager", king, 200);
+		Assert.Equal("roar", king.animation.Playing);
+
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeEnergy(-100);
+		king.transform.position = new Vector3(1, 2, 3);
+		Hit("BullKingManager", king, 1000);
+		Assert.Equal(BossState.Dead, StateOf(king));
+		Assert.Equal(1f, PlayerPrefs.GetFloat("BullKingDeadPointX"));
+		Assert.Equal(100, cannon.GetData().curEnergy);
+		Assert.True(Manager.LevelClear());
+
+		king.Revived(new GameObject("Queen").AddComponent<SeaLionQueen>().gameObject);
+		Assert.True(king.isRevived);
+		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
+	}
+
+	[Fact]
+	public void TheSeaLionQueenRevivesTheBullKingAndFights()
+	{
+		var king = Boss<BullKing>(0, 5);
+		Host.RunFrames(200);
+		king.Dead();
+		Manager.LoadLevel(13);
+		Host.RunFrames(100);
+		var queen = Host.All<SeaLionQueen>()[0];
+		queen.gameObject.SendMessage("BeginRevive");
+		Assert.Equal("Araise!", GameObject.Find("AsideLine1").guiText.text);
+		Assert.NotNull(GameObject.Find("ReviveCircle(Clone)"));
+		queen.gameObject.SendMessage("ReviveBullKing");
+		queen.gameObject.SendMessage("AddHp");
+		Assert.True(king.isRevived);
+		Assert.Equal(0.6f, Manager.ptrBullKingProgress.fill.Value, 3);
+		PausesAndSkips(queen, "SeaLionQueenManager");
+		queen.gameObject.SendMessage("Attack");
+		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
+		Hit("SeaLionQueenManager", queen, 300);
+		Assert.Same(queen.attackModeMat, queen.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0].material);
+		Assert.NotNull(GameObject.Find("IceBurst(Clone)"));
+		Hit("SeaLionQueenManager", queen, 300);
+		Assert.Equal(BossState.Dead, StateOf(queen));
+		Hit("BullKingManager", king, 1000);
+		Assert.True(Manager.LevelClear());
+	}
+
+	[Fact]
+	public void TheIceDragonBringsIceSendsEggsAndLeavesGrass()
+	{
+		var dragon = Boss<IceDragon>(1, 7);
+		var style = Find<ChangeSceneStyle>("ChangeSceneStyle");
+		Assert.True(GameObject.Find("IceDragonSnow").particleEmitter.enabled);
+		Host.RunFrames(2);
+		Assert.True(style.iceScene.active);
+		PausesAndSkips(dragon, "IceDragonManager");
+		dragon.gameObject.SendMessage("Attack");
+		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
+		Hit("IceDragonManager", dragon, 500);
+		Assert.Equal(GameObject.Find("IceDragonSecStateTrack").transform, Field<Transform>(dragon, "destination"));
+		Host.RunFrames(300);
+		Assert.Equal(BossState.Attack, StateOf(dragon));
+		Hit("IceDragonManager", dragon, 100);
+		Egg[] eggs = Host.All<Egg>();
+		Assert.Equal(4, eggs.Length);
+		Host.RunFrames(300);
+		foreach (Egg egg in eggs) egg.gameObject.SendMessage("Poke");
+		Assert.Equal(4, Host.All<Monsters>().Length);
+		Hit("IceDragonManager", dragon, 400);
+		Assert.Equal(BossState.Dead, StateOf(dragon));
+		Assert.True(Manager.LevelClear());
+		Assert.False(GobalGameObjects.GetAt(8).active);
+		Host.RunFrames(2);
+		Assert.True(style.grassScene.active);
+	}
+
+	[Fact]
+	public void TheSwordMasterMirrorsThrowsSwordsAndDies()
+	{
+		var master = Boss<SwordMaster>(1, 16);
+		Assert.Equal("appear", master.animation.Playing);
+		PausesAndSkips(master, "SwordMasterManager");
+		master.Mirror();
+		Monsters[] mirrors = Host.All<Monsters>();
+		Assert.Equal(2, mirrors.Length);
+		Assert.All(mirrors, m => Assert.True(m.isMirror));
+		Assert.Contains(new[] { 1, 2, 3 }, i => GameObject.Find("SwordMasterTrack" + i).GetComponent<Track>().monsterTrack[0].transform.position == master.transform.position);
+		master.CreateMillionsSwords();
+		Assert.Equal(5, Host.All<Sword>().Length);
+		Host.RunFrames(1);
+		master.MillionsSwords();
+		Host.RunFrames(90);
+		Assert.Equal(75, Find<Cannon_Player>("Cannon").GetData().curHp);
+		master.FlashDown();
+		Assert.NotNull(GameObject.Find("Flash(Clone)"));
+		Hit("SwordMasterManager", master, 1000);
+		Assert.Equal(BossState.Dead, StateOf(master));
+		Assert.True(Manager.LevelClear());
+		master.GetSword();
+		Assert.NotNull(GameObject.Find("SwordMasterWeapon(Clone)"));
+		master.DestroyModel();
+		Host.RunFrames(1);
+		Assert.False(master);
+		Assert.Empty(Host.All<Monsters>());
+	}
+
+	[Fact]
+	public void TheCorsairFiresItsCannonsCallsItsJaysAndSinks()
+	{
+		var ship = Boss<Corsair>(2, 9);
+		PausesAndSkips(ship, "CorsairManager", false);
+		Find<Cannon_Player>("Cannon").UpgradeHP(1000);
+		Host.RunFrames(1000);
+		Assert.True(Find<Cannon_Player>("Cannon").GetData().curHp < 1100);
+		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+		Hit("CorsairManager", ship, 850);
+		Assert.True(Find<MonsterManager>("CorsairJayManager").enabled);
+		Host.RunFrames(60);
+		Assert.NotEmpty(Host.All<Monsters>());
+		Hit("CorsairManager", ship, 200);
+		Assert.Equal(BossState.Dead, StateOf(ship));
+		Assert.True(Manager.LevelClear());
+		Assert.Equal(1, PlayerData.Music);
+		Host.RunFrames(60);
+		Assert.False(ship);
+
+		Find<MonsterManager>("CorsairManager").Retry();
+		Host.RunFrames(1);
+		Assert.NotNull(GameObject.Find("Corsair(Clone)"));
+		Assert.False(Find<MonsterManager>("CorsairJayManager").enabled);
+	}
+}
