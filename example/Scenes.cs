@@ -392,9 +392,11 @@ public static class Scenes
 	// One battle scene serves every level; a "_Survival" level gets an infinite monster manager.
 	public static void Battle(bool survivalMode)
 	{
-		// The cannon first: its Start takes the stats before SubLevelManager's Start reads the save.
+		// The cannon and the talents first: their Start takes the stats and levels before
+		// SubLevelManager's Start reads the save.
 		GameObject cannon = Obj("Cannon", null, 0, 5, 0);
 		var player = cannon.AddComponent<Cannon_Player>();
+		var talentData = Make<TalnetData>("TalnetData");
 		var father = Make<MonsterManagerFather>("MonsterManagerFather");
 		var subLevels = Make<SubLevelManager>("SubLevelManager");
 		var dest = Make<DestManager>("DestManager");
@@ -594,7 +596,6 @@ public static class Scenes
 			talents.talnetUI[i] = Toggle("Talnet" + i, talents.content, "Open", "Locked");
 			talents.talnetLevelTexts[i] = Make<SpriteText>("TalnetLevel" + i, talents.content);
 		}
-		var talentData = Make<TalnetData>("TalnetData");
 		talentData.talnetManager = talents;
 		talentData.ChineseDesc = new GameObject[0];
 		talents.talnet = talentData;
