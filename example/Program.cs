@@ -17,7 +17,7 @@ public static class Program
 		Host.RunFrames(1);
 		Console.WriteLine("Scene: " + Application.loadedLevelName);
 		string line;
-		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+		while (!Host.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
 			string level = Application.loadedLevelName;
 			try { Run(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)); }

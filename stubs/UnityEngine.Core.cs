@@ -120,7 +120,7 @@ namespace UnityEngine
 		public bool active
 		{
 			get { return activeSelf; }
-			set { activeSelf = value; if (value) Host.AwakeNow(this, false); }
+			set { activeSelf = value; if (value) Host.AwakeNow(this); }
 		}
 
 		public GameObject gameObject { get { return this; } }

@@ -50,7 +50,7 @@ namespace UnityEngine
 			loading++;
 			try { build(); }
 			finally { loading--; }
-			if (loading == 0) foreach (GameObject go in Scene().ToArray()) AwakeNow(go, false);
+			if (loading == 0) foreach (GameObject go in Scene().ToArray()) AwakeNow(go);
 		}
 
 		// Loads a scene now, as the first scene of a run is.
@@ -164,10 +164,10 @@ namespace UnityEngine
 		{
 			GameObject[] tree = copy.Tree(false).ToArray();
 			objects.AddRange(tree);
-			if (loading == 0) foreach (GameObject go in tree) AwakeNow(go, false);
+			if (loading == 0) foreach (GameObject go in tree) AwakeNow(go);
 		}
 
-		internal static void AwakeNow(GameObject go, bool unused)
+		internal static void AwakeNow(GameObject go)
 		{
 			if (loading > 0 || go.prefab || go.destroyed || !go.activeSelf) return;
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray()) Wake(b);
