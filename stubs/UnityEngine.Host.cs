@@ -186,10 +186,10 @@ namespace UnityEngine
 		{
 			if (obj.destroyed) return;
 			var c = obj as Component;
-			if (c != null) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
+			if (c != null) { c.destroyed = true; c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c)); return; }
 			var go = (GameObject)obj;
 			foreach (GameObject g in go.Tree(false).ToArray()) { g.destroyed = true; foreach (Component k in g.components) k.destroyed = true; }
-			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+			if (go.transform.parent != null) go.transform.parent.children.RemoveAll(x => ReferenceEquals(x, go.transform));
 			objects.RemoveAll(g => g.destroyed);
 		}
 
