@@ -316,6 +316,40 @@ public class BattleTests : World
 	}
 
 	[Fact]
+	public void APiranhaRisesAndShootsOnAParabola()
+	{
+		Load("1. burning village");
+		Piranha piranha = null;
+		SkinnedMeshRenderer body = null;
+		Host.Build(() =>
+		{
+			GameObject fish = Scenes.Obj("Piranha", null, 0, 0, 30);
+			piranha = fish.AddComponent<Piranha>();
+			var shot = fish.AddComponent<MonsterBullet>();
+			shot.orbit = Orbit.Parapola;
+			shot.m_a = -0.02f;
+			shot.speed = 20;
+			body = Scenes.Obj("Body", fish).AddComponent<SkinnedMeshRenderer>();
+			piranha.birthTime = 1;
+			piranha.destroyEffectTime = 1.5f;
+			piranha.damage = 15;
+			piranha.preAppearPrefab = Host.Prefab("Ripple").transform;
+			piranha.appearPrefab = Host.Prefab("Splash").transform;
+			piranha.explosionPrefab = Host.Prefab("Burst").transform;
+		});
+		Host.RunFrames(1);
+		Assert.Equal(-5f, piranha.transform.position.y);
+		Assert.False(body.enabled);
+		Host.RunFrames(35);
+		Assert.True(body.enabled);
+		Assert.NotNull(GameObject.Find("Splash(Clone)"));
+		Host.RunFrames(40);
+		Assert.True(piranha.transform.position.y > 0);
+		Host.RunFrames(60);
+		Assert.Equal(85, Find<Cannon_Player>("Cannon").GetData().curHp);
+	}
+
+	[Fact]
 	public void SwordsEggsAndEnergyReachTheirTargets()
 	{
 		Monsters[] monsters = Battle();
