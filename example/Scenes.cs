@@ -379,6 +379,15 @@ public static class Scenes
 		return p.transform;
 	}
 
+	static Transform Grade(string name, Transform monster, float clock, int maxNum)
+	{
+		var grade = Prefab(name).AddComponent<MonsterGrade>();
+		grade.gradeIndex = new[] { monster };
+		grade.clock = clock;
+		grade.maxNum = maxNum;
+		return grade.transform;
+	}
+
 	static MonsterManager BossManager(string name, GameObject father, Transform prefab, GameObject track)
 	{
 		var manager = Make<MonsterManager>(name, father);
@@ -749,12 +758,10 @@ public static class Scenes
 			manager.appearLag = 0;
 			if (survivalMode)
 			{
-				var grade = monster.gameObject.AddComponent<MonsterGrade>();
-				grade.gradeIndex = new[] { monster };
-				grade.clock = 3;
-				grade.maxNum = 3;
+				// Two grades, each lasting its monsterNum seconds: the second comes faster and more.
 				manager.infinite = true;
-				manager.monsterNum = new[] { 60 };
+				manager.monsterPrefab = new[] { Grade("Grade1", monster, 3, 3), Grade("Grade2", monster, 1, 5) };
+				manager.monsterNum = new[] { 20, 600 };
 			}
 			manager.gameObject.active = false;
 			sub.monsterManager = manager.gameObject;

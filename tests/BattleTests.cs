@@ -219,6 +219,8 @@ public class BattleTests : World
 		Host.RunFrames(200);
 		Assert.Contains(Host.All<Monsters>(), m => !first.Contains(m));
 		Assert.False(Find<SubLevelManager>("SubLevelManager").LevelClear());
+		Host.RunFrames(400);
+		Assert.Equal(5, Find<MonsterManager>("MonsterManager0").maxNum);
 	}
 
 	[Fact]
