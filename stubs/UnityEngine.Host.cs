@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		// Seconds a frame; Time.deltaTime is this times Time.timeScale.
 		public static float frameStep = 1 / 30f;
-		public static int frameCount;
 		public static bool quitRequested;
 		// The errors the scripts raised, logged as Unity logs them.
 		public static List<Exception> errors = new List<Exception>();
@@ -33,7 +32,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); taps.Clear(); builders.Clear();
-			pendingLoad = null; loading = 0; frameCount = 0; quitRequested = false; errors.Clear();
+			pendingLoad = null; loading = 0; quitRequested = false; errors.Clear();
 			Time.deltaTime = 0; Time.time = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
 			Screen.width = 960; Screen.height = 640;
 			Application.isEditor = false; Application.loadedLevelName = "";
@@ -99,7 +98,6 @@ namespace UnityEngine
 
 		static void Frame()
 		{
-			frameCount++;
 			Time.deltaTime = frameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += frameStep;
