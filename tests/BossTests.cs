@@ -88,6 +88,35 @@ public class BossTests : World
 		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
 	}
 
+	// A save in level one's boss sublevels, resumed from the main menu.
+	static BullKing Resume(int sublevel)
+	{
+		PlayerPrefs.SetInt("Level", 0);
+		PlayerPrefs.SetInt("SubLevel", sublevel);
+		Load("MainMenu");
+		Find<MainMenu>("MainMenu").Resume();
+		Host.RunFrames(100);
+		return Host.All<BullKing>()[0];
+	}
+
+	[Fact]
+	public void AResumeFindsTheBullKingFightingAtFiveAndDeadUntilTheQueenRevivesHim()
+	{
+		var king = Resume(5);
+		Host.RunFrames(200);
+		Assert.NotEqual(BossState.Dead, StateOf(king));
+		Hit("BullKingManager", king, 1000);
+		for (int i = 1; i <= 3; i++) KillJays(i);
+		Assert.True(Manager.LevelClear());
+
+		king = Resume(13);
+		Assert.Equal(BossState.Dead, StateOf(king));
+		Assert.Equal("ground", king.animation.Playing);
+		Host.All<SeaLionQueen>()[0].gameObject.SendMessage("ReviveBullKing");
+		Assert.True(king.isRevived);
+		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
+	}
+
 	[Fact]
 	public void TheSeaLionQueenRevivesTheBullKingAndFights()
 	{
@@ -173,6 +202,26 @@ public class BossTests : World
 		Host.RunFrames(1);
 		Assert.False(master);
 		Assert.Empty(Host.All<Monsters>());
+	}
+
+	[Fact]
+	public void TheSwordMastersGameOverAndDeathBeforeAnyVolleyClearHim()
+	{
+		var master = Boss<SwordMaster>(1, 16);
+		Host.RunFrames(1);
+		master.GetSword();
+		var cannon = Find<Cannon_Player>("Cannon");
+		for (int i = 0; i < 30 && cannon.GetData().curHp > 0; i++)
+		{
+			master.gameObject.SendMessage("Attack");
+			Host.RunFrames(30);
+		}
+		Assert.True(Manager.ptrGameOverGUI.gameOver.active);
+		Manager.ptrGameOverGUI.Retry();
+		Host.RunFrames(2);
+		master = Host.All<SwordMaster>()[0];
+		Hit("SwordMasterManager", master, 1000);
+		Assert.True(Manager.LevelClear());
 	}
 
 	[Fact]

@@ -24,6 +24,7 @@ public class LevelFlowTests : World
 		Assert.False(Find<SubLevel>("SubLevel0").enabled);
 		Assert.True(Manager.GetCurSubLevel().enabled);
 		Assert.Equal("2", Manager.ptrCountDown.Text);
+		Assert.True(Manager.ptrCountDown.gameObject.active);
 		Assert.Equal(0.2f, Manager.gemObjects[0].localScale.x);
 		Assert.True(GameObject.Find("MonsterManager1").active);
 		Assert.True(GameObject.Find("FireButton").renderer.enabled);
@@ -42,12 +43,32 @@ public class LevelFlowTests : World
 		Load("1. burning village");
 		Find<SubLevel>("SubLevel2").energyNeed = 2;
 		Manager.LoadLevel(2);
+		Assert.True(Manager.ptrGemProgress.gameObject.active);
 		Manager.GetCurSubLevel().CollectEnergy();
 		Assert.Equal(0.5f, Manager.ptrGemProgress.fill.Value);
 		Assert.Equal(0.5f, Manager.gemObjects[0].localScale.x, 3);
 		Assert.True(Manager.getEnergy[0].active);
 		Manager.GetCurSubLevel().CollectEnergy();
 		Assert.True(Manager.LevelClear());
+	}
+
+	static void AssertTheStartingCannon()
+	{
+		Cannon data = Find<Cannon_Player>("Cannon").GetData();
+		Assert.Equal(new[] { 100f, 100f, 100f, 100f }, new[] { data.attack, data.curHp, data.maxHp, data.curEnergy });
+	}
+
+	[Fact]
+	public void ANewGameLeftBeforeItsFirstRoundOverStartsAndResumesWithTheStartingCannon()
+	{
+		Load("MainMenu");
+		Find<MainMenu>("MainMenu").NewGame();
+		Host.RunFrames(2);
+		AssertTheStartingCannon();
+		Load("MainMenu");
+		Find<MainMenu>("MainMenu").Resume();
+		Host.RunFrames(100);
+		AssertTheStartingCannon();
 	}
 
 	[Fact]

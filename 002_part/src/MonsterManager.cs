@@ -398,7 +398,7 @@ public class MonsterManager : MonoBehaviour
 			
 			ptrBullKing.SetTrack(specifiedTrack[0]);
 			
-			if(PlayerData.SubLevel >= 5 && PlayerData.SubLevel < 13)
+			if(PlayerData.SubLevel > 5 && PlayerData.SubLevel <= 13)
 				ptrBullKing.CreateBody();
 
 	}

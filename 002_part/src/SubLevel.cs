@@ -49,6 +49,7 @@ public class SubLevel : MonoBehaviour {
 		{
 			if( energyNeed != 0 )
 			{
+				subLevelManager.ptrGemProgress.gameObject.SetActiveRecursively( true );
 				subLevelManager.ptrGemProgress.Init( 1 );
 				subLevelManager.ptrGemProgress.UpdateProgress( 0 );
 			}
@@ -62,6 +63,7 @@ public class SubLevel : MonoBehaviour {
 		{
 			if( countdownTime != 0 )
 			{
+				subLevelManager.ptrCountDown.gameObject.active = true;
 				countdown = countdownTime;
 				subLevelManager.ptrCountDown.Text = "" + countdownTime;
 			}

@@ -105,7 +105,7 @@ public class SwordMaster : MonoBehaviour
 	private bool eventOn20 = false;
 	
 	//用于Clear的Transform数组
-	private UnityScript.Lang.Array swords;
+	private UnityScript.Lang.Array swords = new UnityScript.Lang.Array();
 	
 	public virtual void TimeStop()
 	{
