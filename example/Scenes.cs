@@ -48,6 +48,22 @@ public static class Scenes
 		return c;
 	}
 
+	// A track marker: seen in the editor, hidden in the game.
+	static GameObject Marker(GameObject point)
+	{
+		point.AddComponent<MeshRenderer>();
+		point.AddComponent<MonstersTrack>();
+		return point;
+	}
+
+	// A caption line: its font and colour, set for the screen.
+	static void Caption(GameObject line)
+	{
+		var adjust = line.AddComponent<UIAdjust>();
+		adjust.fontNormal = new Font();
+		adjust.fontColor = FontColor.Yellow;
+	}
+
 	static LoadingMenu Loading()
 	{
 		var loading = Make<LoadingMenu>("Loading");
@@ -100,6 +116,7 @@ public static class Scenes
 		var survival = Make<Survival>("Survival", m);
 		GameObject s = survival.gameObject;
 		s.AddComponent<AudioSource>();
+		s.AddComponent<AudioResouceManager>();
 		survival.selectAudio = new AudioClip();
 		UIButton[] stages = Buttons(s, "Stage1", "Stage2", "Stage3");
 		survival.survival1 = stages[0]; survival.survival2 = stages[1]; survival.survival3 = stages[2];
@@ -121,6 +138,7 @@ public static class Scenes
 		shop.BG_Level_02 = Obj("ShopBackground2", shop.gameObject);
 		shop.BG_Level_03 = Obj("ShopBackground3", shop.gameObject);
 
+		Make<AdjustBackground>("MenuBackground");
 		var sound = Make<SoundManager>("SoundManager");
 		sound.backGround = sound.gameObject.AddComponent<AudioSource>();
 		sound.sound = new[] { s.audio };
@@ -156,6 +174,26 @@ public static class Scenes
 		Box(shot, 2, 2, 2);
 		Host.Prefab("ShotMesh", shot.transform).AddComponent<MeshRenderer>();
 		return shot.transform;
+	}
+
+	// The ocean's shot: a piranha that rises from the water after its birth time, then flies its
+	// parabola at the cannon.
+	static Transform PiranhaShot()
+	{
+		GameObject fish = Prefab("Piranha", "MonsterBullet");
+		var piranha = fish.AddComponent<Piranha>();
+		var shot = fish.AddComponent<MonsterBullet>();
+		shot.orbit = Orbit.Parapola;
+		shot.m_a = -0.02f;
+		shot.speed = 20;
+		Host.Prefab("Body", fish.transform).AddComponent<SkinnedMeshRenderer>();
+		piranha.birthTime = 1;
+		piranha.destroyEffectTime = 1.5f;
+		piranha.damage = 15;
+		piranha.preAppearPrefab = Prefab("Ripple").transform;
+		piranha.appearPrefab = Prefab("Splash").transform;
+		piranha.explosionPrefab = Prefab("Burst").transform;
+		return fish.transform;
 	}
 
 	static Transform MonsterPrefab(string name)
@@ -200,6 +238,11 @@ public static class Scenes
 		bullet.property = property;
 		bullet.missile = missile;
 		bullet.explosionPrefab = Prefab("Explosion").transform;
+		GameObject sprite = Host.Prefab("ExplosionSprite", bullet.explosionPrefab);
+		sprite.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+		var frames = sprite.AddComponent<FrameAnimation>();
+		frames.hang = 2; frames.lie = 2; frames.changeTimer = 0.1f;
+		sprite.AddComponent<DestroyWhenPlayed>();
 		bullet.explosionPrefab_Double = Prefab("ExplosionDouble").transform;
 		bullet.explosionOnOceanPrefab = Prefab("OceanSplash").transform;
 		bullet.explosionOnOceanPrefab_Double = Prefab("OceanSplashDouble").transform;
@@ -275,33 +318,88 @@ public static class Scenes
 		return point;
 	}
 
-	// A travel camera with one track, its masks and a skip button, which the sublevel turns on.
+	// A travel camera with one track, its masks and a skip button, which the sublevel turns on. It
+	// brings a boss, or for level one's lesson (a manager that fights when called) its pupils at once.
 	static GameObject TravelCamera(SubLevel sub, MonsterManager boss, MonsterManagerFather father)
 	{
 		GameObject travel = Obj("Travel Camera"), bossManager = boss.gameObject;
+		bool lesson = boss.startFightOnCameraTrack;
 		var control = travel.AddComponent<CameraTrackControl>();
 		CameraTrack start = TrackPoint("TrackStart", sub.gameObject, 0, 20, 100, new[] { bossManager }, boss.monsterPrefab[0].name + " is coming!", "Hold the village!");
-		CameraTrack end = TrackPoint("TrackEnd", sub.gameObject, 0, 15, 50, new GameObject[0]);
+		CameraTrack end = TrackPoint("TrackEnd", sub.gameObject, 0, lesson ? 20 : 15, lesson ? 100 : 50, new GameObject[0]);
 		start.swordMasterAppear = boss.isSwordMaster;
+		if (boss.isSwordMaster)
+		{
+			// Thunder strikes where he appears and the energy wall rises.
+			GameObject thunder = Prefab("Thunder");
+			GameObject bolt = Host.Prefab("ThunderBolt", thunder.transform);
+			bolt.AddComponent<Animation>();
+			bolt.AddComponent<ThunderItem>();
+			start.thunderPrefab = thunder;
+			start.thunderPos = new[] { new Vector3(-5, 0, 55), new Vector3(5, 0, 55) };
+			start.energyWall = Obj("EnergyWall");
+			start.energyWall.active = false;
+		}
 		if (boss.isSeaLionQueen) end.StartFightManagerName = "BullKingManager";
 		control.trackStarts = new[] { start.transform };
 		control.trackEnds = new[] { end.transform };
 		control.cameraTrackMask = Obj("CameraTrackMask");
 		control.cameraTrackMask.AddComponent<GUITexture>();
 		control.cameraTrackMask.AddComponent<gui_CameraTrackMask>();
-		control.line1Mask = Obj("AsideMask1");
-		control.line1Mask.AddComponent<GUITexture>();
-		control.line2Mask = Obj("AsideMask2");
-		control.line2Mask.AddComponent<GUITexture>();
+		control.line1Mask = AsideMask("AsideMask1");
+		control.line2Mask = AsideMask("AsideMask2");
 		var skip = Make<gui_Skip>("Skip");
 		skip.curSubLevel = sub.gameObject;
-		skip.boss = true;
-		skip.bossManager = bossManager;
-		skip.monsterManagers = new GameObject[0];
+		skip.boss = !lesson;
+		skip.stage1 = lesson;
+		skip.bossManager = lesson ? null : bossManager;
+		skip.monsterManagers = lesson ? new[] { bossManager } : new GameObject[0];
 		skip.ptrMonsterManagerFather = father;
 		sub.travelGui = new[] { skip.gameObject };
 		foreach (GameObject g in new[] { travel, control.cameraTrackMask, control.line1Mask, control.line2Mask, skip.gameObject }) g.active = false;
 		return travel;
+	}
+
+	// A caption's mask, laid out for 480x320 and scaled to the screen.
+	static GameObject AsideMask(string name)
+	{
+		GameObject mask = Obj(name);
+		mask.AddComponent<GUITexture>().pixelInset = new Rect(0, 240, 480, 20);
+		mask.AddComponent<UIAdjust>();
+		return mask;
+	}
+
+	// Level one's lesson around its first sublevel: its groups, tips and buttons, and five pupils on
+	// the first tracks, which the opening's camera track brings.
+	static Teach Lesson(MonsterManagerFather father, Transform monster, TrackGroup group, SkillManager skills, Cannon_Player player, GameObject mainCamera, GameObject acceleration)
+	{
+		var teach = Make<Teach>("Teach");
+		GameObject t = teach.gameObject;
+		foreach (string name in new[] { "ItemGroup", "moveGroup", "fireGroup", "InjectionGroup", "shieldGroup", "TimeStopGroup", "DoubleGroup", "AtomicBombGroup", "PropertyEntranceGroup", "energyGroup", "tips", "nextTip", "progress", "injectionDesc_CN", "shieldDesc_CN" })
+			typeof(Teach).GetField(name).SetValue(teach, Obj(name, t));
+		foreach (string name in new[] { "tipAside", "injectionDesc", "energyDesc", "shieldDesc", "MoveTips" })
+			typeof(Teach).GetField(name).SetValue(teach, Make<SpriteText>(name, t));
+		foreach (string name in new[] { "fire", "NextStepButton", "injection", "shield", "pause" })
+			typeof(Teach).GetField(name).SetValue(teach, Make<UIButton>(name, t));
+		teach.nextTip.AddComponent<MeshRenderer>();
+		teach.nextTip.AddComponent<UITips>();
+		teach.ControlMode_Joystick = Make<UIRadioBtn>("JoystickMode", t);
+		teach.ControlMode_Acceleration = Make<UIRadioBtn>("TiltMode", t);
+		var pupils = Make<MonsterManager>("TeachMonsterManager", father.gameObject);
+		pupils.specifiedCreate = true;
+		pupils.startFightOnCameraTrack = true;
+		pupils.monsterNum = new int[0];
+		pupils.monsterPrefab = new[] { monster, monster, monster, monster, monster };
+		pupils.specifiedTrack = new GameObject[5];
+		System.Array.Copy(group.tracks, pupils.specifiedTrack, 5);
+		teach.ptrTeachMonsterManager = pupils;
+		teach.ptrSkillManager = skills;
+		teach.ptrCannon = player;
+		teach.GO_MainCamera = mainCamera;
+		teach.Acceleration = acceleration;
+		foreach (GameObject g in new[] { teach.moveGroup, teach.fireGroup, teach.InjectionGroup, teach.shieldGroup, teach.energyGroup, teach.nextTip }) g.active = false;
+		t.active = false;
+		return teach;
 	}
 
 	static Transform SeaLionQueenPrefab()
@@ -316,7 +414,7 @@ public static class Scenes
 		queen.healPrefab = Prefab("Heal").transform;
 		queen.attackedSound = queen.deadSound = queen.groundSound = queen.changeStateSound = new AudioClip();
 		queen.standTimeMin = 1; queen.standTimeMax = 2;
-		queen.HP = 600; queen.speed = 4;
+		queen.HP = 600; queen.speed = 8;
 		return p.transform;
 	}
 
@@ -434,15 +532,30 @@ public static class Scenes
 		var story = Make<StoryManager>("StoryManager");
 		story.guiAsideLine1 = Obj("AsideLine1", story.gameObject);
 		story.guiAsideLine1.AddComponent<GUIText>();
+		Caption(story.guiAsideLine1);
 		story.guiAsideLine2 = Obj("AsideLine2", story.gameObject);
 		story.guiAsideLine2.AddComponent<GUIText>();
+		Caption(story.guiAsideLine2);
 		var gobal = Make<GobalGameObjects>("GobalGameObjects");
 		gobal.objectName = new[] { "MonsterManagerFather", "SubLevelManager", "DestManager", "TrackManager", "Cannon",
 			"AttackPoint_Cannon", "Score", "EnergyDest", "IceDragonSnow", "HPText", "EnergyLeft", "EnergyRight",
 			"Village", "VillageHP", "ChangeSceneStyle", "VillageDestManager", "", "SwordMasterTrack1", "SwordMasterTrack2", "SwordMasterTrack3" };
 
 		// The ground the monsters walk on and the shells fall on.
-		Box(Obj(Application.loadedLevelName.StartsWith(Levels[2]) ? "dixing" : "Ground", null, 0, -0.5f, 50), 400, 1, 400);
+		bool ocean = Application.loadedLevelName.StartsWith(Levels[2]);
+		Collider ground = Box(Obj(ocean ? "dixing" : "Ground", null, 0, -0.5f, 50), 400, 1, 400);
+		if (ocean)
+		{
+			// The waves: a strip along the shore, fitted to the seabed's collider.
+			var wave = Obj("Wave").AddComponent<MeshFilter>();
+			var vertices = new Vector3[114];
+			for (int i = 0; i < 51; i++) { vertices[i] = new Vector3(i - 25, -0.5f, -160); vertices[51 + i] = new Vector3(i - 25, -0.5f, -165); }
+			wave.mesh.vertices = vertices;
+			wave.gameObject.AddComponent<WaveMeshAdjustment>().col = ground;
+		}
+		Make<SkyBox>("Sky").gameObject.AddComponent<Animation>();
+		Make<ScrollImage>("Clouds").gameObject.AddComponent<MeshRenderer>();
+		Make<FPS>("FPS");
 
 		// Destinations near the cannon and the village.
 		dest.destPoints = new Transform[4];
@@ -457,7 +570,7 @@ public static class Scenes
 		for (int i = 0; i < group.tracks.Length; i++)
 		{
 			var track = Make<Track>("Track" + i, group.gameObject);
-			track.monsterTrack = new[] { Obj("Start", track.gameObject, 5 + 5 * i, 0, 65), Obj("Middle", track.gameObject, -5 + 4 * i, 0, 40) };
+			track.monsterTrack = new[] { Marker(Obj("Start", track.gameObject, 5 + 5 * i, 0, 65)), Marker(Obj("Middle", track.gameObject, -5 + 4 * i, 0, 40)) };
 			group.tracks[i] = track.gameObject;
 		}
 		tracks.trackGroups = new[] { group.gameObject };
@@ -507,6 +620,9 @@ public static class Scenes
 		mainCamera.AddComponent<Camera>();
 		var view = mainCamera.AddComponent<MainCamera>();
 		view.moveTouchPad = Make<Joystick>("Joystick");
+		var touchZone = Make<TouchArea>("TouchZone", view.moveTouchPad.gameObject);
+		touchZone.backGround = new Material();
+		touchZone.text = touchZone.gameObject.AddComponent<SpriteText>();
 		view.cannon = cannon.transform;
 		view.cannonTube = new[] { tube.transform };
 		view.firstPersonTrans = Obj("FirstPerson", cannon, 0, 7, 1).transform;
@@ -538,6 +654,8 @@ public static class Scenes
 			effect.unLastEffects = new GameObject[0];
 			effect.lastEffect = new GameObject[0];
 			skills.effects[i] = effect.gameObject;
+			if (i == 2) { effect.scriptWithMethodToInvoke = skills; effect.methodToInvoke = "TimeStop"; }
+			if (i >= 5) Make<Item_Price>(skillNames[i] + "Price", skills.skills[i].gameObject).gameObject.AddComponent<SpriteText>();
 		}
 		skills.ptrPointLeft = points.ptrPointLeft;
 		skills.cannonData = player;
@@ -664,7 +782,7 @@ public static class Scenes
 		gameOver.yourScore = Make<SpriteText>("YourScore", go);
 		gameOver.bestScore_Font = Obj("BestScoreFont", go);
 		gameOver.bestScore = Make<SpriteText>("BestScore", go);
-		gameOver.score = Make<SpriteText>("GameOverScore", go);
+		gameOver.score = score.ptrText;
 		gameOver.newRecord = Obj("NewRecord", go);
 		gameOver.reportState = Make<SpriteText>("ReportState", go);
 		gameOver.ptrSubLevelManager = subLevels;
@@ -672,9 +790,17 @@ public static class Scenes
 		pause.loadingMenu = loading;
 		gameOver.ptrScore = score;
 		gameOver.stageNum = System.Array.IndexOf(Levels, Application.loadedLevelName.Replace("_Survival", "")) + 1;
+		if (survivalMode)
+		{
+			Make<GameCenterReportScore>("GameCenterReportScore");
+			gameOver.leadBoardId = "stage" + gameOver.stageNum;
+		}
 
 		// The monsters: a normal manager per sublevel (an infinite one in survival), fed by the tracks.
 		Transform monster = MonsterPrefab("Goblin");
+		if (ocean) monster.GetComponent<Monsters>().bulletPrefab = PiranhaShot();
+		Teach teach = null;
+		Transform gemGoblin = null, raider = null;
 		// Each story level's bosses, with the helpers their code finds by name, and the
 		// sublevels where a camera track brings them in.
 		var bosses = new System.Collections.Generic.Dictionary<int, MonsterManager>();
@@ -686,6 +812,15 @@ public static class Scenes
 		subLevels.ptrCorsairProgress = BossBar("CorsairProgress", hud);
 		if (!survivalMode && Application.loadedLevelName == Levels[0])
 		{
+			teach = Lesson(father, monster, group, skills, player, mainCamera, acceleration.gameObject);
+			shoot.ptrTeach = skills.ptrTeach = teach;
+			// The gem sublevel's monsters drop energy that flies to the gems.
+			gemGoblin = MonsterPrefab("GemGoblin");
+			var towerEnergy = Prefab("TowerEnergy").AddComponent<TowerEnergy>();
+			towerEnergy.speed = 20;
+			gemGoblin.GetComponent<Monsters>().towerEnergyPrefab = towerEnergy.transform;
+			// A fire line across the last track's path.
+			Obj("FireLine", null, 19, 1, 50).AddComponent<FireLine>().transform.rotation = Quaternion.LookRotation(Vector3.right);
 			var bullKing = bosses[5] = BossManager("BullKingManager", f, BullKingPrefab(), BossTrack("BullKingTrack", 0, 60));
 			bullKing.isBullKing = true;
 			bosses[13] = BossManager("SeaLionQueenManager", f, SeaLionQueenPrefab(), BossTrack("SeaLionQueenTrack", 20, 80));
@@ -700,6 +835,9 @@ public static class Scenes
 		}
 		if (!survivalMode && Application.loadedLevelName == Levels[1])
 		{
+			raider = MonsterPrefab("VillageRaider");
+			raider.GetComponent<Monsters>().attackVillage = true;
+			raider.GetComponent<Monsters>().attack = 25;
 			bosses[7] = BossManager("IceDragonManager", f, IceDragonPrefab(), BossTrack("IceDragonTrack", 0, 80));
 			bosses[7].isIceDragon = true;
 			Obj("IceDragonSecStateTrack", null, 0, 30, 60);
@@ -756,6 +894,20 @@ public static class Scenes
 			manager.maxNum = 3;
 			manager.clock = 0.5f;
 			manager.appearLag = 0;
+			if (raider != null)
+			{
+				// Two goblins at the cannon, then one at the village.
+				manager.monsterPrefab = new[] { monster, raider };
+				manager.monsterNum = new[] { 2, 1 };
+				manager.monsterGrade = new[] { 0, 1 };
+			}
+			if (gemGoblin != null && i == 3)
+			{
+				// More monsters than gems: the gems end the round.
+				manager.monsterPrefab = new[] { gemGoblin };
+				manager.monsterNum = new[] { 6 };
+				sub.energyNeed = 2;
+			}
 			if (survivalMode)
 			{
 				// Two grades, each lasting its monsterNum seconds: the second comes faster and more.
@@ -764,8 +916,16 @@ public static class Scenes
 				manager.monsterNum = new[] { 20, 600 };
 			}
 			manager.gameObject.active = false;
-			sub.monsterManager = manager.gameObject;
-			sub.monsterNum = survivalMode ? 0 : 3;
+			if (teach != null && i == 0)
+			{
+				// The lesson: the opening brings its pupils, and its last step sends this wave.
+				sub.travelCamera = TravelCamera(sub, teach.ptrTeachMonsterManager, father);
+				sub.mainCamera = mainCamera;
+				sub.ptrTeach = teach;
+				teach.monsterManager = manager.gameObject;
+			}
+			else sub.monsterManager = manager.gameObject;
+			sub.monsterNum = survivalMode ? 0 : manager.monsterNum[0] + (manager.monsterNum.Length > 1 ? manager.monsterNum[1] : 0);
 			sub.countdownTime = i == 1 ? 90 : 0;
 		}
 		subLevels.attackGUI = hud;

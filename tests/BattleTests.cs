@@ -16,7 +16,7 @@ public class BattleTests : World
 	[Fact]
 	public void TheStickTurnsCannonAndTubeWithinTheirLimits()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		Transform cannon = GameObject.Find("Cannon").transform, tube = GameObject.Find("CannonTube").transform;
 		Find<Joystick>("Joystick").position = new Vector2(0.5f, 0.2f);
 		Host.RunFrames(10);
@@ -36,7 +36,7 @@ public class BattleTests : World
 	[Fact]
 	public void TiltAndTheEditorMouseAimToo()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		var view = Find<MainCamera>("Main Camera");
 		view.SetControlMode("Acceleration");
 		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
@@ -54,7 +54,7 @@ public class BattleTests : World
 	[Fact]
 	public void CameraModesShakeAndIceHoldFireAndComeBack()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		var view = Find<MainCamera>("Main Camera");
 		var shoot = Find<Shoot>("CannonTube");
 		view.SwitchCameraMode();
@@ -180,7 +180,7 @@ public class BattleTests : World
 	[Fact]
 	public void AClockedManagerSpawnsItsWaveAndTheRoundEndsWhenItDies()
 	{
-		PlayerPrefs.SetInt("Level", 0);
+		PlayerPrefs.SetInt("Level", 1);
 		Monsters[] monsters = Battle();
 		var father = Find<MonsterManagerFather>("MonsterManagerFather");
 		Assert.Equal(3, monsters.Length);
@@ -189,7 +189,7 @@ public class BattleTests : World
 		Assert.Equal(0, father.GetLength());
 		Assert.True(Find<SubLevelManager>("SubLevelManager").LevelClear());
 		Assert.Equal(1, PlayerPrefs.GetInt("SubLevel"));
-		Assert.Equal(23, PlayerData.Talnet_PointsLeft);
+		Assert.Equal(43, PlayerData.Talnet_PointsLeft);
 		Assert.Equal("3", Find<TalentPointsLeft>("FreshPoint").ptrPointLeft.Text);
 		Assert.Equal(30, Find<Score>("Score").GetScore());
 		Host.RunFrames(200);
@@ -200,11 +200,11 @@ public class BattleTests : World
 	public void ASpecifiedManagerSpawnsItsSetAtOnce()
 	{
 		Battle();
-		var jays = Find<MonsterManager>("BullJayManager1");
-		jays.CreateMonster();
+		var eggs = Find<MonsterManager>("EggDragonManager0");
+		eggs.CreateMonster();
 		Monsters[] all = Host.All<Monsters>();
-		Assert.Equal(5, all.Length);
-		Assert.Equal(new Vector3(-10, 0, 50), all[3].transform.position);
+		Assert.Equal(4, all.Length);
+		Assert.Equal(new Vector3(-15, 0, 45), all[3].transform.position);
 		Assert.Equal(2, Find<MonsterManagerFather>("MonsterManagerFather").GetLength());
 	}
 
@@ -261,6 +261,7 @@ public class BattleTests : World
 		Assert.NotEqual(dead, monster.transform.position);
 		Host.RunFrames(150);
 		Assert.False(monster);
+		Assert.Null(GameObject.Find("Blood(Clone)"));
 	}
 
 	[Fact]
@@ -295,7 +296,7 @@ public class BattleTests : World
 	[Fact]
 	public void EnemyShotsHurtTheCannonUnlessShielded()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		var cannon = Find<Cannon_Player>("Cannon");
 		Transform target = GameObject.Find("AttackPoint_Cannon").transform;
 		Transform prefab = Find<MonsterManager>("MonsterManager0").monsterPrefab[0].GetComponent<Monsters>().bulletPrefab;
@@ -318,72 +319,20 @@ public class BattleTests : World
 	}
 
 	[Fact]
-	public void APiranhaRisesAndShootsOnAParabola()
+	public void TheOceansMonstersShootPiranhasThatLeapFromTheWaterAtTheCannon()
 	{
-		Load("1. burning village");
-		Piranha piranha = null;
-		SkinnedMeshRenderer body = null;
-		Host.Build(() =>
-		{
-			GameObject fish = Scenes.Obj("Piranha", null, 0, 0, 30);
-			piranha = fish.AddComponent<Piranha>();
-			var shot = fish.AddComponent<MonsterBullet>();
-			shot.orbit = Orbit.Parapola;
-			shot.m_a = -0.02f;
-			shot.speed = 20;
-			body = Scenes.Obj("Body", fish).AddComponent<SkinnedMeshRenderer>();
-			piranha.birthTime = 1;
-			piranha.destroyEffectTime = 1.5f;
-			piranha.damage = 15;
-			piranha.preAppearPrefab = Host.Prefab("Ripple").transform;
-			piranha.appearPrefab = Host.Prefab("Splash").transform;
-			piranha.explosionPrefab = Host.Prefab("Burst").transform;
-		});
+		Monsters monster = Battle("3. ocean")[0];
+		Find<MonsterManagerFather>("MonsterManagerFather").TimeStop(true);
+		monster.gameObject.SendMessage("Attack");
+		Piranha piranha = Host.All<Piranha>().Single();
+		var body = piranha.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0];
 		Host.RunFrames(1);
-		Assert.Equal(-5f, piranha.transform.position.y);
 		Assert.False(body.enabled);
-		Host.RunFrames(35);
+		Host.RunFrames(30);
 		Assert.True(body.enabled);
 		Assert.NotNull(GameObject.Find("Splash(Clone)"));
-		Host.RunFrames(40);
-		Assert.True(piranha.transform.position.y > 0);
-		Host.RunFrames(60);
+		Host.RunFrames(110);
 		Assert.Equal(85, Find<Cannon_Player>("Cannon").GetData().curHp);
-	}
-
-	[Fact]
-	public void SwordsEggsAndEnergyReachTheirTargets()
-	{
-		Monsters[] monsters = Battle();
-		var cannon = Find<Cannon_Player>("Cannon");
-		var sword = new GameObject("Sword").AddComponent<Sword>();
-		sword.transform.position = new Vector3(0, 8, 30);
-		sword.speed = 30;
-		Host.RunFrames(1);
-		sword.Launch();
-		Host.RunFrames(40);
-		Assert.Equal(95, cannon.GetData().curHp);
-
-		var egg = new GameObject("Egg").AddComponent<Egg>();
-		egg.gameObject.AddComponent<Animation>();
-		egg.speed = 10;
-		egg.transform.position = new Vector3(0, 0, 60);
-		egg.Init(GameObject.Find("BullJayManager1"), GameObject.Find("JayTrack1a"));
-		Host.RunFrames(40);
-		Assert.Equal("poke", egg.animation.Playing);
-		egg.gameObject.SendMessage("Poke");
-		Assert.Equal(monsters.Length + 2, Host.All<Monsters>().Length);
-
-		cannon.ChangeEnergy(-50);
-		var energy = new GameObject("Energy").AddComponent<Energy>();
-		energy.gameObject.SendMessage("FillEnergy", 30);
-		Assert.Equal(80, cannon.GetData().curEnergy);
-		var towerEnergy = new GameObject("TowerEnergy").AddComponent<TowerEnergy>();
-		towerEnergy.speed = 20;
-		Find<SubLevel>("SubLevel0").energyNeed = 1;
-		Host.RunFrames(30);
-		Assert.False(towerEnergy);
-		Assert.True(Find<SubLevelManager>("SubLevelManager").LevelClear());
 	}
 
 	[Fact]
@@ -417,14 +366,14 @@ public class BattleTests : World
 	}
 
 	[Fact]
-	public void TheVillageLosesHpAndEndsTheGameAtZero()
+	public void VillageRaidersLowerTheVillageAndEndTheGameAtZero()
 	{
-		Load("1. burning village");
+		Monsters raider = Battle().Single(m => m.attackVillage);
 		var village = Find<VillageHP>("VillageHP");
-		village.Attacked(25);
+		raider.gameObject.SendMessage("Attack");
 		Assert.Equal(0.75f, village.fill.Value);
 		Assert.Equal(55f, village.point.transform.localPosition.x);
-		village.Attacked(80);
+		for (int i = 0; i < 3; i++) raider.gameObject.SendMessage("Attack");
 		Assert.True(Find<SubLevelManager>("SubLevelManager").ptrGameOverGUI.gameOver.active);
 	}
 }

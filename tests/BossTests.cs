@@ -126,6 +126,8 @@ public class BossTests : World
 		Manager.LoadLevel(13);
 		Host.RunFrames(100);
 		var queen = Host.All<SeaLionQueen>()[0];
+		Assert.Equal("revive", queen.animation.Playing);
+		Assert.True(GameObject.Find("Travel Camera").active);
 		queen.gameObject.SendMessage("BeginRevive");
 		Assert.Equal("Araise!", GameObject.Find("AsideLine1").guiText.text);
 		Assert.NotNull(GameObject.Find("ReviveCircle(Clone)"));
@@ -179,12 +181,19 @@ public class BossTests : World
 	{
 		var master = Boss<SwordMaster>(1, 16);
 		Assert.Equal("appear", master.animation.Playing);
+		ThunderItem[] thunder = Host.All<ThunderItem>();
+		Assert.Equal(2, thunder.Length);
+		Assert.NotNull(GameObject.Find("EnergyWall"));
+		Host.RunFrames(1);
+		Assert.Equal(5f, thunder[0].animation["ThunderAnim"].speed);
+		thunder[0].gameObject.SendMessage("End");
 		PausesAndSkips(master, "SwordMasterManager");
 		master.Mirror();
 		Monsters[] mirrors = Host.All<Monsters>();
 		Assert.Equal(2, mirrors.Length);
 		Assert.All(mirrors, m => Assert.True(m.isMirror));
 		Assert.Contains(new[] { 1, 2, 3 }, i => GameObject.Find("SwordMasterTrack" + i).GetComponent<Track>().monsterTrack[0].transform.position == master.transform.position);
+		Assert.Single(Host.All<ThunderItem>());
 		master.CreateMillionsSwords();
 		Assert.Equal(5, Host.All<Sword>().Length);
 		Host.RunFrames(1);

@@ -36,19 +36,27 @@ public class LevelFlowTests : World
 		Assert.Equal(0f, Manager.ptrVillageHP.fill.Value);
 	}
 
+	// Kills a gem sublevel's monster and waits while its energy flies to the gems.
+	static void Collect(Monsters monster)
+	{
+		Kill(monster.transform);
+		for (int i = 0; i < 150 && GameObject.Find("TowerEnergy(Clone)"); i++) Host.RunFrames(1);
+	}
+
 	[Fact]
-	public void CollectedEnergyGrowsTheGemsAndEndsTheRound()
+	public void KillsInTheGemSublevelSendEnergyThatGrowsTheGemsAndEndsTheRound()
 	{
 		PlayerPrefs.SetInt("Level", 0);
 		Load("1. burning village");
-		Find<SubLevel>("SubLevel2").energyNeed = 2;
-		Manager.LoadLevel(2);
+		Manager.LoadLevel(3);
 		Assert.True(Manager.ptrGemProgress.gameObject.active);
-		Manager.GetCurSubLevel().CollectEnergy();
+		Host.RunFrames(80);
+		Monsters[] gems = Host.All<Monsters>().Where(m => m.towerEnergyPrefab != null).ToArray();
+		Collect(gems[0]);
 		Assert.Equal(0.5f, Manager.ptrGemProgress.fill.Value);
-		Assert.Equal(0.5f, Manager.gemObjects[0].localScale.x, 3);
+		Assert.Equal(0.7f, Manager.gemObjects[0].localScale.x, 3);
 		Assert.True(Manager.getEnergy[0].active);
-		Manager.GetCurSubLevel().CollectEnergy();
+		Collect(gems[1]);
 		Assert.True(Manager.LevelClear());
 	}
 
@@ -89,6 +97,7 @@ public class LevelFlowTests : World
 		Manager.RoundOver();
 		Assert.True(Manager.levelClear.gameObject.active);
 		Assert.Contains(Manager.levelClear.GetComponent<SpriteText>().Text, Manager.levelClear.praise);
+		Assert.Equal("Cheer", Manager.levelClear.animation.Playing);
 		Assert.Equal(1, PlayerPrefs.GetInt("Stage1UnLock"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		Assert.False(GameObject.Find("FireButton").renderer.enabled);
@@ -128,37 +137,27 @@ public class LevelFlowTests : World
 		Assert.Equal("SubLevel14", Manager.GetCurSubLevel().name);
 	}
 
-	class Reporter : MonoBehaviour
-	{
-		public string board;
-		public int score;
-		public void SetLeadBoardId(string id) { board = id; }
-		public void ReportScore(int value) { score = value; }
-	}
-
 	[Fact]
 	public void SurvivalGameOverKeepsTheBestScoreAndRetryStartsAgain()
 	{
 		PlayerPrefs.SetInt("Stage1BestScore", 100);
 		Load("1. burning village_Survival");
-		var reporter = new GameObject("GameCenterReportScore").AddComponent<Reporter>();
 		var gui = Manager.ptrGameOverGUI;
-		gui.leadBoardId = "stage1";
 		Find<Score>("Score").AddScore(150);
 		PlayerData.SurvivelReward[0] = true;
 		Manager.GameOver();
 		Assert.True(gui.gameOver.active && gui.newRecord.active);
 		Assert.Equal("150", gui.bestScore.Text);
 		Assert.Equal(150, PlayerPrefs.GetInt("Stage1BestScore"));
-		Assert.Equal(150, reporter.score);
-		Assert.Equal("stage1", reporter.board);
+		Assert.Contains("GameCenter: leaderboard stage1", output.ToString());
+		Assert.Contains("GameCenter: score 150 reported", output.ToString());
 		Assert.False(PlayerData.SurvivelReward[0]);
 		Host.RunFrames(1);
 		Assert.Empty(Host.All<Monsters>());
 
 		gui.Retry();
 		Assert.False(gui.gameOver.active);
-		Assert.Equal(0, Find<Score>("Score").GetScore());
+		Assert.Equal("0", Find<Score>("Score").ptrText.Text);
 		Host.RunFrames(60);
 		Assert.NotEmpty(Host.All<Monsters>());
 	}
@@ -226,41 +225,6 @@ public class LevelFlowTests : World
 		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
 	}
 
-	// The tutorial's objects, as level one's scene holds them around its first sublevel.
-	static Teach BuildTeach(GameObject wave)
-	{
-		Teach teach = null;
-		Host.Build(() =>
-		{
-			teach = Scenes.Make<Teach>("Teach");
-			GameObject t = teach.gameObject;
-			foreach (string group in new[] { "ItemGroup", "moveGroup", "fireGroup", "InjectionGroup", "shieldGroup", "TimeStopGroup", "DoubleGroup", "AtomicBombGroup", "PropertyEntranceGroup", "energyGroup", "tips", "nextTip", "progress", "injectionDesc_CN", "shieldDesc_CN" })
-				typeof(Teach).GetField(group).SetValue(teach, Scenes.Obj(group, t));
-			foreach (string text in new[] { "tipAside", "injectionDesc", "energyDesc", "shieldDesc", "MoveTips" })
-				typeof(Teach).GetField(text).SetValue(teach, Scenes.Make<SpriteText>(text, t));
-			foreach (string button in new[] { "fire", "NextStepButton", "injection", "shield", "pause" })
-				typeof(Teach).GetField(button).SetValue(teach, Scenes.Make<UIButton>(button, t));
-			teach.ControlMode_Joystick = Scenes.Make<UIRadioBtn>("JoystickMode", t);
-			teach.ControlMode_Acceleration = Scenes.Make<UIRadioBtn>("TiltMode", t);
-			var monsters = Scenes.Make<MonsterManager>("TeachMonsterManager", GameObject.Find("MonsterManagerFather"));
-			monsters.specifiedCreate = true;
-			monsters.startFightOnCameraTrack = true;
-			monsters.monsterNum = new int[0];
-			Transform prefab = wave.GetComponent<MonsterManager>().monsterPrefab[0];
-			monsters.monsterPrefab = Enumerable.Repeat(prefab, 5).ToArray();
-			monsters.specifiedTrack = GameObject.Find("TrackGroup").GetComponent<TrackGroup>().tracks.Take(5).ToArray();
-			teach.ptrTeachMonsterManager = monsters;
-			teach.ptrSkillManager = Find<SkillManager>("SkillManager");
-			teach.ptrCannon = Find<Cannon_Player>("Cannon");
-			teach.monsterManager = wave;
-			teach.GO_MainCamera = GameObject.Find("Main Camera");
-			teach.Acceleration = GameObject.Find("Acceleration");
-		});
-		Find<Shoot>("CannonTube").ptrTeach = teach;
-		Find<SkillManager>("SkillManager").ptrTeach = teach;
-		return teach;
-	}
-
 	static void Tap(int wait)
 	{
 		Host.RunFrames(wait);
@@ -273,14 +237,12 @@ public class LevelFlowTests : World
 	{
 		PlayerPrefs.SetInt("Level", 0);
 		Load("1. burning village");
-		GameObject wave = GameObject.Find("MonsterManager0");
-		wave.GetComponent<MonsterManager>().Clear();
-		wave.active = false;
-		Teach teach = BuildTeach(wave);
-		teach.ptrTeachMonsterManager.CreateMonster();
 		Host.RunFrames(1);
+		var teach = Find<Teach>("Teach");
+		GameObject wave = teach.monsterManager;
 		Transform[] pupils = Host.All<Monsters>().Select(m => m.transform).ToArray();
-		teach.Init();
+		Assert.Equal(5, pupils.Length);
+		Assert.False(wave.active);
 		Assert.False(teach.fire.gameObject.active);
 		Assert.True(teach.tips.active);
 		Tap(65);

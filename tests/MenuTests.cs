@@ -72,10 +72,10 @@ public class MenuTests : World
 		var sound = Find<SoundManager>("SoundManager");
 		Assert.True(sound.backGround.mute);
 		Assert.True(sound.sound[0].mute);
-		var source = new GameObject("Clip").AddComponent<AudioSource>();
-		source.gameObject.AddComponent<AudioResouceManager>();
+		var menu = Find<MainMenu>("MainMenu");
+		menu.Survival();
 		Host.RunFrames(1);
-		Assert.Equal(0f, source.volume);
+		Assert.Equal(0f, menu.survival.audio.volume);
 	}
 
 	[Fact]

@@ -44,8 +44,13 @@ public class PowerTests : World
 		skills.Double();
 		Find<Shoot>("CannonTube").Fire();
 		Assert.Equal(AttackType.Double, Shoot.attackType);
-		skills.TimeStop();
 		skills.PlayTimeStopEffect();
+		GameObject effect = skills.effects[2];
+		Assert.True(effect.active);
+		effect.SendMessage("InvokeMethod");
+		effect.SendMessage("End");
+		Host.RunFrames(1);
+		Assert.False(effect.active);
 		Assert.All(monsters, m => Assert.Equal(State.TimeStop, Field<State>(m, "state")));
 		skills.Shield();
 		Assert.True(cannon.inShield);
@@ -95,36 +100,9 @@ public class PowerTests : World
 	}
 
 	[Fact]
-	public void AnimControllerPlaysEndsAndInvokesLater()
-	{
-		Load("1. burning village");
-		var effect = GameObject.Find("SkillManager").GetComponent<SkillManager>().effects[2].GetComponent<AnimController>();
-		effect.animName = "Stop";
-		effect.animTime = 0.5f;
-		effect.lastEffect = new[] { new GameObject("Glow") };
-		effect.unLastEffects = new[] { new GameObject("Flash") };
-		effect.scriptWithMethodToInvoke = Find<Cannon_Player>("Cannon");
-		effect.methodToInvoke = "SetAttacked";
-		effect.delay = 1;
-		effect.Play();
-		Assert.True(effect.gameObject.active);
-		Assert.Equal(0.5f, effect.animation["Stop"].time);
-		effect.EndUnLastEffect();
-		effect.EndLastEffect();
-		Assert.False(effect.lastEffect[0].active || effect.unLastEffects[0].active);
-		effect.InvokeMethod();
-		Host.RunFrames(25);
-		Assert.False(Find<Cannon_Player>("Cannon").attackedEffect.active);
-		Host.RunFrames(10);
-		Assert.True(Find<Cannon_Player>("Cannon").attackedEffect.active);
-		effect.End();
-		Assert.False(effect.gameObject.active);
-	}
-
-	[Fact]
 	public void AGainedStoneCanBePickedAndChangesTheShell()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		var gain = Find<GainStones>("GainStones");
 		var property = Find<PropertyManager>("PropertyManager");
 		Assert.False(property.entrance.gameObject.active);

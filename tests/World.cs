@@ -63,8 +63,8 @@ public abstract class World : IDisposable
 		throw new ArgumentException(name);
 	}
 
-	// A battle of level one with its first wave born and walking.
-	protected static Monsters[] Battle(string level = "1. burning village")
+	// A battle of level two (level one begins with its lesson) with its first wave born and walking.
+	protected static Monsters[] Battle(string level = "2. save the village")
 	{
 		Load(level);
 		Host.RunFrames(80);
