@@ -136,14 +136,11 @@ namespace UnityEngine
 	{
 		public bool mute;
 		public float volume = 1;
-		public AudioClip clip;
-		// Host side: what was played last, and how often.
-		public AudioClip lastPlayed;
+		// Host side: how often it played.
 		public int plays;
-		public bool isPlaying;
-		public void Play() { lastPlayed = clip; plays++; isPlaying = true; }
-		public void PlayOneShot(AudioClip clip) { lastPlayed = clip; plays++; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { plays++; }
+		public void PlayOneShot(AudioClip clip) { plays++; }
+		public void Stop() { }
 	}
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }

@@ -81,7 +81,11 @@ public class BattleTests : World
 	[Fact]
 	public void FireSpawnsTheStoneShellBeforeTheMuzzleAndRecoils()
 	{
-		Load("1. burning village");
+		// A save whose cannon has the critical strike's luck, read at the main menu.
+		PlayerPrefs.SetInt("Level", 1);
+		PlayerPrefs.SetFloat("Cannon_Lucky", 2);
+		Load("MainMenu");
+		Load("2. save the village");
 		var shoot = Find<Shoot>("CannonTube");
 		Vector3 muzzle = shoot.transform.position + shoot.transform.forward * 5;
 		shoot.Fire();
@@ -96,7 +100,6 @@ public class BattleTests : World
 		Assert.Equal(shoot.tubeTransform.position, shoot.transform.position);
 
 		shoot.StartDouble();
-		Find<Cannon_Player>("Cannon").GetData().lucky = 2;
 		UnityEngine.Random.generator = new Lucky();
 		shoot.Fire();
 		Assert.Equal(AttackType.Critical, Shoot.attackType);
@@ -106,12 +109,18 @@ public class BattleTests : World
 	[Fact]
 	public void TheTrajectoryLineAndDropPointFollowTheAim()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
+		Find<Joystick>("Joystick").position = new Vector2(0.5f, 0.2f);
+		Host.RunFrames(10);
+		Find<Joystick>("Joystick").position = Vector2.zero;
 		Host.RunFrames(1);
 		var line = GameObject.Find("CannonTube").GetComponent<LineRenderer>();
 		Assert.True(line.enabled);
 		Assert.Equal(15, line.points.Count);
-		Assert.Equal(0f, GameObject.Find("DropPoint(Clone)").transform.position.y, 2);
+		Vector3 drop = GameObject.Find("DropPoint(Clone)").transform.position;
+		Assert.Equal(26.428f, drop.x, 3);
+		Assert.Equal(0f, drop.y, 2);
+		Assert.Equal(56.674f, drop.z, 3);
 		PlayerData.Trajectory = 0;
 		Host.RunFrames(1);
 		Assert.False(line.enabled);

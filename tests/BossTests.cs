@@ -30,6 +30,7 @@ public class BossTests : World
 	{
 		var m = Find<MonsterManager>(manager);
 		Host.RunFrames(1);
+		if (animated) Assert.NotEmpty(boss.animation.Cast<AnimationState>());
 		boss.gameObject.SendMessage("TimeStop");
 		Assert.Equal(BossState.TimeStop, StateOf(boss));
 		if (animated) Assert.All(boss.animation.Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
@@ -54,6 +55,8 @@ public class BossTests : World
 	public void BullKingWalksBlinksAwayForHisJaysAndDies()
 	{
 		var king = Boss<BullKing>(0, 5);
+		Host.RunFrames(61);
+		Assert.Equal("roar", king.animation.Playing);
 		PausesAndSkips(king, "BullKingManager");
 		Host.RunFrames(60);
 		king.gameObject.SendMessage("StartFurying");
@@ -240,7 +243,7 @@ public class BossTests : World
 		PausesAndSkips(ship, "CorsairManager", false);
 		Find<Cannon_Player>("Cannon").UpgradeHP(1000);
 		Host.RunFrames(1000);
-		Assert.True(Find<Cannon_Player>("Cannon").GetData().curHp < 1100);
+		Assert.Equal(990, Find<Cannon_Player>("Cannon").GetData().curHp);
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
 		Hit("CorsairManager", ship, 850);
 		Assert.True(Find<MonsterManager>("CorsairJayManager").enabled);

@@ -114,8 +114,8 @@ public class MenuTests : World
 	[Fact]
 	public void NextLevelAfterTheThirdIsTheEndMenuWhichReturnsToTheMainMenu()
 	{
+		PlayerPrefs.SetInt("Level", 3);
 		Load("MainMenu");
-		PlayerData.Level = 3;
 		Find<LevelManager>("LevelManager").NextLevel();
 		Host.RunFrames(1);
 		Assert.Equal("EndMenu", Application.loadedLevelName);

@@ -41,6 +41,9 @@ public class PowerTests : World
 		Monsters[] monsters = Battle();
 		var skills = Find<SkillManager>("SkillManager");
 		var cannon = Find<Cannon_Player>("Cannon");
+		skills.Shield();
+		Assert.True(cannon.inShield);
+		Assert.Equal(60, cannon.GetData().curEnergy);
 		skills.Double();
 		Find<Shoot>("CannonTube").Fire();
 		Assert.Equal(AttackType.Double, Shoot.attackType);
@@ -52,11 +55,11 @@ public class PowerTests : World
 		Host.RunFrames(1);
 		Assert.False(effect.active);
 		Assert.All(monsters, m => Assert.Equal(State.TimeStop, Field<State>(m, "state")));
-		skills.Shield();
+		Host.RunFrames(87);
 		Assert.True(cannon.inShield);
-		Assert.True(cannon.GetData().curEnergy < 100 - 30);
-		Host.RunFrames(330);
+		Host.RunFrames(3);
 		Assert.False(cannon.inShield);
+		Host.RunFrames(240);
 		Assert.DoesNotContain(monsters, m => Field<State>(m, "state") == State.TimeStop);
 		Assert.False(Field<bool>(Find<Shoot>("CannonTube"), "startDouble"));
 	}
@@ -68,7 +71,7 @@ public class PowerTests : World
 		Monsters[] monsters = Battle();
 		var skills = Find<SkillManager>("SkillManager");
 		skills.AtomicBomb();
-		Assert.True(Find<Cannon_Player>("Cannon").GetData().curEnergy < 100);
+		Assert.Equal(0, Find<Cannon_Player>("Cannon").GetData().curEnergy);
 		Host.RunFrames(2);
 		var bomb = GameObject.Find("AtomicBomb(Clone)");
 		Assert.Equal(new Vector3(-24, 66, 43), Field<Vector3>(bomb.GetComponent<AtomicBomb>(), "originalPosition"));
@@ -216,7 +219,6 @@ public class PowerTests : World
 		backdrop.SendMessage("Closed");
 		Assert.Equal(1, backdrop.audio.plays);
 		Assert.True(Find<TalnetStateManager>("TalnetStateManager").content.active);
-		Assert.True(GameObject.Find("GetFreePoint").GetComponent<BlingScript>() != null);
 		Host.RunFrames(25);
 		Assert.False(GameObject.Find("GetFreePoint").renderer.enabled);
 	}
