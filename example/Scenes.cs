@@ -925,7 +925,7 @@ public static class Scenes
 				teach.monsterManager = manager.gameObject;
 			}
 			else sub.monsterManager = manager.gameObject;
-			sub.monsterNum = survivalMode ? 0 : manager.monsterNum[0] + (manager.monsterNum.Length > 1 ? manager.monsterNum[1] : 0);
+			sub.monsterNum = survivalMode ? 0 : System.Linq.Enumerable.Sum(manager.monsterNum);
 			sub.countdownTime = i == 1 ? 90 : 0;
 		}
 		subLevels.attackGUI = hud;
