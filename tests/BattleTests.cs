@@ -127,11 +127,19 @@ public class BattleTests : World
 		Find<Shoot>("CannonTube").SwitchEnergyStone(2);
 		Host.RunFrames(1);
 		Assert.False(GameObject.Find("DropPoint(Clone)"));
+		Find<Joystick>("Joystick").position = new Vector2(0, -1);
+		Host.RunFrames(10);
+		Find<Joystick>("Joystick").position = Vector2.zero;
+		Host.RunFrames(1);
 		Find<Shoot>("CannonTube").Fire();
 		var missile = GameObject.Find("WindShell(Clone)").transform;
+		Assert.Equal(50f, Field<float>(missile.GetComponent<Bullet>(), "damage"));
 		Vector3 start = missile.position;
 		Host.RunFrames(1);
 		Assert.Equal(GameObject.Find("CannonTube").transform.forward, (missile.position - start).normalized);
+		Host.RunFrames(10);
+		Assert.False(missile);
+		Assert.InRange(Vector3.Distance(new Vector3(14.4f, 0.5f, 30.8f), GameObject.Find("Explosion(Clone)").transform.position), 0, 0.1f);
 	}
 
 	// A shell dropped onto the first monster, frozen in place.

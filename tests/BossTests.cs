@@ -241,10 +241,18 @@ public class BossTests : World
 	{
 		var ship = Boss<Corsair>(2, 9);
 		PausesAndSkips(ship, "CorsairManager", false);
-		Find<Cannon_Player>("Cannon").UpgradeHP(1000);
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.UpgradeHP(1000);
 		Host.RunFrames(1000);
-		Assert.Equal(990, Find<Cannon_Player>("Cannon").GetData().curHp);
+		Assert.Equal(990, cannon.GetData().curHp);
 		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+
+		// A game over before his jays are called: the retry brings him back, jays still asleep.
+		cannon.ChangeHP(-1000);
+		Manager.ptrGameOverGUI.Retry();
+		Host.RunFrames(1);
+		Assert.False(Find<MonsterManager>("CorsairJayManager").enabled);
+		ship = Host.All<Corsair>().Single();
 		Hit("CorsairManager", ship, 850);
 		Assert.True(Find<MonsterManager>("CorsairJayManager").enabled);
 		Host.RunFrames(60);
@@ -255,10 +263,8 @@ public class BossTests : World
 		Assert.Equal(1, PlayerData.Music);
 		Host.RunFrames(60);
 		Assert.False(ship);
-
-		Find<MonsterManager>("CorsairManager").Retry();
-		Host.RunFrames(1);
-		Assert.NotNull(GameObject.Find("Corsair(Clone)"));
-		Assert.False(Find<MonsterManager>("CorsairJayManager").enabled);
+		Manager.SaveAndNext();
+		Host.RunFrames(2);
+		Assert.Equal("SubLevel10", Manager.GetCurSubLevel().name);
 	}
 }

@@ -99,7 +99,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void ResumeLoadsTheSavedLevelAndThenItsSublevel()
+	public void ResumeLoadsTheSavedLevelAndThenItsSublevelAndASurvivalAfterItStartsItsWave()
 	{
 		PlayerPrefs.SetInt("Level", 1);
 		PlayerPrefs.SetInt("SubLevel", 2);
@@ -109,6 +109,18 @@ public class MenuTests : World
 		Assert.Equal("2. save the village", Application.loadedLevelName);
 		Host.RunFrames(95);
 		Assert.Equal("SubLevel2", Find<SubLevelManager>("SubLevelManager").GetCurSubLevel().name);
+
+		Find<PauseMenu>("PauseMenu").Options_Menu();
+		Host.RunFrames(1);
+		var menu = Find<MainMenu>("MainMenu");
+		menu.Survival();
+		var survival = menu.survival.GetComponent<Survival>();
+		survival.SelectStage1();
+		Host.RunFrames(1);
+		survival.SelectStage1();
+		Host.RunFrames(61);
+		Assert.Equal("SubLevel0", Find<SubLevelManager>("SubLevelManager").GetCurSubLevel().name);
+		Assert.NotEmpty(Host.All<Monsters>());
 	}
 
 	[Fact]

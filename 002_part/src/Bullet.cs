@@ -109,12 +109,12 @@ public class Bullet : MonoBehaviour
 		if (stopUpdate)
 			return;
 		
+		lastPosition = transform.position;
+		
 		if (missile) {
 			transform.position = transform.position + direction * speed * Time.deltaTime;
 		}
 		else {
-			lastPosition = transform.position;
-		
 			// Scaled time runs 1.5 times real time by default, so the arc plays out faster than
 			// the frame clock.
 			time += Time.deltaTime * speedScale;

@@ -99,6 +99,8 @@ public class LevelManager : MonoBehaviour {
 		LoadingMenu ptrLoading = GameObject.Find("Loading").GetComponent<LoadingMenu>();
 		ptrLoading.Loading();
 
+		isResume = false;
+		
 		string loadLevelName;
 		
 		loadLevelName = levelName_Survival[index-1];

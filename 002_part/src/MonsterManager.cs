@@ -58,6 +58,11 @@ public class MonsterManager : MonoBehaviour
 	
     public virtual void Awake()
 	{
+		monsterNumCopy = new int[monsterNum.Length];
+		
+		for(int i = 0; i < monsterNum.Length; i ++)
+			monsterNumCopy[i] = monsterNum[i];
+		
 		if(infinite)
 		{
 			MonsterGrade mg = (MonsterGrade)monsterPrefab[0].GetComponent(typeof(MonsterGrade));
@@ -78,11 +83,6 @@ public class MonsterManager : MonoBehaviour
 	
     public virtual void Start() 
 	{
-		monsterNumCopy = new int[monsterNum.Length];
-		
-		for(int i = 0; i < monsterNum.Length; i ++)
-			monsterNumCopy[i] = monsterNum[i];
-		
 		if(!specifiedCreate)
 		{
 			ptrTrackManager = (TrackManager)GobalGameObjects.GetAt((int)GobalObjectName.TRACK_MANAGER).GetComponent(typeof(TrackManager));
