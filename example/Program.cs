@@ -1,5 +1,6 @@
-// Unity's part, as a console program: boots the game on a 960x640 device, builds each scene the
-// scripts load, runs the frames and passes typed input on. One command a line; see README.md.
+// Unity's part, as a console program: boots the game on a device (960x640, or the screen given as
+// WIDTHxHEIGHT), builds each scene the scripts load, runs the frames and passes typed input on. One
+// command a line; see README.md.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -9,9 +10,14 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		Host.Reset();
+		if (args.Length > 0)
+		{
+			string[] size = args[0].Split('x');
+			Screen.width = int.Parse(size[0]); Screen.height = int.Parse(size[1]);
+		}
 		Scenes.RegisterAll();
 		Host.LoadLevel("PreLoad");
 		Host.RunFrames(1);
@@ -37,10 +43,11 @@ public static class Program
 			case "tap": Host.Tap(F(w[1]), F(w[2])); return;
 			case "key": Host.Key(w[1]); return;
 			case "axis": Host.Axis(w[1], F(w[2])); return;
-			case "button": Host.Button(w[1]); return;
 			case "stick": foreach (Joystick j in Host.All<Joystick>()) j.position = new Vector2(F(w[1]), F(w[2])); return;
 			case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); return;
 			case "touch": Host.Touch(TouchPhase.Ended); return;
+			// A drag on a slider: its value, before EZGUI sends the slider's method.
+			case "slide": GameObject.Find(string.Join(" ", w.Skip(1).Take(w.Length - 2))).GetComponent<UISlider>().Value = F(w[w.Length - 1]); return;
 			case "scene":
 				Console.WriteLine("Scene: " + Application.loadedLevelName);
 				Console.WriteLine(string.Join(", ", Host.Scene().Where(g => g.active).Select(g => g.name)));

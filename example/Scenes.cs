@@ -61,6 +61,7 @@ public static class Scenes
 	{
 		var adjust = line.AddComponent<UIAdjust>();
 		adjust.fontNormal = new Font();
+		adjust.fontSmall = new Font();
 		adjust.fontColor = FontColor.Yellow;
 	}
 
@@ -109,8 +110,6 @@ public static class Scenes
 		menu.newGameNotice = Obj("NewGameNotice", m);
 		menu.requireReview = Obj("ReviewPanel", m);
 		menu.Reward = Obj("RewardPanel", m);
-		menu.loadingLeadBoard = Obj("LoadingLeadBoard", m);
-		menu.gameCenter = Obj("GameCenter", m);
 		menu.options = OptionsPanel(m).gameObject;
 
 		var survival = Make<Survival>("Survival", m);
@@ -120,6 +119,7 @@ public static class Scenes
 		survival.selectAudio = new AudioClip();
 		UIButton[] stages = Buttons(s, "Stage1", "Stage2", "Stage3");
 		survival.survival1 = stages[0]; survival.survival2 = stages[1]; survival.survival3 = stages[2];
+		for (int i = 0; i < 3; i++) stages[i].transform.position = new Vector3(-300 + 300 * i, 0, 0);
 		survival.survival1_Lock = Obj("Stage1Lock", s);
 		survival.survival2_Lock = Obj("Stage2Lock", s);
 		survival.survival3_Lock = Obj("Stage3Lock", s);
@@ -176,16 +176,13 @@ public static class Scenes
 		return shot.transform;
 	}
 
-	// The ocean's shot: a piranha that rises from the water after its birth time, then flies its
-	// parabola at the cannon.
+	// The ocean's shot: a piranha that swims under the water for its birth time, then leaps and
+	// flies straight at the cannon.
 	static Transform PiranhaShot()
 	{
 		GameObject fish = Prefab("Piranha", "MonsterBullet");
 		var piranha = fish.AddComponent<Piranha>();
-		var shot = fish.AddComponent<MonsterBullet>();
-		shot.orbit = Orbit.Parapola;
-		shot.m_a = -0.02f;
-		shot.speed = 20;
+		fish.AddComponent<MonsterBullet>();
 		Host.Prefab("Body", fish.transform).AddComponent<SkinnedMeshRenderer>();
 		piranha.birthTime = 1;
 		piranha.destroyEffectTime = 1.5f;
@@ -326,7 +323,7 @@ public static class Scenes
 		bool lesson = boss.startFightOnCameraTrack;
 		var control = travel.AddComponent<CameraTrackControl>();
 		CameraTrack start = TrackPoint("TrackStart", sub.gameObject, 0, 20, 100, new[] { bossManager }, boss.monsterPrefab[0].name + " is coming!", "Hold the village!");
-		CameraTrack end = TrackPoint("TrackEnd", sub.gameObject, 0, lesson ? 20 : 15, lesson ? 100 : 50, new GameObject[0]);
+		CameraTrack end = TrackPoint("TrackEnd", sub.gameObject, 0, 15, 50, new GameObject[0]);
 		start.swordMasterAppear = boss.isSwordMaster;
 		if (boss.isSwordMaster)
 		{
@@ -375,12 +372,11 @@ public static class Scenes
 	{
 		var teach = Make<Teach>("Teach");
 		GameObject t = teach.gameObject;
-		foreach (string name in new[] { "ItemGroup", "moveGroup", "fireGroup", "InjectionGroup", "shieldGroup", "TimeStopGroup", "DoubleGroup", "AtomicBombGroup", "PropertyEntranceGroup", "energyGroup", "tips", "nextTip", "progress", "injectionDesc_CN", "shieldDesc_CN" })
+		foreach (string name in new[] { "ItemGroup", "moveGroup", "fireGroup", "InjectionGroup", "shieldGroup", "TimeStopGroup", "DoubleGroup", "AtomicBombGroup", "PropertyEntranceGroup", "energyGroup", "tips", "nextTip", "injectionDesc_CN", "shieldDesc_CN" })
 			typeof(Teach).GetField(name).SetValue(teach, Obj(name, t));
 		foreach (string name in new[] { "tipAside", "injectionDesc", "energyDesc", "shieldDesc", "MoveTips" })
 			typeof(Teach).GetField(name).SetValue(teach, Make<SpriteText>(name, t));
-		foreach (string name in new[] { "fire", "NextStepButton", "injection", "shield", "pause" })
-			typeof(Teach).GetField(name).SetValue(teach, Make<UIButton>(name, t));
+		teach.NextStepButton = Make<UIButton>("NextStepButton", t);
 		teach.nextTip.AddComponent<MeshRenderer>();
 		teach.nextTip.AddComponent<UITips>();
 		teach.ControlMode_Joystick = Make<UIRadioBtn>("JoystickMode", t);
@@ -423,6 +419,7 @@ public static class Scenes
 		GameObject p = BossBody("IceDragon", "Untagged", new Vector3(-10, 0, 35), new Vector3(10, 0, 35));
 		var dragon = p.AddComponent<IceDragon>();
 		dragon.bulletPrefab = MonsterShot();
+		dragon.bulletPrefab.GetComponent<MonsterBullet>().ice = true;
 		GameObject egg = Prefab("Egg", "Egg");
 		var eggScript = egg.AddComponent<Egg>();
 		eggScript.hp = 100; eggScript.speed = 5;
@@ -608,7 +605,7 @@ public static class Scenes
 		shoot.aim = Obj("Aim", tube);
 		shoot.aim.AddComponent<MeshRenderer>();
 		shoot.tubeTransform = tubeSlot.transform;
-		shoot.animDistance = 1; shoot.a = 10; shoot.originalSpeed = 10; shoot.recoverySpeed = 5;
+		shoot.animDistance = 1; shoot.a = 10; shoot.originalSpeed = 10; shoot.recoverySpeed = 6;
 
 		// The cameras: the main one behind the cannon with the touch pad, and the tilt object.
 		var acceleration = Make<AccelerationScript>("Acceleration");
@@ -632,7 +629,8 @@ public static class Scenes
 
 		// The HUD.
 		GameObject hud = Obj("AttackGUI");
-		Obj("FireButton", hud).AddComponent<MeshRenderer>();
+		var fireButton = Make<UIButton>("FireButton", hud);
+		fireButton.gameObject.AddComponent<MeshRenderer>();
 		var progress = Make<MonsterProgress>("MonsterProgress", hud);
 		progress.fill = Make<UIProgressBar>("ProgressFill", progress.gameObject);
 		progress.point = Make<UIProgressBar>("ProgressPoint", progress.gameObject);
@@ -724,7 +722,6 @@ public static class Scenes
 			talents.talnetLevelTexts[i] = Make<SpriteText>("TalnetLevel" + i, talents.content);
 		}
 		talentData.talnetManager = talents;
-		talentData.ChineseDesc = new GameObject[0];
 		talents.talnet = talentData;
 		skills.talnetManager = talents;
 		GameObject freePoint = Obj("GetFreePoint", t);
@@ -813,17 +810,26 @@ public static class Scenes
 		if (!survivalMode && Application.loadedLevelName == Levels[0])
 		{
 			teach = Lesson(father, monster, group, skills, player, mainCamera, acceleration.gameObject);
+			// The HUD's own controls, which the lesson hides and shows step by step.
+			teach.fire = fireButton;
+			teach.injection = skills.skills[0];
+			teach.shield = skills.skills[3];
+			teach.pause = pm.GetComponent<UIButton>();
+			teach.progress = progress.gameObject;
 			shoot.ptrTeach = skills.ptrTeach = teach;
 			// The gem sublevel's monsters drop energy that flies to the gems.
 			gemGoblin = MonsterPrefab("GemGoblin");
 			var towerEnergy = Prefab("TowerEnergy").AddComponent<TowerEnergy>();
 			towerEnergy.speed = 20;
 			gemGoblin.GetComponent<Monsters>().towerEnergyPrefab = towerEnergy.transform;
-			// A fire line across the last track's path.
-			Obj("FireLine", null, 19, 1, 50).AddComponent<FireLine>().transform.rotation = Quaternion.LookRotation(Vector3.right);
+			// A fire line along the last track's path, where its monsters walk once they have turned
+			// from its start towards its middle.
+			Obj("FireLine", null, 28.6f, 1, 63.2f).AddComponent<FireLine>().transform.rotation = Quaternion.LookRotation(new Vector3(-3, 0, -4));
 			var bullKing = bosses[5] = BossManager("BullKingManager", f, BullKingPrefab(), BossTrack("BullKingTrack", 0, 60));
 			bullKing.isBullKing = true;
 			bosses[13] = BossManager("SeaLionQueenManager", f, SeaLionQueenPrefab(), BossTrack("SeaLionQueenTrack", 20, 80));
+			// The mountain under where the sea lion queen stands: her fall stops on it.
+			Box(Obj("mountain", null, 0, 7, 35), 20, 2, 4);
 			bosses[13].isSeaLionQueen = true;
 			for (int i = 1; i <= 3; i++)
 			{
@@ -870,7 +876,7 @@ public static class Scenes
 		}
 
 		subLevels.survivalMode = survivalMode;
-		int count = survivalMode ? 1 : new[] { 15, 17, 11 }[System.Math.Max(0, System.Array.IndexOf(Levels, Application.loadedLevelName))];
+		int count = survivalMode ? 1 : new[] { 15, 17, 11 }[System.Array.IndexOf(Levels, Application.loadedLevelName)];
 		subLevels.level = new GameObject[count];
 		for (int i = 0; i < count; i++)
 		{

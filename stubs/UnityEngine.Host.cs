@@ -36,7 +36,7 @@ namespace UnityEngine
 			Time.deltaTime = 0; Time.time = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
 			Screen.width = 960; Screen.height = 640;
 			Application.isEditor = false; Application.loadedLevelName = "";
-			Input.axes.Clear(); Input.buttons.Clear(); Input.buttonsDown.Clear(); Input.keysDown.Clear(); Input.touches.Clear();
+			Input.axes.Clear(); Input.keysDown.Clear(); Input.touches.Clear();
 			Input.acceleration = Vector3.zero; Input.deviceOrientation = DeviceOrientation.Unknown;
 			Random.generator = new System.Random(1);
 		}
@@ -82,10 +82,9 @@ namespace UnityEngine
 			return Scene().SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
 		}
 
-		// Input for the next frame: a GUI tap (screen pixels from the top left), keys, buttons, touches.
+		// Input for the next frame: a GUI tap (screen pixels from the top left), keys, touches.
 		public static void Tap(float x, float y) { taps.Add(new Vector2(x, y)); }
 		public static void Key(string name) { Input.keysDown.Add(name); }
-		public static void Button(string name) { Input.buttons.Add(name); Input.buttonsDown.Add(name); }
 		public static void Axis(string name, float value) { Input.axes[name] = value; }
 		public static void Touch(TouchPhase phase) { Input.touches.Add(new Touch { phase = phase }); }
 
@@ -125,7 +124,7 @@ namespace UnityEngine
 
 			foreach (var due in destroys.Where(p => p.Key <= Time.time).ToArray()) { destroys.Remove(due); Kill(due.Value); }
 
-			Input.buttons.Clear(); Input.buttonsDown.Clear(); Input.keysDown.Clear(); Input.touches.Clear();
+			Input.keysDown.Clear(); Input.touches.Clear();
 
 			if (pendingLoad != null)
 			{

@@ -284,13 +284,14 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation;
 		public static bool multiTouchEnabled;
 		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
-		internal static HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), keysDown = new HashSet<string>();
+		internal static HashSet<string> keysDown = new HashSet<string>();
 		internal static List<Touch> touches = new List<Touch>();
 
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
+		// A device has no mouse buttons; the scripts read them only in the editor.
+		public static bool GetButton(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { return false; }
 		public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }

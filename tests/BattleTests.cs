@@ -311,27 +311,30 @@ public class BattleTests : World
 	}
 
 	[Fact]
-	public void EnemyShotsHurtTheCannonUnlessShielded()
+	public void EnemyShotsHurtTheCannonByItsArmorUnlessShielded()
 	{
+		PlayerPrefs.SetInt("Level", 1);
+		PlayerPrefs.SetFloat("Cannon_Armor", 0.8f);
+		Load("MainMenu");
 		Load("2. save the village");
 		var cannon = Find<Cannon_Player>("Cannon");
 		Transform target = GameObject.Find("AttackPoint_Cannon").transform;
 		Transform prefab = Find<MonsterManager>("MonsterManager0").monsterPrefab[0].GetComponent<Monsters>().bulletPrefab;
 		var shot = Object.Instantiate(prefab, new Vector3(0, 8, 30), Quaternion.identity).GetComponent<MonsterBullet>();
-		shot.blow = true;
 		shot.Init(shot.transform.position, target.position, 10);
 		Host.RunFrames(60);
-		Assert.Equal(90, cannon.GetData().curHp);
+		Assert.Equal(92, cannon.GetData().curHp);
 		Assert.False(shot.gameObject.GetComponentsInChildren<MeshRenderer>()[0].enabled);
 		Host.RunFrames(30);
 		Assert.False(shot);
 
+		// The ice dragon's ice shot, on a shield.
 		cannon.inShield = true;
+		prefab = Find<MonsterManager>("IceDragonManager").monsterPrefab[0].GetComponent<IceDragon>().bulletPrefab;
 		shot = Object.Instantiate(prefab, new Vector3(0, 8, 30), Quaternion.identity).GetComponent<MonsterBullet>();
-		shot.ice = true;
 		shot.Init(shot.transform.position, target.position, 10);
 		Host.RunFrames(60);
-		Assert.Equal(90, cannon.GetData().curHp);
+		Assert.Equal(92, cannon.GetData().curHp);
 		Assert.False(Find<MainCamera>("Main Camera").iceModel.active);
 	}
 
@@ -343,12 +346,13 @@ public class BattleTests : World
 		monster.gameObject.SendMessage("Attack");
 		Piranha piranha = Host.All<Piranha>().Single();
 		var body = piranha.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0];
-		Host.RunFrames(1);
+		Host.RunFrames(29);
 		Assert.False(body.enabled);
-		Host.RunFrames(30);
+		Assert.InRange(piranha.transform.position.y, -4.5f, -3.5f);
+		Host.RunFrames(2);
 		Assert.True(body.enabled);
 		Assert.NotNull(GameObject.Find("Splash(Clone)"));
-		Host.RunFrames(110);
+		Host.RunFrames(420);
 		Assert.Equal(85, Find<Cannon_Player>("Cannon").GetData().curHp);
 	}
 

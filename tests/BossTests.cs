@@ -6,11 +6,12 @@ public class BossTests : World
 {
 	static SubLevelManager Manager { get { return Find<SubLevelManager>("SubLevelManager"); } }
 
-	// A story level's boss sublevel, as its camera track starts it.
+	// A story level's boss sublevel, as its camera track starts it (after level one's opening).
 	static T Boss<T>(int level, int sublevel) where T : Component
 	{
 		PlayerPrefs.SetInt("Level", level);
 		Load(Scenes.Levels[level]);
+		if (level == 0) Find<gui_Skip>("Skip").Skip();
 		Find<MonsterManagerFather>("MonsterManagerFather").Clear();
 		Manager.LoadLevel(sublevel);
 		Host.RunFrames(1);
@@ -62,6 +63,12 @@ public class BossTests : World
 		king.gameObject.SendMessage("StartFurying");
 		king.gameObject.SendMessage("Attack");
 		Assert.True(GameObject.Find("MonsterShot(Clone)").GetComponent<MonsterBullet>().blow);
+		// A furious shot does half as much again and shakes the camera.
+		var view = Find<MainCamera>("Main Camera");
+		float x = view.transform.localPosition.x;
+		Host.RunFrames(44);
+		Assert.Equal(88, Find<Cannon_Player>("Cannon").GetData().curHp);
+		Assert.NotEqual(x, view.transform.localPosition.x);
 
 		Hit("BullKingManager", king, 250);
 		Assert.Equal(0.75f, Manager.ptrBullKingProgress.fill.Value);
@@ -91,28 +98,20 @@ public class BossTests : World
 		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
 	}
 
-	// A save in level one's boss sublevels, resumed from the main menu.
-	static BullKing Resume(int sublevel)
-	{
-		PlayerPrefs.SetInt("Level", 0);
-		PlayerPrefs.SetInt("SubLevel", sublevel);
-		Load("MainMenu");
-		Find<MainMenu>("MainMenu").Resume();
-		Host.RunFrames(100);
-		return Host.All<BullKing>()[0];
-	}
 
 	[Fact]
 	public void AResumeFindsTheBullKingFightingAtFiveAndDeadUntilTheQueenRevivesHim()
 	{
-		var king = Resume(5);
+		Resume(0, 5);
+		var king = Host.All<BullKing>()[0];
 		Host.RunFrames(200);
 		Assert.NotEqual(BossState.Dead, StateOf(king));
 		Hit("BullKingManager", king, 1000);
 		for (int i = 1; i <= 3; i++) KillJays(i);
 		Assert.True(Manager.LevelClear());
 
-		king = Resume(13);
+		Resume(0, 13);
+		king = Host.All<BullKing>()[0];
 		Assert.Equal(BossState.Dead, StateOf(king));
 		Assert.Equal("ground", king.animation.Playing);
 		Host.All<SeaLionQueen>()[0].gameObject.SendMessage("ReviveBullKing");
@@ -144,8 +143,13 @@ public class BossTests : World
 		Hit("SeaLionQueenManager", queen, 300);
 		Assert.Same(queen.attackModeMat, queen.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0].material);
 		Assert.NotNull(GameObject.Find("IceBurst(Clone)"));
+		Host.RunFrames(150);
 		Hit("SeaLionQueenManager", queen, 300);
 		Assert.Equal(BossState.Dead, StateOf(queen));
+		queen.gameObject.SendMessage("Fall");
+		Host.RunFrames(30);
+		Assert.Equal("down", queen.animation.Playing);
+		Assert.InRange(queen.transform.position.y, 6, 8);
 		Hit("BullKingManager", king, 1000);
 		Assert.True(Manager.LevelClear());
 	}
@@ -161,6 +165,9 @@ public class BossTests : World
 		PausesAndSkips(dragon, "IceDragonManager");
 		dragon.gameObject.SendMessage("Attack");
 		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
+		Host.RunFrames(90);
+		Assert.Equal(97, Find<Cannon_Player>("Cannon").GetData().curHp);
+		Assert.True(Find<MainCamera>("Main Camera").iceModel.active);
 		Hit("IceDragonManager", dragon, 500);
 		Assert.Equal(GameObject.Find("IceDragonSecStateTrack").transform, Field<Transform>(dragon, "destination"));
 		Host.RunFrames(300);

@@ -35,6 +35,7 @@ public class DressingTests : World
 	public void HintsPulseAndHideThemselves()
 	{
 		Load("1. burning village");
+		Find<gui_Skip>("Skip").Skip();
 		var zone = Find<TouchArea>("TouchZone");
 		Assert.Equal(0.6f, zone.backGround.color.a, 3);
 		GameObject tip = Find<Teach>("Teach").nextTip;
@@ -47,19 +48,17 @@ public class DressingTests : World
 	}
 
 	[Fact]
-	public void AFireLineBurnsWhatItsRayTouchesEverySecond()
+	public void AFireLineBurnsAMonsterWalkingTheLastTrackOnceASecond()
 	{
-		Load("1. burning village");
-		Find<SubLevelManager>("SubLevelManager").LoadLevel(2);
-		Host.RunFrames(80);
-		Monsters monster = Host.All<Monsters>().Last();
-		Find<MonsterManagerFather>("MonsterManagerFather").TimeStop(true);
-		Transform line = GameObject.Find("FireLine").transform;
-		monster.transform.position = line.position + line.forward * 5 - new Vector3(0, 1, 0);
-		Host.RunFrames(25);
+		Resume(0, 2);
+		Monsters monster = Host.All<Monsters>()[0];
+		monster.SetTrack(GameObject.Find("Track5"));
+		Host.RunFrames(70);
 		Assert.Equal(100f, Field<float>(monster, "curHP"));
-		Host.RunFrames(10);
-		Assert.Equal(84.472f, Field<float>(monster, "curHP"), 3);
+		Host.RunFrames(15);
+		Assert.Equal(84.722f, Field<float>(monster, "curHP"), 3);
+		Host.RunFrames(90);
+		Assert.Equal(69.487f, Field<float>(monster, "curHP"), 3);
 	}
 
 	[Fact]
@@ -78,7 +77,11 @@ public class DressingTests : World
 		Assert.Equal(Color.yellow.ToString(), caption.font.material.color.ToString());
 		GameObject mask = Find<SubLevel>("SubLevel0").travelCamera.GetComponent<CameraTrackControl>().line1Mask;
 		Assert.Equal(new Rect(0, 480, 960, 40).ToString(), mask.guiTexture.pixelInset.ToString());
-		Assert.Equal(960f, mask.GetComponent<UIAdjust>().GetRect().width);
+
+		Screen.width = 480; Screen.height = 320;
+		Load("1. burning village");
+		caption = GameObject.Find("AsideLine1").guiText;
+		Assert.Same(caption.GetComponent<UIAdjust>().fontSmall, caption.font);
 	}
 
 	[Fact]

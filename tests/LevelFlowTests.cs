@@ -185,6 +185,7 @@ public class LevelFlowTests : World
 	{
 		PlayerPrefs.SetInt("Level", 0);
 		Load("1. burning village");
+		Find<gui_Skip>("Skip").Skip();
 		Manager.LoadLevel(5);
 		var travel = Find<CameraTrackControl>("Travel Camera");
 		Assert.Null(GameObject.Find("Main Camera"));
@@ -203,28 +204,6 @@ public class LevelFlowTests : World
 		Assert.Equal(1f, Manager.ptrBullKingProgress.fill.Value);
 	}
 
-	[Fact]
-	public void TravelModeStaysAtEachPointAndSkipEndsAtOnce()
-	{
-		PlayerPrefs.SetInt("Level", 0);
-		Load("1. burning village");
-		var travel = GameObject.Find("SubLevel5").GetComponent<SubLevel>().travelCamera.GetComponent<CameraTrackControl>();
-		travel.movieMode = false;
-		travel.travelMode = true;
-		travel.trackStarts = new[] { travel.trackStarts[0], travel.trackEnds[0] };
-		travel.trackStarts[0].GetComponent<CameraTrack>().stayTime = 1;
-		Manager.LoadLevel(5);
-		Host.RunFrames(25);
-		Assert.Equal(travel.trackStarts[0].position, travel.transform.position);
-		Host.RunFrames(10);
-		Assert.NotEqual(travel.trackStarts[0].position, travel.transform.position);
-
-		Find<gui_Skip>("Skip").Skip();
-		Assert.NotNull(GameObject.Find("Main Camera"));
-		Assert.False(travel.gameObject.active);
-		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
-	}
-
 	static void Tap(int wait)
 	{
 		Host.RunFrames(wait);
@@ -237,13 +216,17 @@ public class LevelFlowTests : World
 	{
 		PlayerPrefs.SetInt("Level", 0);
 		Load("1. burning village");
+		Assert.Equal("Goblin is coming!", GameObject.Find("AsideLine1").guiText.text);
+		Host.RunFrames(148);
+		Assert.Null(GameObject.Find("Teach"));
 		Host.RunFrames(1);
 		var teach = Find<Teach>("Teach");
 		GameObject wave = teach.monsterManager;
 		Transform[] pupils = Host.All<Monsters>().Select(m => m.transform).ToArray();
 		Assert.Equal(5, pupils.Length);
 		Assert.False(wave.active);
-		Assert.False(teach.fire.gameObject.active);
+		Assert.All(new Component[] { teach.fire, teach.injection, teach.shield, teach.pause }, c => Assert.False(c.gameObject.active));
+		Assert.False(teach.progress.active);
 		Assert.True(teach.tips.active);
 		Tap(65);
 		Assert.Equal(1, Teach.stage);

@@ -153,6 +153,7 @@ public class MenuTests : World
 		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, survival.survival2.controlState);
 		survival.SelectStage1();
 		Assert.True(survival.selectCircle.active);
+		Assert.Equal(survival.survival1.transform.position, survival.selectCircle.transform.position);
 		Assert.Equal(1, survival.audio.plays);
 		Host.RunFrames(1);
 		survival.SelectStage1();

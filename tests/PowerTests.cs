@@ -7,7 +7,7 @@ public class PowerTests : World
 	[Fact]
 	public void ASkillChargesEnergyActsAndRecoversAfterTheSharedCooldown()
 	{
-		Load("1. burning village");
+		Load("2. save the village");
 		var skills = Find<SkillManager>("SkillManager");
 		var cannon = Find<Cannon_Player>("Cannon");
 		var shoot = Find<Shoot>("CannonTube");
@@ -27,6 +27,7 @@ public class PowerTests : World
 		Assert.Equal(0f, skills.masks[0].Value);
 		Host.RunFrames(60);
 		Assert.Equal(10f, shoot.originalSpeed);
+		Assert.Equal(6f, shoot.recoverySpeed);
 		cannon.ChangeEnergy(-40);
 		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, skills.skills[0].controlState);
 		Assert.Equal(1f, skills.masks[0].Value);

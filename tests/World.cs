@@ -63,6 +63,16 @@ public abstract class World : IDisposable
 		throw new ArgumentException(name);
 	}
 
+	// A save at a level's sublevel, resumed from the main menu until the sublevel has started.
+	protected static void Resume(int level, int sublevel)
+	{
+		PlayerPrefs.SetInt("Level", level);
+		PlayerPrefs.SetInt("SubLevel", sublevel);
+		Load("MainMenu");
+		Find<MainMenu>("MainMenu").Resume();
+		Host.RunFrames(100);
+	}
+
 	// A battle of level two (level one begins with its lesson) with its first wave born and walking.
 	protected static Monsters[] Battle(string level = "2. save the village")
 	{
