@@ -188,7 +188,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public string tag { get { return owner.tag; } }
 		public bool active { get { return owner.active; } set { owner.active = value; } }
 		public Animation animation { get { return owner.animation; } }
 		public AudioSource audio { get { return owner.audio; } }

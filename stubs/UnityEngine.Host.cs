@@ -44,7 +44,7 @@ namespace UnityEngine
 		public static void Register(string sceneName, Action build) { builders[sceneName] = build; }
 
 		// Objects created inside build get their Awake when it ends, after the fields are set.
-		public static void Build(Action build)
+		static void Build(Action build)
 		{
 			loading++;
 			try { build(); }

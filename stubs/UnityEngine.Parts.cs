@@ -85,20 +85,16 @@ namespace UnityEngine
 	{
 		public float speed = 1;
 		public float time;
-		// Host side: a clip with a length stops when its time passes it; with none it loops.
-		public float length;
 		internal bool playing;
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		// Host side: the clip that Play() with no name plays.
-		public string clip = "";
 
 		internal override void OnCopied()
 		{
-			states = states.ToDictionary(p => p.Key, p => new AnimationState { speed = p.Value.speed, time = p.Value.time, length = p.Value.length, playing = p.Value.playing });
+			states = states.ToDictionary(p => p.Key, p => new AnimationState { speed = p.Value.speed, time = p.Value.time, playing = p.Value.playing });
 		}
 
 		public AnimationState this[string name]
@@ -107,7 +103,8 @@ namespace UnityEngine
 		}
 
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
-		public bool Play() { return Play(clip); }
+		// With no name: the object's default clip.
+		public bool Play() { return Play(""); }
 		public bool Play(string name)
 		{
 			foreach (AnimationState s in states.Values) s.playing = false;
@@ -124,11 +121,7 @@ namespace UnityEngine
 		internal void Advance(float dt)
 		{
 			foreach (AnimationState s in states.Values)
-				if (s.playing)
-				{
-					s.time += dt * s.speed;
-					if (s.length > 0 && s.time >= s.length) { s.playing = false; s.time = 0; }
-				}
+				if (s.playing) s.time += dt * s.speed;
 		}
 	}
 

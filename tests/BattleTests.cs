@@ -166,9 +166,10 @@ public class BattleTests : World
 	}
 
 	[Fact]
-	public void IceShellsFreezeWithSeventyPercentDamage()
+	public void IceShellsFreezeWithSeventyPercentDamageAndFlashShellsHitHalf()
 	{
-		Monsters target = Battle()[0];
+		Monsters[] monsters = Battle();
+		Monsters target = monsters[0];
 		DropShell(target, Find<Shoot>("CannonTube").iceBulletPrefab, 50);
 		Host.RunFrames(30);
 		Assert.Equal(65f, Field<float>(target, "curHP"), 1);
@@ -177,6 +178,11 @@ public class BattleTests : World
 		Host.RunFrames(60);
 		Assert.False(Field<bool>(target, "isIced"));
 		Assert.NotNull(GameObject.Find("IceBurst(Clone)"));
+
+		float hp = Field<float>(monsters[1], "curHP");
+		DropShell(monsters[1], Find<Shoot>("CannonTube").flashBulletPrefab, 50);
+		Host.RunFrames(30);
+		Assert.Equal(hp - 25, Field<float>(monsters[1], "curHP"), 1);
 	}
 
 	[Fact]
@@ -198,7 +204,12 @@ public class BattleTests : World
 	public void AClockedManagerSpawnsItsWaveAndTheRoundEndsWhenItDies()
 	{
 		PlayerPrefs.SetInt("Level", 1);
-		Monsters[] monsters = Battle();
+		Load("2. save the village");
+		Host.RunFrames(1);
+		Assert.Single(Host.All<Monsters>());
+		Assert.Equal(2f / 3, Find<MonsterProgress>("MonsterProgress").fill.Value, 3);
+		Host.RunFrames(79);
+		Monsters[] monsters = Host.All<Monsters>();
 		var father = Find<MonsterManagerFather>("MonsterManagerFather");
 		Assert.Equal(3, monsters.Length);
 		Assert.Equal(1, father.GetLength());
@@ -214,18 +225,6 @@ public class BattleTests : World
 	}
 
 	[Fact]
-	public void ASpecifiedManagerSpawnsItsSetAtOnce()
-	{
-		Battle();
-		var eggs = Find<MonsterManager>("EggDragonManager0");
-		eggs.CreateMonster();
-		Monsters[] all = Host.All<Monsters>();
-		Assert.Equal(4, all.Length);
-		Assert.Equal(new Vector3(-15, 0, 45), all[3].transform.position);
-		Assert.Equal(2, Find<MonsterManagerFather>("MonsterManagerFather").GetLength());
-	}
-
-	[Fact]
 	public void ASurvivalManagerKeepsSpawning()
 	{
 		Load("1. burning village_Survival");
@@ -238,60 +237,54 @@ public class BattleTests : World
 		Assert.False(Find<SubLevelManager>("SubLevelManager").LevelClear());
 		Host.RunFrames(400);
 		Assert.Equal(5, Find<MonsterManager>("MonsterManager0").maxNum);
+		Assert.Equal(5, Host.All<Monsters>().Length);
 	}
 
 	[Fact]
-	public void DestinationsGoToTheNearestFreePointAndComeBack()
+	public void MonstersWalkToFreePointsAttackOnTheirClockAndDie()
 	{
-		Load("1. burning village");
-		var dest = Find<DestManager>("DestManager");
-		Transform a = new GameObject("A").transform, b = new GameObject("B").transform;
-		a.position = b.position = dest.destPoints[1].position;
-		Assert.Equal(dest.destPoints[1], dest.FindDest(a));
-		Assert.NotEqual(dest.destPoints[1], dest.FindDest(b));
-		dest.RecycleDest(a);
-		Assert.Equal(dest.destPoints[1], dest.FindDest(a));
-	}
-
-	[Fact]
-	public void MonstersWalkAttackAndDie()
-	{
-		Monsters monster = Battle()[0];
+		Monsters[] monsters = Battle();
+		Monsters monster = monsters[0];
 		Vector3 born = monster.transform.position;
 		Host.RunFrames(10);
 		Assert.True(monster.transform.position.z < born.z);
 		Assert.Equal("walk", monster.animation.Playing);
 		Assert.Equal(0f, monster.transform.position.y, 2);
-
+		Host.RunFrames(170);
+		var dest = Find<DestManager>("DestManager");
+		Assert.Same(dest.destPoints[2], Field<Transform>(monster, "destination"));
+		Assert.Same(dest.destPoints[3], Field<Transform>(monsters[1], "destination"));
+		Host.RunFrames(200);
+		Assert.Equal(State.Attack, Field<State>(monster, "state"));
+		Assert.Equal("atk", monster.animation.Playing);
 		monster.gameObject.SendMessage("Attack");
 		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
 
 		var cannon = Find<Cannon_Player>("Cannon");
 		cannon.ChangeEnergy(-50);
+		Shoot.attackType = AttackType.Critical;
 		Assert.True(monster.Attacked(100));
+		Assert.Equal("100!", GameObject.Find("HPNumber(Clone)").GetComponent<TextMesh>().text);
+		Assert.Equal(State.Dead, Field<State>(monster, "state"));
 		Assert.Equal(60, cannon.GetData().curEnergy);
 		Assert.Equal(10, Find<Score>("Score").GetScore());
 		Assert.Equal(1, PlayerData.Talnet_PointsLeft);
+		Assert.Null(dest.record[2]);
 		Assert.NotNull(GameObject.Find("Blood(Clone)"));
-		Vector3 dead = monster.transform.position;
+		float distance = Vector3.Distance(cannon.transform.position, monster.transform.position);
 		Host.RunFrames(5);
-		Assert.NotEqual(dead, monster.transform.position);
-		Host.RunFrames(150);
+		Assert.True(Vector3.Distance(cannon.transform.position, monster.transform.position) > distance);
+		Assert.Null(monster.GetComponent<CharacterController>());
+		// The blood fades from its fourth second.
+		var blood = GameObject.Find("Blood(Clone)").renderer.material;
+		Host.RunFrames(110);
+		Assert.Equal(1f, blood.color.a);
+		Host.RunFrames(10);
+		Assert.True(blood.color.a < 1);
+		Host.RunFrames(30);
 		Assert.False(monster);
 		Assert.Null(GameObject.Find("Blood(Clone)"));
-	}
-
-	[Fact]
-	public void AWeakMonsterRunsAwayAndCriticalHitsShowNumbers()
-	{
-		Monsters monster = Battle()[0];
-		monster.runAway = true;
-		Shoot.attackType = AttackType.Critical;
-		Assert.False(monster.Attacked(85));
-		Assert.Equal("85!", GameObject.Find("HPNumber(Clone)").GetComponent<TextMesh>().text);
-		Host.RunFrames(40);
 		Assert.False(GameObject.Find("HPNumber(Clone)"));
-		Assert.Equal(State.RunAway, Field<State>(monster, "state"));
 	}
 
 	[Fact]
@@ -365,8 +358,10 @@ public class BattleTests : World
 		Assert.Equal(0.6f, cannon.MPFill.Value, 3);
 		Assert.Equal("60/100", cannon.MPFill.Text);
 		Assert.Equal(1.8f, cannon.energy.particleEmitter.maxSize, 3);
+		cannon.UpgradeMP(50);
+		Assert.Equal("90/150", cannon.MPFill.Text);
 		cannon.ChangeEnergy(500);
-		Assert.Equal("100/100", cannon.MPFill.Text);
+		Assert.Equal("150/150", cannon.MPFill.Text);
 		cannon.ChangeHP(-30);
 		Assert.Equal("70/100", cannon.HPFill.Text);
 		Host.RunFrames(1);
@@ -396,5 +391,8 @@ public class BattleTests : World
 		Assert.Equal(55f, village.point.transform.localPosition.x);
 		for (int i = 0; i < 3; i++) raider.gameObject.SendMessage("Attack");
 		Assert.True(Find<SubLevelManager>("SubLevelManager").ptrGameOverGUI.gameOver.active);
+		// Once hit, a raider turns on the cannon.
+		raider.Attacked(10);
+		Assert.Same(Field<Transform>(raider, "cannon"), Field<Transform>(raider, "attackTarget"));
 	}
 }

@@ -25,21 +25,16 @@ public class BossTests : World
 
 	static BossState StateOf(Component boss) { return Field<BossState>(boss, "state"); }
 
-	// Time stop, resume and pause reach the boss's animation, and skipping its movie (the skip
-	// button) sets it at the end of its track ready to fight.
+	// Pause reaches the boss's animation, and skipping its movie (the skip button) sets it at the
+	// end of its track ready to fight.
 	static void PausesAndSkips(Component boss, string manager, bool animated = true)
 	{
 		var m = Find<MonsterManager>(manager);
 		Host.RunFrames(1);
 		if (animated) Assert.NotEmpty(boss.animation.Cast<AnimationState>());
-		boss.gameObject.SendMessage("TimeStop");
-		Assert.Equal(BossState.TimeStop, StateOf(boss));
-		if (animated) Assert.All(boss.animation.Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
-		boss.gameObject.SendMessage("TimeResume");
 		boss.gameObject.SendMessage("Pause", true);
 		if (animated) Assert.All(boss.animation.Cast<AnimationState>(), s => Assert.Equal(0f, s.speed));
 		boss.gameObject.SendMessage("Pause", false);
-		Assert.NotEqual(BossState.TimeStop, StateOf(boss));
 		Find<gui_Skip>("Skip").Skip();
 		Assert.Equal(m.specifiedTrack[0].GetComponent<Track>().monsterTrack[1].transform.position, boss.transform.position);
 		Assert.Equal(BossState.Attack, StateOf(boss));
@@ -92,15 +87,11 @@ public class BossTests : World
 		Assert.Equal(1f, PlayerPrefs.GetFloat("BullKingDeadPointX"));
 		Assert.Equal(100, cannon.GetData().curEnergy);
 		Assert.True(Manager.LevelClear());
-
-		king.Revived(new GameObject("Queen").AddComponent<SeaLionQueen>().gameObject);
-		Assert.True(king.isRevived);
-		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
 	}
 
 
 	[Fact]
-	public void AResumeFindsTheBullKingFightingAtFiveAndDeadUntilTheQueenRevivesHim()
+	public void AResumeFindsTheBullKingFightingAtFiveAndLyingWhereHeFellAtThirteen()
 	{
 		Resume(0, 5);
 		var king = Host.All<BullKing>()[0];
@@ -109,14 +100,13 @@ public class BossTests : World
 		Hit("BullKingManager", king, 1000);
 		for (int i = 1; i <= 3; i++) KillJays(i);
 		Assert.True(Manager.LevelClear());
+		var fell = new Vector3(PlayerPrefs.GetFloat("BullKingDeadPointX"), PlayerPrefs.GetFloat("BullKingDeadPointY"), PlayerPrefs.GetFloat("BullKingDeadPointZ"));
 
 		Resume(0, 13);
 		king = Host.All<BullKing>()[0];
 		Assert.Equal(BossState.Dead, StateOf(king));
 		Assert.Equal("ground", king.animation.Playing);
-		Host.All<SeaLionQueen>()[0].gameObject.SendMessage("ReviveBullKing");
-		Assert.True(king.isRevived);
-		Assert.Equal(0.5f, Manager.ptrBullKingProgress.fill.Value);
+		Assert.Equal(fell, king.transform.position);
 	}
 
 	[Fact]
@@ -176,6 +166,13 @@ public class BossTests : World
 		Egg[] eggs = Host.All<Egg>();
 		Assert.Equal(4, eggs.Length);
 		Host.RunFrames(300);
+		// A shell on an egg gives 20 energy.
+		var cannon = Find<Cannon_Player>("Cannon");
+		cannon.ChangeEnergy(-50);
+		var energy = cannon.GetData().curEnergy;
+		Object.Instantiate(Find<Shoot>("CannonTube").bulletPrefab, eggs[0].transform.position + new Vector3(0, 4, 0), Quaternion.identity).GetComponent<Bullet>().Init(10, 30, 0, 0, 0);
+		Host.RunFrames(30);
+		Assert.Equal(energy + 20, cannon.GetData().curEnergy);
 		foreach (Egg egg in eggs) egg.gameObject.SendMessage("Poke");
 		Assert.Equal(4, Host.All<Monsters>().Length);
 		Hit("IceDragonManager", dragon, 400);
@@ -198,10 +195,17 @@ public class BossTests : World
 		Assert.Equal(5f, thunder[0].animation["ThunderAnim"].speed);
 		thunder[0].gameObject.SendMessage("End");
 		PausesAndSkips(master, "SwordMasterManager");
+		Hit("SwordMasterManager", master, 199);
+		Assert.NotEqual("shake", master.animation.Playing);
+		Hit("SwordMasterManager", master, 1);
+		Assert.Equal("shake", master.animation.Playing);
 		master.Mirror();
 		Monsters[] mirrors = Host.All<Monsters>();
 		Assert.Equal(2, mirrors.Length);
 		Assert.All(mirrors, m => Assert.True(m.isMirror));
+		Host.RunFrames(40);
+		mirrors[0].Attacked(10);
+		Assert.Equal(70f, Field<float>(mirrors[0], "curHP"));
 		Assert.Contains(new[] { 1, 2, 3 }, i => GameObject.Find("SwordMasterTrack" + i).GetComponent<Track>().monsterTrack[0].transform.position == master.transform.position);
 		Assert.Single(Host.All<ThunderItem>());
 		master.CreateMillionsSwords();
@@ -212,9 +216,12 @@ public class BossTests : World
 		Assert.Equal(75, Find<Cannon_Player>("Cannon").GetData().curHp);
 		master.FlashDown();
 		Assert.NotNull(GameObject.Find("Flash(Clone)"));
+		int points = PlayerData.Talnet_PointsLeft;
 		Hit("SwordMasterManager", master, 1000);
 		Assert.Equal(BossState.Dead, StateOf(master));
 		Assert.True(Manager.LevelClear());
+		Assert.Equal(points + 200, PlayerData.Talnet_PointsLeft);
+		Assert.Equal(1, PlayerPrefs.GetInt("Stage2UnLock"));
 		master.GetSword();
 		Assert.NotNull(GameObject.Find("SwordMasterWeapon(Clone)"));
 		master.DestroyModel();

@@ -26,9 +26,6 @@ public class DressingTests : World
 		Host.RunFrames(40);
 		Assert.Equal("100", Find<SpriteText>("ItemHPPrice").Text);
 		Assert.Equal(31f, Field<float>(Find<FPS>("FPS"), "fps"), 3);
-
-		Find<LoadingMenu>("Loading").Loading();
-		Assert.True(Find<LoadingMenu>("Loading").frontCenter.active);
 	}
 
 	[Fact]

@@ -18,20 +18,23 @@ public class LevelFlowTests : World
 		Load("1. burning village");
 		var cannon = Find<Cannon_Player>("Cannon");
 		cannon.ChangeHP(-50);
-		Find<SubLevel>("SubLevel1").countdownTime = 2;
 		Manager.LoadLevel(1);
 		Assert.Equal(100, cannon.GetData().curHp);
 		Assert.False(Find<SubLevel>("SubLevel0").enabled);
 		Assert.True(Manager.GetCurSubLevel().enabled);
-		Assert.Equal("2", Manager.ptrCountDown.Text);
+		Assert.Equal("90", Manager.ptrCountDown.Text);
 		Assert.True(Manager.ptrCountDown.gameObject.active);
 		Assert.Equal(0.2f, Manager.gemObjects[0].localScale.x);
 		Assert.True(GameObject.Find("MonsterManager1").active);
 		Assert.True(GameObject.Find("FireButton").renderer.enabled);
 		Host.RunFrames(35);
-		Assert.Equal("1", Manager.ptrCountDown.Text);
-		Host.RunFrames(60);
+		Assert.Equal("89", Manager.ptrCountDown.Text);
+		Host.RunFrames(2700);
 		Assert.True(Manager.ptrGameOverGUI.gameOver.active);
+		// A retry runs the countdown again.
+		Manager.ptrGameOverGUI.Retry();
+		Host.RunFrames(35);
+		Assert.Equal("88", Manager.ptrCountDown.Text);
 		Manager.LoadLevel(7);
 		Assert.Equal(0f, Manager.ptrVillageHP.fill.Value);
 	}
@@ -83,14 +86,14 @@ public class LevelFlowTests : World
 	public void RoundOverRewardsSavesAndOpensTheTalentsThenGoesOn()
 	{
 		PlayerPrefs.SetInt("Level", 0);
-		PlayerData.Talnet_PointsLeft = 0;
+		Load("MainMenu");
 		Load("1. burning village");
 		Manager.LoadLevel(4);
 		Manager.RoundOver();
 		Assert.True(GameObject.Find("GainedStone0").active);
 		Assert.Equal(1, PlayerPrefs.GetInt("Prop_Get"));
 		Assert.Equal(5, PlayerPrefs.GetInt("SubLevel"));
-		Assert.Equal(20, PlayerData.Talnet_PointsLeft);
+		Assert.Equal(100 + 20, PlayerData.Talnet_PointsLeft);	// the first play's gift and the round's reward
 		Assert.Empty(GameObject.FindGameObjectsWithTag("MonsterBullet"));
 
 		Manager.LoadLevel(14);
@@ -107,8 +110,6 @@ public class LevelFlowTests : World
 		GameObject.Find("TalnetBackDown").SendMessage("Closed");
 		Assert.True(Find<TalnetStateManager>("TalnetStateManager").content.active);
 
-		new GameObject("LevelManager").AddComponent<LevelManager>();
-		Host.RunFrames(1);
 		Manager.SaveAndNext();
 		Host.RunFrames(1);
 		Assert.Equal("2. save the village", Application.loadedLevelName);
@@ -160,6 +161,11 @@ public class LevelFlowTests : World
 		Assert.Equal("0", Find<Score>("Score").ptrText.Text);
 		Host.RunFrames(60);
 		Assert.NotEmpty(Host.All<Monsters>());
+		// A lower score leaves the best one.
+		Find<Score>("Score").AddScore(50);
+		Manager.GameOver();
+		Assert.False(gui.newRecord.active);
+		Assert.Equal("150", gui.bestScore.Text);
 	}
 
 	[Fact]
@@ -192,9 +198,12 @@ public class LevelFlowTests : World
 		Assert.False(Field<bool>(Find<Shoot>("CannonTube"), "bActive"));
 		Host.RunFrames(1);
 		Assert.Equal("BullKing is coming!", GameObject.Find("AsideLine1").guiText.text);
+		Assert.Equal("Hold the village!", GameObject.Find("AsideLine2").guiText.text);
 		Assert.NotNull(GameObject.Find("BullKing(Clone)"));
 		Host.RunFrames(125);
-		Assert.True(travel.line1Mask.guiTexture.pixelInset.x > 0);
+		// The first caption's mask sweeps at 150 pixels a second; the second waits for it to cross.
+		Assert.Equal(625f, travel.line1Mask.guiTexture.pixelInset.x, 2);
+		Assert.Equal(0f, travel.line2Mask.guiTexture.pixelInset.x);
 		Assert.Equal(gui_CameraTrackMask.Type.Dest, travel.cameraTrackMask.GetComponent<gui_CameraTrackMask>().type);
 		Host.RunFrames(60);
 		Assert.NotNull(GameObject.Find("Main Camera"));
@@ -257,9 +266,14 @@ public class LevelFlowTests : World
 		Tap(65);
 		Assert.True(teach.injection.gameObject.active);
 		Find<SkillManager>("SkillManager").InjectEnergy();
+		Host.RunFrames(145);
 		Assert.True(teach.energyGroup.active);
-		Host.RunFrames(35);
-		foreach (Transform pupil in pupils.Skip(1).Take(3)) Kill(pupil);
+		Host.RunFrames(10);
+		Assert.False(teach.energyGroup.active);
+		Kill(pupils[1]);
+		Kill(pupils[2]);
+		Assert.Equal(7, Teach.stage);
+		Kill(pupils[3]);
 		Assert.Equal(8, Teach.stage);
 		Tap(65);
 		Assert.Equal(9, Teach.stage);
@@ -272,7 +286,7 @@ public class LevelFlowTests : World
 		Tap(65);
 		Assert.Equal(11, Teach.stage);
 		Assert.True(teach.pause.gameObject.active && teach.ItemGroup.active && wave.active);
-		Assert.False(teach.TimeStopGroup.active);
+		Assert.False(teach.TimeStopGroup.active || teach.PropertyEntranceGroup.active);
 	}
 
 	[Fact]
@@ -301,6 +315,9 @@ public class LevelFlowTests : World
 		Assert.Equal(1, PlayerPrefs.GetInt("ControlMode"));
 		pause.ControlMode();
 		Assert.True(pause.Position_02Button.defaultValue);
+		pause.Position_01();
+		pause.ControlMode();
+		Assert.True(pause.Position_01Button.defaultValue);
 		pause.ControlMode_Back();
 		Assert.False(pause.magicStonesButton.active);
 		pause.Pause_Back();
@@ -323,6 +340,11 @@ public class LevelFlowTests : World
 		Host.RunFrames(1);
 		Assert.Equal(1f, tilt.Vertical, 3);
 		Assert.True(tilt.transform.position.y > start.y);
+		// Held upside down.
+		Input.acceleration = new Vector3(0.2f, 0, 1);
+		Host.RunFrames(1);
+		Assert.Equal(-11f, tilt.Vertical, 3);
+		Input.acceleration = new Vector3(0.2f, 0, -1);
 		Host.Key("p");
 		Host.RunFrames(1);
 		Vector3 still = tilt.transform.position;
@@ -353,5 +375,9 @@ public class LevelFlowTests : World
 		Host.RunFrames(2);
 		Assert.False(marker);
 		Assert.True(tilt.renderer.enabled);
+		// The next battle starts from the saved custom neutral.
+		Load("1. burning village");
+		Host.RunFrames(1);
+		Assert.Equal(0f, Find<AccelerationScript>("Acceleration").Vertical, 3);
 	}
 }

@@ -51,12 +51,14 @@ public class MenuTests : World
 	public void OptionsShowChangeAndKeepTheSettings()
 	{
 		PlayerPrefs.SetInt("Music", 0);
+		PlayerPrefs.SetInt("Trajectory", 0);
 		PlayerPrefs.SetFloat("Sensitive", 3);
 		Load("MainMenu");
 		var options = GameObject.Find("MainMenu").GetComponent<MainMenu>().options.GetComponent<Options>();
 		options.Init();
 		Assert.Equal("Off", options.music.StateName);
 		Assert.Equal("On", options.sound.StateName);
+		Assert.Equal("Off", options.trajectory.StateName);
 		Assert.Equal(0.25f, options.sensitive.Value);
 		options.Sound();
 		options.trajectory.ToggleState();
@@ -65,7 +67,7 @@ public class MenuTests : World
 		options.AimSensitive();
 		options.SaveData();
 		Assert.Equal(0, PlayerPrefs.GetInt("Audio"));
-		Assert.Equal(0, PlayerPrefs.GetInt("Trajectory"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Trajectory"));
 		Assert.Equal(5f, PlayerPrefs.GetFloat("Sensitive"));
 
 		Host.RunFrames(1);
@@ -91,6 +93,7 @@ public class MenuTests : World
 		menu.NewGame_No();
 		Assert.All(menu.secondMenu.GetComponentsInChildren<UIButton>(), b => Assert.Equal(UIButton.CONTROL_STATE.NORMAL, b.controlState));
 		menu.NewGame_Yes();
+		Assert.Equal(1, PlayerData.Talnet_Shield);
 		Assert.Contains(Find<LoadingMenu>("Loading").loadingBackGround, g => g.active);
 		Host.RunFrames(2);
 		Assert.Equal("1. burning village", Application.loadedLevelName);

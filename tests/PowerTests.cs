@@ -46,9 +46,12 @@ public class PowerTests : World
 		Assert.True(cannon.inShield);
 		Assert.Equal(60, cannon.GetData().curEnergy);
 		skills.Double();
+		Assert.Equal(30, cannon.GetData().curEnergy);
 		Find<Shoot>("CannonTube").Fire();
 		Assert.Equal(AttackType.Double, Shoot.attackType);
+		cannon.ChangeEnergy(100);
 		skills.PlayTimeStopEffect();
+		Assert.Equal(60, cannon.GetData().curEnergy);
 		GameObject effect = skills.effects[2];
 		Assert.True(effect.active);
 		effect.SendMessage("InvokeMethod");
@@ -60,8 +63,11 @@ public class PowerTests : World
 		Assert.True(cannon.inShield);
 		Host.RunFrames(3);
 		Assert.False(cannon.inShield);
-		Host.RunFrames(240);
+		Host.RunFrames(57);
+		Assert.All(monsters, m => Assert.Equal(State.TimeStop, Field<State>(m, "state")));
+		Host.RunFrames(4);
 		Assert.DoesNotContain(monsters, m => Field<State>(m, "state") == State.TimeStop);
+		Host.RunFrames(240);
 		Assert.False(Field<bool>(Find<Shoot>("CannonTube"), "startDouble"));
 	}
 
@@ -106,6 +112,10 @@ public class PowerTests : World
 	[Fact]
 	public void AGainedStoneCanBePickedAndChangesTheShell()
 	{
+		// A save with one stone: the entrance waits for a second.
+		PlayerPrefs.SetInt("Level", 1);
+		PlayerPrefs.SetInt("Prop_Get", 1);
+		Load("MainMenu");
 		Load("2. save the village");
 		var gain = Find<GainStones>("GainStones");
 		var property = Find<PropertyManager>("PropertyManager");
@@ -176,11 +186,16 @@ public class PowerTests : World
 		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, talents.button_Upgrade.controlState);
 		talents.UpGradeButton();
 		Assert.Equal(300, PlayerData.Talnet_PointsLeft);
+		Assert.Equal("300", talents.ptrPointLeft.Text);
 		Assert.Equal(0, talents.talnetUI[1].StateNum);
 		talents.BaseAttack();
 		talents.UpGradeButton();
 		var cannon = Find<Cannon_Player>("Cannon");
-		Assert.True(cannon.GetData().attack > 100);
+		Assert.Equal(110f, cannon.GetData().attack, 3);
+		// The third tier opens with the second level of a second-tier talent.
+		Assert.Equal(1, talents.talnetUI[5].StateNum);
+		talents.UpGradeButton();
+		Assert.Equal(0, talents.talnetUI[5].StateNum);
 		Find<SubLevelManager>("SubLevelManager").Save();
 		talents.Hide(0);
 		Assert.False(talents.button_NextLevel.active);
@@ -190,8 +205,8 @@ public class PowerTests : World
 		PlayerData.Talnet_BaseAttack = 0;
 		PlayerData.GetData();
 		Load("1. burning village");
-		Assert.Equal(cannon.GetData().attack, Find<Cannon_Player>("Cannon").GetData().attack);
-		Assert.Equal(1, ((BaseAttack)Find<TalnetData>("TalnetData").talnetArray[1]).level);
+		Assert.Equal(cannon.GetData().attack, Find<Cannon_Player>("Cannon").GetData().attack, 3);
+		Assert.Equal(2, ((BaseAttack)Find<TalnetData>("TalnetData").talnetArray[1]).level);
 	}
 
 	[Fact]
@@ -221,6 +236,11 @@ public class PowerTests : World
 		Assert.Equal(1, backdrop.audio.plays);
 		Assert.True(Find<TalnetStateManager>("TalnetStateManager").content.active);
 		Host.RunFrames(25);
-		Assert.False(GameObject.Find("GetFreePoint").renderer.enabled);
+		var point = GameObject.Find("GetFreePoint").renderer;
+		Assert.False(point.enabled);
+		Host.RunFrames(6);
+		Assert.False(point.enabled);
+		Host.RunFrames(2);
+		Assert.True(point.enabled);
 	}
 }
