@@ -828,9 +828,9 @@ public static class Scenes
 			var bullKing = bosses[5] = BossManager("BullKingManager", f, BullKingPrefab(), BossTrack("BullKingTrack", 0, 60));
 			bullKing.isBullKing = true;
 			bosses[13] = BossManager("SeaLionQueenManager", f, SeaLionQueenPrefab(), BossTrack("SeaLionQueenTrack", 20, 80));
+			bosses[13].isSeaLionQueen = true;
 			// The mountain under where the sea lion queen stands: her fall stops on it.
 			Box(Obj("mountain", null, 0, 7, 35), 20, 2, 4);
-			bosses[13].isSeaLionQueen = true;
 			for (int i = 1; i <= 3; i++)
 			{
 				var jays = BossManager("BullJayManager" + i, f, monster, BossTrack("JayTrack" + i + "a", -10, 50));

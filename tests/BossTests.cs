@@ -89,7 +89,6 @@ public class BossTests : World
 		Assert.True(Manager.LevelClear());
 	}
 
-
 	[Fact]
 	public void AResumeFindsTheBullKingFightingAtFiveAndLyingWhereHeFellAtThirteen()
 	{
