@@ -360,8 +360,9 @@ public class LevelFlowTests : World
 		Host.RunFrames(1);
 		Host.Tap(600, 500);
 		Host.RunFrames(1);
+		// The marker follows the tilt (rolled right), and Set makes that tilt its still point.
 		var marker = GameObject.Find("Bullet_PositionSetting(Clone)");
-		Host.Axis("Horizontal", 1);
+		Input.acceleration = new Vector3(0.2f, -0.2f, -1);
 		Host.RunFrames(2);
 		Assert.Equal(-1f, marker.transform.position.z);
 		Assert.Equal(0.12f, marker.transform.position.x, 3);
@@ -370,6 +371,8 @@ public class LevelFlowTests : World
 		Host.Tap(600, 600);
 		Host.RunFrames(1);
 		Assert.Equal(0.2f, PlayerPrefs.GetFloat("Position_03_X"));
+		Assert.Equal(-0.2f, PlayerPrefs.GetFloat("Position_03_Y"));
+		Host.RunFrames(5);
 		Assert.Equal(0f, marker.transform.position.x);
 		Host.Tap(800, 600);
 		Host.RunFrames(2);

@@ -2,7 +2,8 @@
  * Moves the practice marker spawned by the calibration menu and keeps it inside a fixed box. Start
  * shifts it along z by an amount picked from the loaded level's name. Update moves it by keyboard
  * axes or by snapped tilt, depending on GlobleVersion, and then clamps its position.
- * ResetPosition, reached through SendMessage, returns it to RestX and RestY and keeps its z.
+ * ResetPosition, reached through SendMessage, returns it to RestX and RestY, keeps its z and
+ * takes the custom neutral that Set has saved.
  */
 using UnityEngine;
 
@@ -10,7 +11,7 @@ public class Bullet_PositionSetting : MonoBehaviour {
 
 	public float PlayerSpeed = 3f;
 	
-	private string GlobleVersion = "PC";
+	private string GlobleVersion = "iphone";
 	public float RestX;
 	public float RestY;
 	private float AccelerationBaseX;
@@ -54,7 +55,7 @@ public class Bullet_PositionSetting : MonoBehaviour {
 	void Update () {
 		
 		
-		// With GlobleVersion set to "PC", the keyboard axes drive the marker.
+		// "PC" reads the keyboard axes; the device version, "iphone", reads the tilt below.
 		if(GlobleVersion == "PC") {
 			// keyboard delta
 			Horizontal  = Input.GetAxisRaw("Horizontal");
@@ -136,6 +137,9 @@ public class Bullet_PositionSetting : MonoBehaviour {
 	
 	void ResetPosition(){
 		gameObject.transform.position = new Vector3(RestX, RestY, gameObject.transform.position.z);
+		// Set has just saved the new neutral, which the marker now takes to try it out.
+		AccelerationBaseX = PlayerPrefs.GetFloat("Position_03_X");
+		AccelerationBaseY = PlayerPrefs.GetFloat("Position_03_Y");
 
 	}
 }
