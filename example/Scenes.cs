@@ -470,7 +470,7 @@ public static class Scenes
 			ship.leftCannons[i] = Host.Prefab("LeftCannon" + i, p.transform).transform;
 			ship.rightCannons[i] = Host.Prefab("RightCannon" + i, p.transform).transform;
 		}
-		ship.HP = 1000; ship.speed = 5; ship.moveSpeed = 5;
+		ship.HP = 1000;
 		return p.transform;
 	}
 

@@ -238,6 +238,11 @@ public class BattleTests : World
 		Host.RunFrames(400);
 		Assert.Equal(5, Find<MonsterManager>("MonsterManager0").maxNum);
 		Assert.Equal(5, Host.All<Monsters>().Length);
+		// Asked for more than its six tracks at once, the group hands out each, then starts again.
+		var tracks = Find<TrackManager>("TrackManager");
+		var asked = System.Threading.Tasks.Task.Run(() => Enumerable.Range(0, 7).Select(i => tracks.GetTrack(0)).ToArray());
+		Assert.True(asked.Wait(5000));
+		Assert.Equal(6, asked.Result.Take(6).Distinct().Count());
 	}
 
 	[Fact]
@@ -259,6 +264,9 @@ public class BattleTests : World
 		Assert.Equal("atk", monster.animation.Playing);
 		monster.gameObject.SendMessage("Attack");
 		Assert.NotNull(GameObject.Find("MonsterShot(Clone)"));
+		// A deep wound neither sends off a monster that never runs nor frees its point.
+		Assert.False(monster.Attacked(85));
+		Assert.Same(monster.transform, dest.record[2]);
 
 		var cannon = Find<Cannon_Player>("Cannon");
 		cannon.ChangeEnergy(-50);
@@ -334,8 +342,10 @@ public class BattleTests : World
 	[Fact]
 	public void TheOceansMonstersShootPiranhasThatLeapFromTheWaterAtTheCannon()
 	{
+		PlayerPrefs.SetInt("Level", 2);
 		Monsters monster = Battle("3. ocean")[0];
-		Find<MonsterManagerFather>("MonsterManagerFather").TimeStop(true);
+		var father = Find<MonsterManagerFather>("MonsterManagerFather");
+		father.TimeStop(true);
 		monster.gameObject.SendMessage("Attack");
 		Piranha piranha = Host.All<Piranha>().Single();
 		var body = piranha.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>()[0];
@@ -347,6 +357,10 @@ public class BattleTests : World
 		Assert.NotNull(GameObject.Find("Splash(Clone)"));
 		Host.RunFrames(420);
 		Assert.Equal(85, Find<Cannon_Player>("Cannon").GetData().curHp);
+		// A stage of the third level won gives 60 talent points, besides one a kill.
+		foreach (Monsters m in Host.All<Monsters>()) father.CalcDamage(m.transform.position, 500, 1, Buff.None, m.transform);
+		Assert.True(Find<SubLevelManager>("SubLevelManager").LevelClear());
+		Assert.Equal(63, PlayerData.Talnet_PointsLeft);
 	}
 
 	[Fact]

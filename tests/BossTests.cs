@@ -96,10 +96,13 @@ public class BossTests : World
 		var king = Host.All<BullKing>()[0];
 		Host.RunFrames(200);
 		Assert.NotEqual(BossState.Dead, StateOf(king));
+		// One lethal hit: he falls where he stands, with no blink and no jays.
+		Vector3 stood = king.transform.position;
 		Hit("BullKingManager", king, 1000);
-		for (int i = 1; i <= 3; i++) KillJays(i);
+		Assert.Empty(Host.All<Monsters>());
 		Assert.True(Manager.LevelClear());
 		var fell = new Vector3(PlayerPrefs.GetFloat("BullKingDeadPointX"), PlayerPrefs.GetFloat("BullKingDeadPointY"), PlayerPrefs.GetFloat("BullKingDeadPointZ"));
+		Assert.Equal(stood, fell);
 
 		Resume(0, 13);
 		king = Host.All<BullKing>()[0];
@@ -256,12 +259,14 @@ public class BossTests : World
 		PausesAndSkips(ship, "CorsairManager", false);
 		var cannon = Find<Cannon_Player>("Cannon");
 		cannon.UpgradeHP(1000);
-		Host.RunFrames(1000);
-		Assert.Equal(990, cannon.GetData().curHp);
-		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+		// He sails to his first wander point and fires ahead, then to the second and fires his
+		// four left cannons.
+		Host.RunFrames(537);
+		Assert.Equal(4, Host.All<Transform>().Count(t => t.name == "Spark(Clone)"));
+		Assert.Equal(1070, cannon.GetData().curHp);
 
 		// A game over before his jays are called: the retry brings him back, jays still asleep.
-		cannon.ChangeHP(-1000);
+		cannon.ChangeHP(-1070);
 		Manager.ptrGameOverGUI.Retry();
 		Host.RunFrames(1);
 		Assert.False(Find<MonsterManager>("CorsairJayManager").enabled);

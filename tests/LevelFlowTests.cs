@@ -166,6 +166,11 @@ public class LevelFlowTests : World
 		Manager.GameOver();
 		Assert.False(gui.newRecord.active);
 		Assert.Equal("150", gui.bestScore.Text);
+		// Without the record labels, which Show takes as optional, the retry still starts.
+		gui.newRecord = null;
+		gui.reportState = null;
+		gui.Retry();
+		Assert.False(gui.gameOver.active);
 	}
 
 	[Fact]

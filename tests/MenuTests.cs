@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -91,7 +92,9 @@ public class MenuTests : World
 		Assert.True(menu.newGameNotice.active);
 		Assert.All(menu.secondMenu.GetComponentsInChildren<UIButton>(), b => Assert.Equal(UIButton.CONTROL_STATE.DISABLED, b.controlState));
 		menu.NewGame_No();
-		Assert.All(menu.secondMenu.GetComponentsInChildren<UIButton>(), b => Assert.Equal(UIButton.CONTROL_STATE.NORMAL, b.controlState));
+		// The survival button stays locked until the first level is won.
+		Assert.All(menu.secondMenu.GetComponentsInChildren<UIButton>().Where(b => b != menu.survivalButton), b => Assert.Equal(UIButton.CONTROL_STATE.NORMAL, b.controlState));
+		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, menu.survivalButton.controlState);
 		menu.NewGame_Yes();
 		Assert.Equal(1, PlayerData.Talnet_Shield);
 		Assert.Contains(Find<LoadingMenu>("Loading").loadingBackGround, g => g.active);

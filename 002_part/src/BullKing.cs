@@ -427,17 +427,17 @@ public class BullKing : MonoBehaviour
 		num = this.curHP / this.HP;
 		array[0] = num;
 		this.ptrHPText.ReduceHPOnUI(base.transform, (int)damValue);
-		if (!(this.curHP > this.HP * .8f) && !this.eventOn80)
+		if (!(this.curHP > this.HP * .8f) && !this.eventOn80 && this.curHP > 0)
 		{
 			this.eventOn80 = true;
 			this.BlinkStart();
 		}
-		if (!(this.curHP > this.HP * .6f) && !this.eventOn60)
+		if (!(this.curHP > this.HP * .6f) && !this.eventOn60 && this.curHP > 0)
 		{
 			this.eventOn60 = true;
 			this.BlinkStart();
 		}
-		if (!(this.curHP > this.HP * .4f) && !this.eventOn40)
+		if (!(this.curHP > this.HP * .4f) && !this.eventOn40 && this.curHP > 0)
 		{
 			this.eventOn40 = true;
 			this.BlinkStart();

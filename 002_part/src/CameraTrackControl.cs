@@ -137,6 +137,7 @@ public class CameraTrackControl : MonoBehaviour
 			cameraTrack.ArriveEvent ();
 			speed = cameraTrack.speed;
 			rotateSpeed = cameraTrack.rotateSpeed;
+			disFromEnd = cameraTrack.disFromEnd;
 			maskSpeed = cameraTrack.maskSpeed;
 			isAnimAsideMask = true;
 			lastStayTime = Time.time;
@@ -163,6 +164,7 @@ public class CameraTrackControl : MonoBehaviour
 				cameraTrack.ArriveEvent ();
 				speed = cameraTrack.speed;
 				rotateSpeed = cameraTrack.rotateSpeed;
+				disFromEnd = cameraTrack.disFromEnd;
 				maskSpeed = cameraTrack.maskSpeed;
 				isAnimAsideMask = true;
 				lastStayTime = Time.time;

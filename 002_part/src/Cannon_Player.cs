@@ -149,7 +149,8 @@ public class Cannon_Player : MonoBehaviour
 			cannon.curHp = (int)cannon.maxHp;
 		}
 		self.UpdateHP ();
-		attacked = true;
+		if (hp < 0 && cannon.curHp > 0)
+			attacked = true;
 	}
 	
 	public virtual void ChangeEnergy (float value)

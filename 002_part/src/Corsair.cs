@@ -141,7 +141,7 @@ public class Corsair : MonoBehaviour
 		{
 			if(bStand)
 			{
-				if(frontFire == true)
+				if(frontFire == true && firstTime == true)
 					StartCoroutine(FrontFire());
 				else if(leftFire == true)
 					LeftFire();
@@ -158,7 +158,7 @@ public class Corsair : MonoBehaviour
 					{
 						Move();
 					
-						float step = speed*Time.deltaTime;
+						float step = moveSpeed*Time.deltaTime;
 					
 						float distance = Vector3.Distance(destination.position,transform.position);
 					
@@ -230,7 +230,7 @@ public class Corsair : MonoBehaviour
 						
 						num = num + 1;
 				
-						if (num >= trackScript.monsterTrack.Length - 1)
+						if (num >= trackScript.monsterTrack.Length)
 							bStand = true;
 						else
 							destination = trackScript.monsterTrack[num].transform;

@@ -240,6 +240,7 @@ public class DeBuff : UnityEngine.MonoBehaviour
 					if (expired)
 					{
 						this.UnBuffed(buff, i);
+						i--;
 					}
 					MonsterManager manager = ((MonsterManager)this.monsterManager.GetComponent(typeof(MonsterManager)));
 					// Damage goes through the manager object given to Buffed, using this monster's
@@ -253,6 +254,7 @@ public class DeBuff : UnityEngine.MonoBehaviour
 				else
 				{
 					this.UnBuffed(buff, i);
+					i--;
 				}
 			}
 			else

@@ -122,6 +122,7 @@ public class GainStones : UnityEngine.MonoBehaviour
 						this.waitTap = false;
 						self.HideUI();
 						this.ptrSubLevelManager.AnimTalnetBack(0);
+						break;
 					}
 				}
 			}

@@ -78,8 +78,14 @@ public class GameOverGUI : MonoBehaviour
 			this.bestScore_Font.active = false;
 			this.yourScore.gameObject.active = false;
 			this.bestScore.gameObject.active = false;
-			this.newRecord.active = false;
-			this.reportState.gameObject.active = false;
+			if (this.newRecord != null)
+			{
+				this.newRecord.active = false;
+			}
+			if (this.reportState != null)
+			{
+				this.reportState.gameObject.active = false;
+			}
 		}
 		this.background.active = false;
 		this.gameOver.active = false;
@@ -99,8 +105,14 @@ public class GameOverGUI : MonoBehaviour
 			this.bestScore_Font.active = false;
 			this.yourScore.gameObject.active = false;
 			this.bestScore.gameObject.active = false;
-			this.newRecord.active = false;
-			this.reportState.gameObject.active = false;
+			if (this.newRecord != null)
+			{
+				this.newRecord.active = false;
+			}
+			if (this.reportState != null)
+			{
+				this.reportState.gameObject.active = false;
+			}
 		}
 		this.background.active = false;
 		this.gameOver.active = false;

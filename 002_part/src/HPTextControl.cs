@@ -63,6 +63,7 @@ public class HPTextControl : UnityEngine.MonoBehaviour
 				this.text.RemoveAt(i);
 				this.serviveTime.RemoveAt(i);
 				UnityEngine.Object.Destroy(textMesh.gameObject);
+				i--;
 			}
 		}
 	}

@@ -115,7 +115,7 @@ public class MainCamera : MonoBehaviour
 			vector.y = num2;
 			transform.position = vector;
 			var quaternion = Quaternion.AngleAxis (rotationY - 30, Vector3.left);
-			transform.rotation = originalRotation * quaternion;
+			transform.rotation = originalRotation * xQuaternion * quaternion;
 		} else if (cameraMode == CameraMode.FirstPerson) {
 			transform.position = firstPersonTrans.position;
 			transform.rotation = firstPersonTrans.rotation;

@@ -118,6 +118,10 @@ public class MainMenu : MonoBehaviour
 			existing.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			i++;
 		}
+		if (PlayerData.Stage1UnLock == 0)
+		{
+			this.survivalButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
+		}
 	}
 
 	public virtual void Resume()

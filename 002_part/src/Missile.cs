@@ -29,6 +29,7 @@ public class Missile : MonoBehaviour
 	{
 		transform.position = origin;
 		direction = dir;
+		this.damage = damage;
 		transform.forward = direction;
 	}
 	

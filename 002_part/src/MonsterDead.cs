@@ -145,6 +145,7 @@ public class MonsterDead : MonoBehaviour
 			{
 				if(groundSound != null && PlayerData.Audio == 1)			//播放撞击音效
 				{ audio.PlayOneShot(groundSound);}
+				isKnocking = false;
 				DestroyModel();
 			}
 	
@@ -226,70 +227,70 @@ public class MonsterDead : MonoBehaviour
 		if(scoreNumber > 100 && !PlayerData.SurvivelReward[0])
 		{
 			//获得iNumber个节点
-			iNumber = 7;
+			iNumber += 7;
 			//修改存档
 			PlayerData.SurvivelReward[0] = true;
 		}
 		if(scoreNumber > 300 && !PlayerData.SurvivelReward[9])
 		{
 			//获得iNumber个节点
-			iNumber = 14;
+			iNumber += 14;
 			//修改存档
 			PlayerData.SurvivelReward[9] = true;
 		}
 		if(scoreNumber > 600 && !PlayerData.SurvivelReward[1])
 		{
 			//获得iNumber个节点
-			iNumber = 21;
+			iNumber += 21;
 			//修改存档
 			PlayerData.SurvivelReward[1] = true;
 		}
 		if(scoreNumber > 1200 && !PlayerData.SurvivelReward[2])
 		{
 			//获得iNumber个节点
-			iNumber = 40;
+			iNumber += 40;
 			//修改存档
 			PlayerData.SurvivelReward[2] = true;
 		}
 		if(scoreNumber > 2000 && !PlayerData.SurvivelReward[3])
 		{
 			//获得iNumber个节点
-			iNumber = 80;
+			iNumber += 80;
 			//修改存档
 			PlayerData.SurvivelReward[3] = true;
 		}
 		if(scoreNumber > 3000 && !PlayerData.SurvivelReward[4])
 		{
 			//获得iNumber个节点
-			iNumber = 120;
+			iNumber += 120;
 			//修改存档
 			PlayerData.SurvivelReward[4] = true;
 		}
 		if(scoreNumber > 5000 && !PlayerData.SurvivelReward[5])
 		{
 			//获得iNumber个节点
-			iNumber = 200;
+			iNumber += 200;
 			//修改存档
 			PlayerData.SurvivelReward[5] = true;
 		}
 		if(scoreNumber > 8000 && !PlayerData.SurvivelReward[6])
 		{
 			//获得iNumber个节点
-			iNumber = 400;
+			iNumber += 400;
 			//修改存档
 			PlayerData.SurvivelReward[6] = true;
 		}
 		if(scoreNumber > 12000 && !PlayerData.SurvivelReward[7])
 		{
 			//获得iNumber个节点
-			iNumber = 800;
+			iNumber += 800;
 			//修改存档
 			PlayerData.SurvivelReward[7] = true;
 		}
 		if(scoreNumber > 20000 && !PlayerData.SurvivelReward[8])
 		{
 			//获得iNumber个节点
-			iNumber = 1000;
+			iNumber += 1000;
 			//修改存档
 			PlayerData.SurvivelReward[8] = true;
 		}

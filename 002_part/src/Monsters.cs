@@ -402,7 +402,8 @@ public class Monsters : MonoBehaviour {
 						
 						// 继续前往下一个点
 						num++;
-						if(num == trackScript.monsterTrack.Length) destination = ptrDestManger.FindDest(gameObject.transform);
+						if(trackScript == null) destination = attackTarget;
+						else if(num == trackScript.monsterTrack.Length) destination = ptrDestManger.FindDest(gameObject.transform);
 						else if(num > trackScript.monsterTrack.Length) destination = attackTarget;
 						else destination = trackScript.monsterTrack[num].transform;
 					}
@@ -538,7 +539,7 @@ public class Monsters : MonoBehaviour {
 		curHP -= damValue;
 		
                   // 小于某个阈值便溜走
-               if (curHP < maxHP * runAwayValue && !hasRunAway && state != State.TimeStop)
+               if (runAway && trackScript != null && curHP < maxHP * runAwayValue && !hasRunAway && state != State.TimeStop)
                {
                        // 开始溜走
                        state = State.RunAway;
@@ -548,6 +549,7 @@ public class Monsters : MonoBehaviour {
                        ptrDestManger.RecycleDest(gameObject.transform);
                }
                if (cannon != null && attackVillage) {
+                 ptrDestManger.RecycleDest(gameObject.transform);
                  attackTarget = cannon;
                  ptrDestManger = GobalGameObjects.GetAt(2).GetComponent<DestManager>();
                  destination = ptrDestManger.FindDest(gameObject.transform);

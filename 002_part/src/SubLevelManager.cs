@@ -5,7 +5,7 @@ public class SubLevelManager : MonoBehaviour
 {
     private int StagePoint_01 = 20;
     private int StagePoint_02 = 40;
-    private int StagePoint_03;
+    private int StagePoint_03 = 60;
     private int StagePoint_01_BOSS = 100;
     private int StagePoint_02_BOSS = 200;
     private int StagePoint_03_BOSS = 300;

@@ -708,19 +708,21 @@ public class TalnetStateManager : MonoBehaviour
 		{
 			if(CanUpgrade(curSelected))
 				Upgrade();
-			else
+			else if(PlayerData.Audio == 1)
 				audio.PlayOneShot(sounds[2]);
 		}
-		else
+		else if(PlayerData.Audio == 1)
 			audio.PlayOneShot(sounds[0]);
 	}
 	public virtual void Review_Yes()
 	{
 		Application.OpenURL("market://details?id=com.example.cannonlegend");
+		PlayerPrefs.SetInt("Rated", 1);
 		requireReview.SetActiveRecursively(false);
 	}
 	public virtual void Review_No()
 	{
+		PlayerPrefs.SetInt("Rated", 1);
 		requireReview.SetActiveRecursively(false);
 	}
 }

@@ -346,6 +346,7 @@ public class Teach : MonoBehaviour {
 					{
 						waitTap = false;
 						NextStep();	
+						break;
 					}
 				}
 			}

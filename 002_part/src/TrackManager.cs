@@ -1,7 +1,8 @@
 /*
  * Hands out tracks from configured groups at random, never repeating one within a group until
- * Clear is called. Start builds one list of used indices per group. GetTrack picks a random index,
- * walks forward to the first index not yet used, records it and returns that track. Clear empties
+ * all are taken or Clear is called. Start builds one list of used indices per group. GetTrack picks
+ * a random index (freeing the group's tracks if all are taken), walks forward to the first index not
+ * yet used, records it and returns that track. Clear empties
  * every list, so all tracks become available again. Start must run before GetTrack or Clear.
  */
 using System;
@@ -33,6 +34,8 @@ public class TrackManager : MonoBehaviour
         // Example: four tracks with 2 and 3 already used and a roll of 2 steps to 3, wraps to 0,
         // then returns tracks[0] and records 0.
         int single = UnityEngine.Random.Range(0, tracks.Length);
+        // Once every track of the group is taken, they are all free again.
+        if (currentUsedTracks.Count >= tracks.Length) currentUsedTracks.Clear();
         while (true)
         {
             for (int i = 0; i < currentUsedTracks.Count; i++)
