@@ -36,7 +36,7 @@ public class AtomicBomb : MonoBehaviour
 	public virtual void Update()
 	{
 		if (((Time.time - explosionTime) > delayTime) && toExplosion) {
-			ptrManagerFather.CalcDamage(hit.point, 500.0f, 500.0f, Buff.None, (Transform)null);
+			ptrManagerFather.CalcDamage(hit.point, 500.0f, 500.0f, Buff.None, null);
 			toExplosion = false;
 			Destroy(this.gameObject);
 		}

@@ -158,7 +158,7 @@ public class Bullet : MonoBehaviour
 					|| hit.transform.tag == "SwordMaster" || hit.transform.tag == "Corsair")
 					ptrManagerFather.CalcDamage(hit.point, damage, range, buff, hit.transform);
 				else
-					ptrManagerFather.CalcDamage(hit.point, damage, range, buff, (Transform)null);
+					ptrManagerFather.CalcDamage(hit.point, damage, range, buff, null);
 				
 				ExploEffect();
 			}

@@ -58,17 +58,17 @@ public class CameraTrack : MonoBehaviour
 		{
 			return ;
 		}
-		((UnityEngine.GUIText)StoryManager.asideFirstLine.guiText).text = asides[0];
+		StoryManager.asideFirstLine.guiText.text = asides[0];
 		if ((asides.Length > 1))
 		{
-			((UnityEngine.GUIText)StoryManager.asideSecLine.guiText).text = asides[1];
+			StoryManager.asideSecLine.guiText.text = asides[1];
 		}
 	}
 	
 	public virtual void ResetAside()
 	{
-		((UnityEngine.GUIText)StoryManager.asideFirstLine.guiText).text = string.Empty;
-		((UnityEngine.GUIText)StoryManager.asideSecLine.guiText).text = string.Empty;
+		StoryManager.asideFirstLine.guiText.text = string.Empty;
+		StoryManager.asideSecLine.guiText.text = string.Empty;
 	}
 	
 	public virtual void ArriveEvent()
@@ -83,7 +83,7 @@ public class CameraTrack : MonoBehaviour
 			{
 				manager1 = (MonsterManager)monsterManagers[i].GetComponent(typeof(MonsterManager));
 				manager1.CreateMonster();
-				i = checked(i + 1);
+				i++;
 			}
 		}
 		MonsterManager manager;
@@ -111,7 +111,7 @@ public class CameraTrack : MonoBehaviour
 			while(i<thunderPos.Length)
 			{
 				Instantiate(thunderPrefab, thunderPos[i], thunderPrefab.transform.rotation);
-				i = checked(i + 1);
+				i++;
 			}
 		}
 		

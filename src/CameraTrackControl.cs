@@ -26,7 +26,7 @@ public class CameraTrackControl : MonoBehaviour
 	
 	private float maskSpeed = 150;
 	
-	private int num;
+	private int trackIndex;
 	
 	private bool over;
 	
@@ -45,7 +45,7 @@ public class CameraTrackControl : MonoBehaviour
 		if (trackStarts.Length == 0) {
 			gameObject.active = false;
 		} else {
-			num = 0;
+			trackIndex = 0;
 			over = false;
 			firstTime = true;
 			ActiveMasks (true);
@@ -81,10 +81,10 @@ public class CameraTrackControl : MonoBehaviour
 		CameraTrack cameraTrack = null;
 		if (firstTime == true) {
 			CurtainUp ();
-			transform.position = trackStarts[num].transform.position;
-			transform.rotation = trackStarts[num].transform.rotation;
+			transform.position = trackStarts[trackIndex].transform.position;
+			transform.rotation = trackStarts[trackIndex].transform.rotation;
 			firstTime = false;
-			cameraTrack = (CameraTrack)trackStarts[num].GetComponent (typeof(CameraTrack));
+			cameraTrack = (CameraTrack)trackStarts[trackIndex].GetComponent (typeof(CameraTrack));
 			cameraTrack.ShowAside ();
 			cameraTrack.ArriveEvent ();
 			speed = cameraTrack.speed;
@@ -94,26 +94,26 @@ public class CameraTrackControl : MonoBehaviour
 			isAnimAsideMask = true;
 			once = true;
 		}
-		var vector = trackEnds[num].position - trackStarts[num].position;
-		vector = vector.normalized;
-		var num2 = speed * Time.deltaTime;
-		transform.position = transform.position + vector * num2;
-		transform.rotation = Quaternion.Slerp (transform.rotation, trackEnds[num].rotation, rotateSpeed * Time.deltaTime);
-		var num3 = Vector3.Distance (trackEnds[num].position, transform.position);
-		if (num3 < disFromEnd && once) {
+		var dir = trackEnds[trackIndex].position - trackStarts[trackIndex].position;
+		dir = dir.normalized;
+		var step = speed * Time.deltaTime;
+		transform.position = transform.position + dir * step;
+		transform.rotation = Quaternion.Slerp (transform.rotation, trackEnds[trackIndex].rotation, rotateSpeed * Time.deltaTime);
+		var dis = Vector3.Distance (trackEnds[trackIndex].position, transform.position);
+		if (dis < disFromEnd && once) {
 			CurtainDown ();
 			once = false;
 		}
-		if (num2 > num3) {
-			transform.position = trackEnds[num].position;
-			transform.rotation = trackEnds[num].rotation;
-			cameraTrack = (CameraTrack)trackEnds[num].GetComponent (typeof(CameraTrack));
+		if (step > dis) {
+			transform.position = trackEnds[trackIndex].position;
+			transform.rotation = trackEnds[trackIndex].rotation;
+			cameraTrack = (CameraTrack)trackEnds[trackIndex].GetComponent (typeof(CameraTrack));
 			cameraTrack.ResetAside ();
 			cameraTrack.ArriveEvent ();
 			isAnimAsideMask = false;
 			ResetAsideMask ();
-			num++;
-			if (num == trackEnds.Length) {
+			trackIndex++;
+			if (trackIndex == trackEnds.Length) {
 				over = true;
 				var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
 				component.TravelEnd ();
@@ -128,10 +128,10 @@ public class CameraTrackControl : MonoBehaviour
 		CameraTrack cameraTrack = null;
 		if (firstTime == true) {
 			CurtainUp ();
-			transform.position = trackStarts[num].transform.position;
-			transform.rotation = trackStarts[num].transform.rotation;
+			transform.position = trackStarts[trackIndex].transform.position;
+			transform.rotation = trackStarts[trackIndex].transform.rotation;
 			firstTime = false;
-			cameraTrack = (CameraTrack)trackStarts[num].GetComponent (typeof(CameraTrack));
+			cameraTrack = (CameraTrack)trackStarts[trackIndex].GetComponent (typeof(CameraTrack));
 			stayTime = cameraTrack.stayTime;
 			cameraTrack.ShowAside ();
 			cameraTrack.ArriveEvent ();
@@ -144,20 +144,20 @@ public class CameraTrackControl : MonoBehaviour
 			once = true;
 		}
 		if (Time.time - lastStayTime > stayTime) {
-			var vector = trackStarts[num + 1].position - trackStarts[num].position;
-			vector = vector.normalized;
-			var num2 = speed * Time.deltaTime;
-			transform.position = transform.position + vector * num2;
-			transform.rotation = Quaternion.Lerp (transform.rotation, trackStarts[num + 1].rotation, Time.deltaTime * rotateSpeed);
-			var num3 = Vector3.Distance (trackStarts[num + 1].position, transform.position);
-			if (num3 < disFromEnd && num == trackStarts.Length - 2 && once) {
+			var dir = trackStarts[trackIndex + 1].position - trackStarts[trackIndex].position;
+			dir = dir.normalized;
+			var step = speed * Time.deltaTime;
+			transform.position = transform.position + dir * step;
+			transform.rotation = Quaternion.Lerp (transform.rotation, trackStarts[trackIndex + 1].rotation, Time.deltaTime * rotateSpeed);
+			var dis = Vector3.Distance (trackStarts[trackIndex + 1].position, transform.position);
+			if (dis < disFromEnd && trackIndex == trackStarts.Length - 2 && once) {
 				CurtainDown ();
 				once = false;
 			}
-			if (num2 > num3) {
-				transform.position = trackStarts[num + 1].position;
+			if (step > dis) {
+				transform.position = trackStarts[trackIndex + 1].position;
 				ResetAsideMask ();
-				cameraTrack = (CameraTrack)trackStarts[num + 1].GetComponent (typeof(CameraTrack));
+				cameraTrack = (CameraTrack)trackStarts[trackIndex + 1].GetComponent (typeof(CameraTrack));
 				cameraTrack.ResetAside ();
 				stayTime = cameraTrack.stayTime;
 				cameraTrack.ShowAside ();
@@ -168,8 +168,8 @@ public class CameraTrackControl : MonoBehaviour
 				maskSpeed = cameraTrack.maskSpeed;
 				isAnimAsideMask = true;
 				lastStayTime = Time.time;
-				num++;
-				if (num == trackStarts.Length - 1) {
+				trackIndex++;
+				if (trackIndex == trackStarts.Length - 1) {
 					over = true;
 					var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
 					component.TravelEnd ();
@@ -196,14 +196,12 @@ public class CameraTrackControl : MonoBehaviour
 		if (line1Mask == null || line2Mask == null) {
 			return;
 		}
-		float num = line1Mask.guiTexture.pixelInset.x + (Time.deltaTime * maskSpeed);
 		var pixelInset = line1Mask.guiTexture.pixelInset;
-		pixelInset.x = num;
+		pixelInset.x += Time.deltaTime * maskSpeed;
 		line1Mask.guiTexture.pixelInset = pixelInset;
 		if (line1Mask.guiTexture.pixelInset.x >= Screen.width) {
-			float num3 = line2Mask.guiTexture.pixelInset.x + (Time.deltaTime * maskSpeed);
 			var pixelInset2 = line2Mask.guiTexture.pixelInset;
-			pixelInset2.x = num3;
+			pixelInset2.x += Time.deltaTime * maskSpeed;
 			line2Mask.guiTexture.pixelInset = pixelInset2;
 		}
 	}

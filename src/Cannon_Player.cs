@@ -68,19 +68,17 @@ public class Cannon_Player : MonoBehaviour
 	
 	public virtual void InitHpMp ()
 	{
-		var self = this;
 		if (!hasInitData) {
 			return;
 		}
 		cannon.curHp = (int)cannon.maxHp;
 		cannon.curEnergy = (int)cannon.energyMax;
-		self.UpdateHP ();
-		self.UpdateMP ();
+		UpdateHP ();
+		UpdateMP ();
 	}
 	
 	public virtual void InitData ()
 	{
-		var self = this;
 		cannon.attack = PlayerData.Cannon_Attack;
 		cannon.maxHp = PlayerData.Cannon_HPMax;
 		cannon.energyMax = PlayerData.Cannon_EngMax;
@@ -90,8 +88,8 @@ public class Cannon_Player : MonoBehaviour
 		cannon.reduceEnergy = PlayerData.Cannon_Reduce;
 		cannon.curHp = (int)cannon.maxHp;
 		cannon.curEnergy = (int)cannon.energyMax;
-		self.UpdateHP ();
-		self.UpdateMP ();
+		UpdateHP ();
+		UpdateMP ();
 		skillManager.UpdateEnergy (cannon.curEnergy);
 		propManager.Init (PlayerData.Prop_Get, PlayerData.Prop_Use, cannon.curEnergy);
 		hasInitData = true;
@@ -110,9 +108,8 @@ public class Cannon_Player : MonoBehaviour
 	
 	public virtual void SetCurUseProp (int index)
 	{
-		var self = this;
 		PlayerData.Prop_Use = index;
-		self.ChangeProperty (index);
+		ChangeProperty (index);
 	}
 	
 	public virtual void PropGet (int prop)
@@ -122,23 +119,22 @@ public class Cannon_Player : MonoBehaviour
 	
 	private void UpdateHP ()
 	{
-		HPFill.Value = (float)cannon.curHp / cannon.maxHp;
+		HPFill.Value = cannon.curHp / cannon.maxHp;
 		HPFill.Text = string.Empty + cannon.curHp + "/" + cannon.maxHp;
 	}
 	
 	private void UpdateMP ()
 	{
-		MPFill.Value = (float)cannon.curEnergy / cannon.energyMax;
+		MPFill.Value = cannon.curEnergy / cannon.energyMax;
 		MPFill.Text = string.Empty + cannon.curEnergy + "/" + cannon.energyMax;
-		float num = MPFill.Value * maxSize;
-		energy.particleEmitter.minSize = num;
-		energy.particleEmitter.maxSize = num;
+		float size = MPFill.Value * maxSize;
+		energy.particleEmitter.minSize = size;
+		energy.particleEmitter.maxSize = size;
 		skillManager.UpdateEnergy (cannon.curEnergy);
 	}
 	
 	public virtual void ChangeHP (float hp)
 	{
-		var self = this;
 		cannon.curHp = (int)(cannon.curHp + hp);
 		if (cannon.curHp <= 0) {
 			cannon.curHp = 0;
@@ -148,21 +144,20 @@ public class Cannon_Player : MonoBehaviour
 		} else if (cannon.curHp > cannon.maxHp) {
 			cannon.curHp = (int)cannon.maxHp;
 		}
-		self.UpdateHP ();
+		UpdateHP ();
 		if (hp < 0 && cannon.curHp > 0)
 			attacked = true;
 	}
 	
 	public virtual void ChangeEnergy (float value)
 	{
-		var self = this;
 		cannon.curEnergy = (int)(cannon.curEnergy + value);
 		if (cannon.curEnergy < 0) {
 			cannon.curEnergy = 0;
 		} else if (cannon.curEnergy > cannon.energyMax) {
 			cannon.curEnergy = (int)cannon.energyMax;
 		}
-		self.UpdateMP ();
+		UpdateMP ();
 	}
 	
 	public virtual Cannon GetData ()
@@ -177,19 +172,18 @@ public class Cannon_Player : MonoBehaviour
 		iceStone.active = false;
 		flashStone.active = false;
 		Material material = null;
-		int num = index;
-		if (num == 0) {
+		if (index == 0) {
 			material = heavyMat;
-		} else if (num == 1) {
+		} else if (index == 1) {
 			fireStone.active = true;
 			material = fireMat;
-		} else if (num == 2) {
+		} else if (index == 2) {
 			windStone.active = true;
 			material = windMat;
-		} else if (num == 3) {
+		} else if (index == 3) {
 			iceStone.active = true;
 			material = iceMat;
-		} else if (num == 4) {
+		} else if (index == 4) {
 			flashStone.active = true;
 			material = flashMat;
 		}
@@ -203,20 +197,18 @@ public class Cannon_Player : MonoBehaviour
 	
 	public virtual void UpgradeHP (float value)
 	{
-		var self = this;
-		float num = cannon.curHp / cannon.maxHp;
+		float ratio = cannon.curHp / cannon.maxHp;
 		cannon.maxHp = 100 * (1 + value / 100);
-		cannon.curHp = (int)(num * cannon.maxHp);
-		self.UpdateHP ();
+		cannon.curHp = (int)(ratio * cannon.maxHp);
+		UpdateHP ();
 	}
 	
 	public virtual void UpgradeMP (float value)
 	{
-		var self = this;
-		float num = (float)cannon.curEnergy / cannon.energyMax;
+		float ratio = cannon.curEnergy / cannon.energyMax;
 		cannon.energyMax = 100 * (1 + value / 100);
-		cannon.curEnergy = (int)(num * cannon.energyMax);
-		self.UpdateMP ();
+		cannon.curEnergy = (int)(ratio * cannon.energyMax);
+		UpdateMP ();
 	}
 	
 	public virtual void UpgradeRange (float value)

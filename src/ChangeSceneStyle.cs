@@ -42,7 +42,6 @@ public class ChangeSceneStyle : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		ChangeSceneStyle self = this;
 		if (this.toIceStyle || this.toGrassStyle)
 		{
 			this.lagCounter += UnityEngine.Time.deltaTime;
@@ -50,11 +49,11 @@ public class ChangeSceneStyle : UnityEngine.MonoBehaviour
 			{
 				if (this.toIceStyle)
 				{
-					self.ToIceStyle();
+					this.ToIceStyle();
 				}
 				else if (this.toGrassStyle)
 				{
-					self.ToGrassStyle();
+					this.ToGrassStyle();
 				}
 				// Resetting the counter here makes a second pending request wait its own full
 				// changeLag.

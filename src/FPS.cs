@@ -31,13 +31,13 @@ public class FPS : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		this.frames++;
-		float i = UnityEngine.Time.realtimeSinceStartup;
-		if (i > (this.lastInterval + this.updateInterval))
+		float now = UnityEngine.Time.realtimeSinceStartup;
+		if (now > (this.lastInterval + this.updateInterval))
 		{
 			// For example, 61 frames over 1.02 seconds gives about 59.80.
-			this.fps = ((float)(this.frames / (i - this.lastInterval)));
+			this.fps = (float)(this.frames / (now - this.lastInterval));
 			this.frames = 0;
-			this.lastInterval = i;
+			this.lastInterval = now;
 		}
 	}
 	

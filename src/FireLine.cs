@@ -37,7 +37,7 @@ public class FireLine : MonoBehaviour
 			// Contact time adds up and is kept when contact stops; past one second it deals 20
 			// damage in radius 5 at the hit point and resets.
 			if ((timer > interval)) {
-				ptrManagerFather.CalcDamage(hit.point, damage, 5.0f, Buff.None, (Transform)null);
+				ptrManagerFather.CalcDamage(hit.point, damage, 5.0f, Buff.None, null);
 				timer = 0;
 			}
 		}

@@ -59,7 +59,6 @@ public class GainStones : UnityEngine.MonoBehaviour
 	
 	public virtual void GainStone(int index)
 	{
-		GainStones self = this;
 		// index is zero-based into stones, so index 0 shows stones[0] and sets curGet to 1.
 		this.curGet = (index + 1);
 		this.stones[index].active = true;
@@ -70,18 +69,17 @@ public class GainStones : UnityEngine.MonoBehaviour
 			base.audio.Play();
 		}
 		this.showDesc = true;
-		self.GetStone();
+		this.GetStone();
 	}
 	
 	public virtual void Update()
 	{
-		GainStones self = this;
 		if (this.showDesc)
 		{
 			this.timer += UnityEngine.Time.deltaTime;
 			if (this.timer > this.lag)
 			{
-				self.ShowDescription();
+				this.ShowDescription();
 				this.lookDesc = true;
 				this.showDesc = false;
 				this.timer = 0;
@@ -106,7 +104,7 @@ public class GainStones : UnityEngine.MonoBehaviour
 				if (UnityEngine.Input.GetButtonDown("Fire1"))
 				{
 					this.waitTap = false;
-					self.HideUI();
+					this.HideUI();
 					this.ptrSubLevelManager.AnimTalnetBack(0);
 				}
 			}
@@ -120,7 +118,7 @@ public class GainStones : UnityEngine.MonoBehaviour
 					if (touch.phase == UnityEngine.TouchPhase.Ended || touch.phase == UnityEngine.TouchPhase.Canceled)
 					{
 						this.waitTap = false;
-						self.HideUI();
+						this.HideUI();
 						this.ptrSubLevelManager.AnimTalnetBack(0);
 						break;
 					}
@@ -165,9 +163,8 @@ public class GainStones : UnityEngine.MonoBehaviour
 	
 	private void HideUI()
 	{
-		GainStones self = this;
 		this.stones[(this.curGet - 1)].active = false;
-		self.HideDescription();
+		this.HideDescription();
 	}
 	
 	private void GetStone()

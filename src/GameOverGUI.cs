@@ -34,8 +34,8 @@ public class GameOverGUI : MonoBehaviour
 			this.yourScore.gameObject.active = true;
 			this.bestScore.gameObject.active = true;
 			this.yourScore.Text =  string.Empty + this.ptrScore.GetScore();
-			int num = PlayerData.GetBestScore(this.stageNum);
-			if (num < this.ptrScore.GetScore())
+			int best = PlayerData.GetBestScore(this.stageNum);
+			if (best < this.ptrScore.GetScore())
 			{
 				if (this.newRecord != null)
 				{
@@ -46,16 +46,16 @@ public class GameOverGUI : MonoBehaviour
 					this.reportState.gameObject.active = true;
 					this.reportState.Text = "Reporting Score...";
 				}
-				num = this.ptrScore.GetScore();
+				best = this.ptrScore.GetScore();
 				GameObject gameObject = GameObject.Find("GameCenterReportScore");
 				if (gameObject != null)
 				{
 					gameObject.SendMessage("SetLeadBoardId", this.leadBoardId);
-					gameObject.SendMessage("ReportScore", num);
+					gameObject.SendMessage("ReportScore", best);
 				}
 			}
-			this.bestScore.Text =  string.Empty + num;
-			PlayerData.SetBestScore(this.stageNum, num);
+			this.bestScore.Text =  string.Empty + best;
+			PlayerData.SetBestScore(this.stageNum, best);
 		}
 		this.background.active = true;
 		this.gameOver.active = true;

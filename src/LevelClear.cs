@@ -7,10 +7,10 @@ public class LevelClear : MonoBehaviour {
 		public GameObject cheerFlower;
 
 		public virtual void Init() {
-			int num = Random.Range(0, praise.Length);
+			int index = Random.Range(0, praise.Length);
 			SpriteText temp;
 			temp = GetComponent<SpriteText>();
-			temp.Text = praise[num];
+			temp.Text = praise[index];
 			GetComponent<Animation>().Play("Cheer");
 			
             if (PlayerData.Audio == 1) GetComponent<AudioSource>().Play();

@@ -75,12 +75,10 @@ public class MainMenu : MonoBehaviour
 			this.newGameNotice.SetActiveRecursively(true);
 			Component[] componentsInChildren = this.secondMenu.GetComponentsInChildren(typeof(UIButton));
 			int i = 0;
-			Component[] array = componentsInChildren;
-			int length = array.Length;
-			while (i < length)
+			while (i < componentsInChildren.Length)
 			{
-				UIButton existing = (UIButton) array[i];
-				existing.SetControlState(UIButton.CONTROL_STATE.DISABLED);
+				UIButton button = (UIButton) componentsInChildren[i];
+				button.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 				i++;
 			}
 		}
@@ -110,12 +108,10 @@ public class MainMenu : MonoBehaviour
 		this.newGameNotice.SetActiveRecursively(false);
 		Component[] componentsInChildren = this.secondMenu.GetComponentsInChildren(typeof(UIButton));
 		int i = 0;
-		Component[] array = componentsInChildren;
-		int length = array.Length;
-		while (i < length)
+		while (i < componentsInChildren.Length)
 		{
-			UIButton existing = (UIButton) array[i];
-			existing.SetControlState(UIButton.CONTROL_STATE.NORMAL);
+			UIButton button = (UIButton) componentsInChildren[i];
+			button.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			i++;
 		}
 		if (PlayerData.Stage1UnLock == 0)
@@ -240,14 +236,11 @@ public class MainMenu : MonoBehaviour
 
 	public virtual void AdjustResolution()
 	{
-		float num = default(float);
-		float num2 = default(float);
-		float num3 = default(float);
-		num = (float) Screen.width;
-		num2 = (float) Screen.height;
-		num3 = (num / num2 - 1.5F) * 0.67857F + 1;
+		float width = Screen.width;
+		float height = Screen.height;
+		float scaleX = (width / height - 1.5F) * 0.67857F + 1;
 		Vector3 localScale = this.transform.localScale;
-		localScale.x = num3;
+		localScale.x = scaleX;
 		this.transform.localScale = localScale;
 	}
 

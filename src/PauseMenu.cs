@@ -234,14 +234,11 @@ public class PauseMenu : MonoBehaviour
 
 	public virtual void AdjustResolution()
 	{
-		float num = default(float);
-		float num2 = default(float);
-		float num3 = default(float);
-		num = (float) Screen.width;
-		num2 = (float) Screen.height;
-		num3 = (num / num2 - 1.5F) * 0.67857F + 1;
+		float width = Screen.width;
+		float height = Screen.height;
+		float scaleX = (width / height - 1.5F) * 0.67857F + 1;
 		Vector3 localScale = this.transform.localScale;
-		localScale.x = num3;
+		localScale.x = scaleX;
 		this.transform.localScale = localScale;
 	}
 

@@ -18,41 +18,30 @@ public class UITips : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num;
 		UnityEngine.Color color;
-		int num2;
-		UnityEngine.Color color2;
-		float num3;
-		UnityEngine.Color color3;
-		float num4;
-		UnityEngine.Color color4;
 		if (this.alphaAdd)
 		{
-			num = this.renderer.material.color.a + this.speed * Time.deltaTime;
 			color = this.renderer.material.color;
-			color.a = num;
+			color.a += this.speed * Time.deltaTime;
 			this.renderer.material.color = color;
 			if (this.renderer.material.color.a >= 1.0F)
 			{
-				num2 = 1;
-				color2 = this.renderer.material.color;
-				color2.a = num2;
-				this.renderer.material.color = color2;
+				color = this.renderer.material.color;
+				color.a = 1;
+				this.renderer.material.color = color;
 				this.alphaAdd = false;
 			}
 		}
 		else
 		{
-			num3 = this.renderer.material.color.a - this.speed * Time.deltaTime;
-			color3 = this.renderer.material.color;
-			color3.a = num3;
-			this.renderer.material.color = color3;
+			color = this.renderer.material.color;
+			color.a -= this.speed * Time.deltaTime;
+			this.renderer.material.color = color;
 			if (this.renderer.material.color.a <= 0.5F)
 			{
-				num4 = 0.5F;
-				color4 = this.renderer.material.color;
-				color4.a = num4;
-				this.renderer.material.color = color4;
+				color = this.renderer.material.color;
+				color.a = 0.5F;
+				this.renderer.material.color = color;
 				this.alphaAdd = true;
 				this.flickerCounter++;
 				if (this.flickerCounter >= this.flickerMax)
