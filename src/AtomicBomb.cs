@@ -28,7 +28,7 @@ public class AtomicBomb : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		GameObject monsterFather = GobalGameObjects.GetAt(0);
+		GameObject monsterFather = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER);
 		ptrManagerFather = (MonsterManagerFather)monsterFather.GetComponent(typeof(MonsterManagerFather));
 		originalPosition = transform.position;
 	}

@@ -233,7 +233,7 @@ public class BullKing : MonoBehaviour
 		this.blinkPosition[1] = vector2;
 		Vector3 vector3 = new Vector3(14.42913f, -80.19897f, -17.2475f);
 		this.blinkPosition[2] = vector3;
-		this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt(1).GetComponent(typeof(SubLevelManager));
+		this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager));
 		this.ptrWanderManager = (WanderManager)base.GetComponent(typeof(WanderManager));
 		this.ptrHPText = (HPTextControl)GobalGameObjects.GetAt(9).GetComponent(typeof(HPTextControl));
 	}
@@ -529,7 +529,7 @@ public class BullKing : MonoBehaviour
 		this.shadow.active = true;
 		if (this.ptrSubLevelManager == null)
 		{
-			this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt(1).GetComponent(typeof(SubLevelManager));
+			this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager));
 		}
 		this.ptrSubLevelManager.ptrBullKingProgress.Init(1);
 		float num = this.curHP / this.HP;
@@ -543,7 +543,7 @@ public class BullKing : MonoBehaviour
 			center.y = 1.070988f;
 			this.controller.center = center;
 		}
-		MonsterManagerFather monsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather));
+		MonsterManagerFather monsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
 		GameObject gameObject = GameObject.Find("BullKingManager");
 		if (gameObject != null)
 		{

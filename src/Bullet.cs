@@ -58,8 +58,8 @@ public class Bullet : MonoBehaviour
 	public virtual void Start()
 	{
 		time = 0;
-		GameObject child = GobalGameObjects.GetAt(0);
-		ptrManagerFather = (MonsterManagerFather)child.GetComponent(typeof(MonsterManagerFather));
+		GameObject monsterFather = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER);
+		ptrManagerFather = (MonsterManagerFather)monsterFather.GetComponent(typeof(MonsterManagerFather));
 		
 		ptrCannon = (Cannon_Player)GobalGameObjects.GetAt(4).GetComponent(typeof(Cannon_Player));
 	}

@@ -115,7 +115,7 @@ public class CameraTrackControl : MonoBehaviour
 			trackIndex++;
 			if (trackIndex == trackEnds.Length) {
 				over = true;
-				var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+				var component = (SubLevelManager)GobalGameObjects.GetAt ((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent (typeof(SubLevelManager));
 				component.TravelEnd ();
 				cameraTrackMask.active = false;
 			}
@@ -171,7 +171,7 @@ public class CameraTrackControl : MonoBehaviour
 				trackIndex++;
 				if (trackIndex == trackStarts.Length - 1) {
 					over = true;
-					var component = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+					var component = (SubLevelManager)GobalGameObjects.GetAt ((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent (typeof(SubLevelManager));
 					component.TravelEnd ();
 					cameraTrackMask.active = false;
 				}

@@ -63,7 +63,7 @@ public class Cannon_Player : MonoBehaviour
 		attacked = false;
 		attackedEffect.active = false;
 		InitData ();
-		ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt (1).GetComponent (typeof(SubLevelManager));
+		ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt ((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent (typeof(SubLevelManager));
 	}
 	
 	public virtual void InitHpMp ()

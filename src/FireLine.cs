@@ -24,10 +24,10 @@ public class FireLine : MonoBehaviour
 	public virtual void Start()
 	{
 		timer = 0;
-		GameObject child = GobalGameObjects.GetAt(0);
-		ptrManagerFather = (MonsterManagerFather)child.GetComponent(typeof(MonsterManagerFather));
-		GameObject parent= GobalGameObjects.GetAt(4);
-		ptrShoot = (Shoot)parent.GetComponentInChildren(typeof(Shoot));
+		GameObject monsterFather = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER);
+		ptrManagerFather = (MonsterManagerFather)monsterFather.GetComponent(typeof(MonsterManagerFather));
+		GameObject cannon= GobalGameObjects.GetAt(4);
+		ptrShoot = (Shoot)cannon.GetComponentInChildren(typeof(Shoot));
 	}
 	
 	public virtual void Update()

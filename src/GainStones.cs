@@ -53,7 +53,7 @@ public class GainStones : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.ptrSubLevelManager = ((SubLevelManager)GobalGameObjects.GetAt(1).GetComponent(typeof(SubLevelManager)));
+		this.ptrSubLevelManager = ((SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager)));
 		this.cannonData = ((Cannon_Player)GobalGameObjects.GetAt(4).GetComponent(typeof(Cannon_Player)));
 	}
 	

@@ -360,7 +360,7 @@ public class IceDragon : MonoBehaviour
 	{	
 		if(state == BossState.Attack)
 		{
-			MonsterManagerFather monsterManagerFather = GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather)) as MonsterManagerFather;
+			MonsterManagerFather monsterManagerFather = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather)) as MonsterManagerFather;
 			if(monsterManagerFather.GetLength() == 1)	//have no monster
 			{
 				for(int i=0;i<4;i++)

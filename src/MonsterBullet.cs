@@ -76,8 +76,8 @@ public class MonsterBullet : MonoBehaviour
 		
 		hasInit = true;
 		
-		GameObject child = GobalGameObjects.GetAt(4);
-		ptrCannon = (Cannon_Player)child.GetComponent(typeof(Cannon_Player));
+		GameObject cannon = GobalGameObjects.GetAt(4);
+		ptrCannon = (Cannon_Player)cannon.GetComponent(typeof(Cannon_Player));
 		
 		if (flySound != null && PlayerData.Audio == 1)
 			audio.PlayOneShot(flySound);

@@ -22,7 +22,7 @@ public class PropertyManager : MonoBehaviour
 
     public virtual void Start()
     {
-        ptrMonsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather));
+        ptrMonsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
     }
 
     public virtual void TeachEtrance()

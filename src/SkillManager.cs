@@ -58,7 +58,7 @@ public class SkillManager : MonoBehaviour {
 		
 	public virtual void Start ()
 	{
-		this.ptrMonsterManagerFather=(MonsterManagerFather)GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather));
+		this.ptrMonsterManagerFather=(MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
 	}
 	
 	

@@ -63,7 +63,7 @@ public class SubLevelManager : MonoBehaviour
         if (!LevelManager.isResume)
             LoadLevel(0);
         
-        ptrMonsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather));
+        ptrMonsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
         iPhoneKeyboard.autorotateToPortrait = false;
         iPhoneKeyboard.autorotateToPortraitUpsideDown = false;
         iPhoneKeyboard.autorotateToLandscapeLeft = false;

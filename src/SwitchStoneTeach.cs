@@ -13,7 +13,7 @@ public class SwitchStoneTeach : MonoBehaviour {
 	private SubLevelManager ptrSubLevelManager;
 	
 	public virtual void Start() {
-		ptrSubLevelManager = GobalGameObjects.GetAt(1).GetComponent<SubLevelManager>();
+		ptrSubLevelManager = GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent<SubLevelManager>();
 	}
 	
 	public virtual void Init() {

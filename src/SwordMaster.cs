@@ -320,7 +320,7 @@ public class SwordMaster : MonoBehaviour
 		MonsterManager script = (MonsterManager)bladeMasterMirrorManager.GetComponent(typeof(MonsterManager));
 		script.Clear();
 		
-		MonsterManagerFather manager = (MonsterManagerFather)GobalGameObjects.GetAt(0).GetComponent(typeof(MonsterManagerFather));
+		MonsterManagerFather manager = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
 		manager.Remove(bladeMasterMirrorManager);
 		
 		ClearMillionSword();

@@ -113,7 +113,7 @@ public class Teach : MonoBehaviour {
 		
 		switch(stage) {
 			case 1:
-				SubLevelManager subLevel = GobalGameObjects.GetAt(1).GetComponent<SubLevelManager>();
+				SubLevelManager subLevel = GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent<SubLevelManager>();
 				subLevel.Save();
 				lag = 1;
 				tipAside.Text = secAside;
@@ -240,7 +240,7 @@ public class Teach : MonoBehaviour {
 	
 	
 	public virtual void TapShieldButton() {
-		MonsterManagerFather ptrMonsterManger = GobalGameObjects.GetAt(0).GetComponent<MonsterManagerFather>();
+		MonsterManagerFather ptrMonsterManger = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent<MonsterManagerFather>();
 		ptrMonsterManger.Pause(false);
 		Time.timeScale=1;
 		shieldGroup.SetActiveRecursively(false);
@@ -251,7 +251,7 @@ public class Teach : MonoBehaviour {
 		shield.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 		shieldGroup.SetActiveRecursively(true);
 		shieldDesc.Text = UnityEngine.Color.green + "Cloak Clock\n" + UnityEngine.Color.white + "Ancient Chinese Kung Fu.\nMakes you invincible\nfor 5 sec.\nCosts 40 energy.";
-		MonsterManagerFather ptrMonsterManger = GobalGameObjects.GetAt(0).GetComponent<MonsterManagerFather>();
+		MonsterManagerFather ptrMonsterManger = GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent<MonsterManagerFather>();
 		ptrMonsterManger.Pause(true);
 		Time.timeScale=0;
 	}

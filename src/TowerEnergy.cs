@@ -25,8 +25,8 @@ public class TowerEnergy : MonoBehaviour {
 		float dis = Vector3.Distance(transform.position, dest);
 		if (dis < 1)
 		{
-			SubLevelManager discreteTrack = GobalGameObjects.GetAt(1).GetComponent<SubLevelManager>();
-			SubLevel subLevel = discreteTrack.GetCurSubLevel();
+			SubLevelManager subLevelManager = GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent<SubLevelManager>();
+			SubLevel subLevel = subLevelManager.GetCurSubLevel();
 			subLevel.CollectEnergy();
 			Destroy(gameObject);
 		}

@@ -20,7 +20,7 @@ public class VillageHP
 	}
 	public virtual void Start()
 	{
-		ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt(1).GetComponent(typeof(SubLevelManager));
+		ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager));
 	}
 	public virtual void Init()
 	{

@@ -180,7 +180,7 @@ public class BossTests : World
 		Hit("IceDragonManager", dragon, 400);
 		Assert.Equal(BossState.Dead, StateOf(dragon));
 		Assert.True(Manager.LevelClear());
-		Assert.False(GobalGameObjects.GetAt(8).active);
+		Assert.False(GobalGameObjects.GetAt((int)GobalObjectName.ICEDRAGON_SNOW).active);
 		Host.RunFrames(2);
 		Assert.True(style.grassScene.active);
 	}
