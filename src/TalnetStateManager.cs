@@ -97,77 +97,77 @@ public class TalnetStateManager : MonoBehaviour
 		skillsManager.UnLock(5);
 		skillsManager.UnLock(6);
 		
-		var a = talnet.talnetArray[0] as InjectionEnergy;
-		titles[0] = a.title;
-		ChangeState(a.Require(), a.level, a.levelMax, 0);
-		if(a.level >= 1)
+		var injectionEnergy = talnet.talnetArray[0] as InjectionEnergy;
+		titles[0] = injectionEnergy.title;
+		ChangeState(injectionEnergy.Require(), injectionEnergy.level, injectionEnergy.levelMax, 0);
+		if(injectionEnergy.level >= 1)
 		{
 			skillsManager.UnLock(0);
-			skillsManager.SetConsume(0, a.consume);
+			skillsManager.SetConsume(0, injectionEnergy.consume);
 		}
 		
-		var b = talnet.talnetArray[1] as BaseAttack;
-		titles[1] = b.title;
-		ChangeState(b.Require(), b.level, b.levelMax, 1);
+		var baseAttack = talnet.talnetArray[1] as BaseAttack;
+		titles[1] = baseAttack.title;
+		ChangeState(baseAttack.Require(), baseAttack.level, baseAttack.levelMax, 1);
 		
-		var g = talnet.talnetArray[2] as MaxHP;
-		titles[2] = g.title;
-		ChangeState(g.Require(), g.level, g.levelMax, 2);
+		var maxHP = talnet.talnetArray[2] as MaxHP;
+		titles[2] = maxHP.title;
+		ChangeState(maxHP.Require(), maxHP.level, maxHP.levelMax, 2);
 		
-		var i = talnet.talnetArray[3] as Double;
-		titles[3] = i.title;
-		ChangeState(i.Require(), i.level, i.levelMax, 3);
-		if(i.level >= 1)
+		var doubled = talnet.talnetArray[3] as Double;
+		titles[3] = doubled.title;
+		ChangeState(doubled.Require(), doubled.level, doubled.levelMax, 3);
+		if(doubled.level >= 1)
 		{
 			skillsManager.UnLock(1);
-			skillsManager.SetConsume(1, i.consume);
+			skillsManager.SetConsume(1, doubled.consume);
 		}
 		
-		var r = talnet.talnetArray[4] as CriticalStrike;
-		titles[4] = r.title;
-		ChangeState(r.Require(), r.level, r.levelMax, 4);
+		var criticalStrike = talnet.talnetArray[4] as CriticalStrike;
+		titles[4] = criticalStrike.title;
+		ChangeState(criticalStrike.Require(), criticalStrike.level, criticalStrike.levelMax, 4);
 		
-		var w = talnet.talnetArray[5] as AttackRange;
-		titles[5] = w.title;
-		ChangeState(w.Require(), w.level, w.levelMax, 5);
+		var attackRange = talnet.talnetArray[5] as AttackRange;
+		titles[5] = attackRange.title;
+		ChangeState(attackRange.Require(), attackRange.level, attackRange.levelMax, 5);
 		
-		var x = talnet.talnetArray[6] as MaxEnergy;
-		titles[6] = x.title;
-		ChangeState(x.Require(), x.level, x.levelMax, 6);
+		var maxEnergy = talnet.talnetArray[6] as MaxEnergy;
+		titles[6] = maxEnergy.title;
+		ChangeState(maxEnergy.Require(), maxEnergy.level, maxEnergy.levelMax, 6);
 		
-		var y = talnet.talnetArray[7] as Armor;
-		titles[7] = y.title;
-		ChangeState(y.Require(), y.level, y.levelMax, 7);
+		var armor = talnet.talnetArray[7] as Armor;
+		titles[7] = armor.title;
+		ChangeState(armor.Require(), armor.level, armor.levelMax, 7);
 		
-		var z = talnet.talnetArray[8] as TimeStop;
-		titles[8] = z.title;
-		ChangeState(z.Require(), z.level, z.levelMax, 8);
-		if(z.level >= 1)
+		var timeStop = talnet.talnetArray[8] as TimeStop;
+		titles[8] = timeStop.title;
+		ChangeState(timeStop.Require(), timeStop.level, timeStop.levelMax, 8);
+		if(timeStop.level >= 1)
 		{
 			skillsManager.UnLock(2);
-			skillsManager.SetConsume(2, z.consume);
+			skillsManager.SetConsume(2, timeStop.consume);
 		}
 		
-		var @as = talnet.talnetArray[9] as Shield;
-		titles[9] = @as.title;
-		ChangeState(@as.Require(), @as.level, @as.levelMax, 9);
-		if(@as.level >= 1)
+		var shield = talnet.talnetArray[9] as Shield;
+		titles[9] = shield.title;
+		ChangeState(shield.Require(), shield.level, shield.levelMax, 9);
+		if(shield.level >= 1)
 		{
 			skillsManager.UnLock(3);
-			skillsManager.SetConsume(3, @as.consume);
+			skillsManager.SetConsume(3, shield.consume);
 		}
 		
-		var bk = talnet.talnetArray[10] as ReduceEngConsume;
-		titles[10] = bk.title;
-		ChangeState(bk.Require(), bk.level, bk.levelMax, 10);
+		var reduceEngConsume = talnet.talnetArray[10] as ReduceEngConsume;
+		titles[10] = reduceEngConsume.title;
+		ChangeState(reduceEngConsume.Require(), reduceEngConsume.level, reduceEngConsume.levelMax, 10);
 		
-		var bl = talnet.talnetArray[11] as Atomic;
-		titles[11] = bl.title;
-		ChangeState(bl.Require(), bl.level, bl.levelMax, 11);
-		if(bl.level >= 1)
+		var atomicBomb = talnet.talnetArray[11] as Atomic;
+		titles[11] = atomicBomb.title;
+		ChangeState(atomicBomb.Require(), atomicBomb.level, atomicBomb.levelMax, 11);
+		if(atomicBomb.level >= 1)
 		{
 			skillsManager.UnLock(4);
-			skillsManager.SetConsume(4, bl.consume);
+			skillsManager.SetConsume(4, atomicBomb.consume);
 		}
 		
 		
@@ -188,18 +188,18 @@ public class TalnetStateManager : MonoBehaviour
 	{
 		if(talnetUI.Length == 0)
 			return;
-		var a = talnet.talnetArray[0] as InjectionEnergy;
-		var b = talnet.talnetArray[9] as Shield;
-		var g = talnet.talnetArray[1] as BaseAttack;
-		var i = talnet.talnetArray[2] as MaxHP;
-		var r = talnet.talnetArray[5] as AttackRange;
-		var w = talnet.talnetArray[8] as TimeStop;
-		var x = talnet.talnetArray[3] as Double;
-		var y = talnet.talnetArray[6] as MaxEnergy;
-		var z = talnet.talnetArray[4] as CriticalStrike;
-		var @as = talnet.talnetArray[7] as Armor;
-		var bk = talnet.talnetArray[10] as ReduceEngConsume;
-		var bl = talnet.talnetArray[11] as Atomic;
+		var injectionEnergy = talnet.talnetArray[0] as InjectionEnergy;
+		var shield = talnet.talnetArray[9] as Shield;
+		var baseAttack = talnet.talnetArray[1] as BaseAttack;
+		var maxHP = talnet.talnetArray[2] as MaxHP;
+		var attackRange = talnet.talnetArray[5] as AttackRange;
+		var timeStop = talnet.talnetArray[8] as TimeStop;
+		var doubled = talnet.talnetArray[3] as Double;
+		var maxEnergy = talnet.talnetArray[6] as MaxEnergy;
+		var criticalStrike = talnet.talnetArray[4] as CriticalStrike;
+		var armor = talnet.talnetArray[7] as Armor;
+		var reduceEngConsume = talnet.talnetArray[10] as ReduceEngConsume;
+		var atomicBomb = talnet.talnetArray[11] as Atomic;
 		
 		if(index == 0 || index == 9)
 		{
@@ -209,12 +209,12 @@ public class TalnetStateManager : MonoBehaviour
 			else
 				talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-			descriptions[0] = a.Description(true);
-			descriptions[9] = b.Description(true);
+			descriptions[0] = injectionEnergy.Description(true);
+			descriptions[9] = shield.Description(true);
 		}		
 		else if(index == 1 || index == 2)
 		{
-			if(a.level >= 2 || b.level >= 2)
+			if(injectionEnergy.level >= 2 || shield.level >= 2)
 			{
 				talnetUI[ index ].SetToggleState( 0 );
 				if(level == levelMax)
@@ -222,8 +222,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-				descriptions[1] = g.Description(true);
-				descriptions[2] = i.Description(true);
+				descriptions[1] = baseAttack.Description(true);
+				descriptions[2] = maxHP.Description(true);
 			}
 			else
 			{
@@ -233,13 +233,13 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = "[#FF6600FF]" + level + "/" + levelMax;
 			
-				descriptions[1] = g.Description(false);
-				descriptions[2] = i.Description(false);
+				descriptions[1] = baseAttack.Description(false);
+				descriptions[2] = maxHP.Description(false);
 			}
 		}
 		else if(index == 5 || index == 8)
 		{
-			if(g.level >= 2 || i.level >= 2 || a.level == a.levelMax || b.level == b.levelMax)
+			if(baseAttack.level >= 2 || maxHP.level >= 2 || injectionEnergy.level == injectionEnergy.levelMax || shield.level == shield.levelMax)
 			{
 				talnetUI[ index ].SetToggleState( 0 );
 				if(level == levelMax)
@@ -247,8 +247,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-				descriptions[5] = r.Description(true);
-				descriptions[8] = w.Description(true);
+				descriptions[5] = attackRange.Description(true);
+				descriptions[8] = timeStop.Description(true);
 			}
 			else
 			{
@@ -258,14 +258,14 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = "[#FF6600FF]" + level + "/" + levelMax;
 			
-				descriptions[5] = r.Description(false);
-				descriptions[8] = w.Description(false);
+				descriptions[5] = attackRange.Description(false);
+				descriptions[8] = timeStop.Description(false);
 			}
 		}
 		else if(index == 3 || index == 6)
 		{
-			if(r.level >= 2 || w.level >= 2  || 
-			   (r.level + w.level + g.level + i.level + a.level + b.level) >= 12)
+			if(attackRange.level >= 2 || timeStop.level >= 2  || 
+			   (attackRange.level + timeStop.level + baseAttack.level + maxHP.level + injectionEnergy.level + shield.level) >= 12)
 			{
 				talnetUI[ index ].SetToggleState( 0 );
 				if(level == levelMax)
@@ -273,8 +273,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-				descriptions[3] = x.Description(true);
-				descriptions[6] = y.Description(true);
+				descriptions[3] = doubled.Description(true);
+				descriptions[6] = maxEnergy.Description(true);
 			}
 			else
 			{
@@ -284,14 +284,14 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = "[#FF6600FF]" + level + "/" + levelMax;
 			
-				descriptions[3] = x.Description(false);
-				descriptions[6] = y.Description(false);				
+				descriptions[3] = doubled.Description(false);
+				descriptions[6] = maxEnergy.Description(false);				
 			}
 		}
 		else if(index == 4 || index == 7)
 		{
-			if(x.level >= 2 || y.level >= 2 || 
-			   (x.level + y.level + r.level + w.level + g.level + i.level + a.level + b.level) >= 18)
+			if(doubled.level >= 2 || maxEnergy.level >= 2 || 
+			   (doubled.level + maxEnergy.level + attackRange.level + timeStop.level + baseAttack.level + maxHP.level + injectionEnergy.level + shield.level) >= 18)
 			{
 				talnetUI[ index ].SetToggleState( 0 );
 				if(level == levelMax)
@@ -299,8 +299,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-				descriptions[4] = z.Description(true);
-				descriptions[7] = @as.Description(true);
+				descriptions[4] = criticalStrike.Description(true);
+				descriptions[7] = armor.Description(true);
 			}
 			else
 			{
@@ -310,14 +310,14 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = "[#FF6600FF]" + level + "/" + levelMax;
 			
-				descriptions[4] = z.Description(false);
-				descriptions[7] = @as.Description(false);				
+				descriptions[4] = criticalStrike.Description(false);
+				descriptions[7] = armor.Description(false);				
 			}
 		}
 		else if(index == 10 || index == 11)
 		{
-			if(z.level >= 2 || @as.level >= 2 	|| 
-			   (x.level + y.level + r.level + w.level + g.level + i.level + a.level + b.level + z.level + @as.level) >= 24)
+			if(criticalStrike.level >= 2 || armor.level >= 2 	|| 
+			   (doubled.level + maxEnergy.level + attackRange.level + timeStop.level + baseAttack.level + maxHP.level + injectionEnergy.level + shield.level + criticalStrike.level + armor.level) >= 24)
 			{
 				talnetUI[ index ].SetToggleState( 0 );
 				if(level == levelMax)
@@ -325,8 +325,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = Color.green + "" + level + "/" + levelMax;
 			
-				descriptions[10] = bk.Description(true);
-				descriptions[11] = bl.Description(true);
+				descriptions[10] = reduceEngConsume.Description(true);
+				descriptions[11] = atomicBomb.Description(true);
 				
 			}
 			else
@@ -337,8 +337,8 @@ public class TalnetStateManager : MonoBehaviour
 				else
 					talnetLevelTexts[index].Text = "[#FF6600FF]" + level + "/" + levelMax;
 			
-				descriptions[10] = bk.Description(false);
-				descriptions[11] = bl.Description(false);				
+				descriptions[10] = reduceEngConsume.Description(false);
+				descriptions[11] = atomicBomb.Description(false);				
 			}
 		}
 	}
@@ -358,12 +358,12 @@ public class TalnetStateManager : MonoBehaviour
 			if(curSelected == 0)
 			{
 				//InjectionEnergy
-				var a = talnet.talnetArray[0] as InjectionEnergy;
-				if((int)a.level < (int)a.levelMax)
+				var injectionEnergy = talnet.talnetArray[0] as InjectionEnergy;
+				if(injectionEnergy.level < injectionEnergy.levelMax)
 				{
-					a.level++;
-					PlayerData.Talnet_PointsLeft -= a.requires[a.level-1];
-					PlayerData.Talnet_PointsUsed += a.requires[a.level-1];
+					injectionEnergy.level++;
+					PlayerData.Talnet_PointsLeft -= injectionEnergy.requires[injectionEnergy.level-1];
+					PlayerData.Talnet_PointsUsed += injectionEnergy.requires[injectionEnergy.level-1];
 				}
 				else
 					return;
@@ -371,14 +371,14 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 1)
 			{
 				//BaseAttack
-				var b = talnet.talnetArray[1] as BaseAttack;
-				if((int)b.level < (int)b.levelMax)
+				var baseAttack = talnet.talnetArray[1] as BaseAttack;
+				if(baseAttack.level < baseAttack.levelMax)
 				{
-					b.level++;
+					baseAttack.level++;
 					if(ptrCannon != null)
-						ptrCannon.UpgradeAttack((float)b.Value());
-					PlayerData.Talnet_PointsLeft -= b.requires[b.level-1];
-					PlayerData.Talnet_PointsUsed += b.requires[b.level-1];
+						ptrCannon.UpgradeAttack(baseAttack.Value());
+					PlayerData.Talnet_PointsLeft -= baseAttack.requires[baseAttack.level-1];
+					PlayerData.Talnet_PointsUsed += baseAttack.requires[baseAttack.level-1];
 				}
 				else
 					return;
@@ -386,13 +386,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 2)
 			{
 				//MaxHP
-				var g = talnet.talnetArray[2] as MaxHP;
-				if((int)g.level < (int)g.levelMax)
+				var maxHP = talnet.talnetArray[2] as MaxHP;
+				if(maxHP.level < maxHP.levelMax)
 				{
-					g.level++;
-					ptrCannon.UpgradeHP((float)g.Value());
-					PlayerData.Talnet_PointsLeft -= g.requires[g.level-1];
-					PlayerData.Talnet_PointsUsed += g.requires[g.level-1];
+					maxHP.level++;
+					ptrCannon.UpgradeHP(maxHP.Value());
+					PlayerData.Talnet_PointsLeft -= maxHP.requires[maxHP.level-1];
+					PlayerData.Talnet_PointsUsed += maxHP.requires[maxHP.level-1];
 				}
 				else
 					return;
@@ -400,12 +400,12 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 3)
 			{
 				//Double
-				var i  = talnet.talnetArray[3] as Double;
-				if((int)i.level < (int)i.levelMax)
+				var doubled  = talnet.talnetArray[3] as Double;
+				if(doubled.level < doubled.levelMax)
 				{
-					i.level++;
-					PlayerData.Talnet_PointsLeft -= i.requires[i.level-1];
-					PlayerData.Talnet_PointsUsed += i.requires[i.level-1];
+					doubled.level++;
+					PlayerData.Talnet_PointsLeft -= doubled.requires[doubled.level-1];
+					PlayerData.Talnet_PointsUsed += doubled.requires[doubled.level-1];
 				}
 				else
 					return;
@@ -413,13 +413,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 4)
 			{
 				//CriticalStrike
-				var r = talnet.talnetArray[4] as CriticalStrike;
-				if((int)r.level < (int)r.levelMax)
+				var criticalStrike = talnet.talnetArray[4] as CriticalStrike;
+				if(criticalStrike.level < criticalStrike.levelMax)
 				{
-					r.level++;
-					ptrCannon.UpgradeCritical(r.Value());
-					PlayerData.Talnet_PointsLeft -= r.requires[r.level-1];
-					PlayerData.Talnet_PointsUsed += r.requires[r.level-1];
+					criticalStrike.level++;
+					ptrCannon.UpgradeCritical(criticalStrike.Value());
+					PlayerData.Talnet_PointsLeft -= criticalStrike.requires[criticalStrike.level-1];
+					PlayerData.Talnet_PointsUsed += criticalStrike.requires[criticalStrike.level-1];
 				}
 				else
 					return;
@@ -427,13 +427,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 5)
 			{
 				//AttackRange
-				var w = talnet.talnetArray[5] as AttackRange;
-			if((int)w.level < (int)w.levelMax)
+				var attackRange = talnet.talnetArray[5] as AttackRange;
+			if(attackRange.level < attackRange.levelMax)
 				{
-					w.level++;
-					ptrCannon.UpgradeRange((float)w.Value());
-					PlayerData.Talnet_PointsLeft -= w.requires[w.level-1];
-					PlayerData.Talnet_PointsUsed += w.requires[w.level-1];
+					attackRange.level++;
+					ptrCannon.UpgradeRange(attackRange.Value());
+					PlayerData.Talnet_PointsLeft -= attackRange.requires[attackRange.level-1];
+					PlayerData.Talnet_PointsUsed += attackRange.requires[attackRange.level-1];
 				}
 				else
 					return;
@@ -441,13 +441,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 6)
 			{
 				//MaxEnergy
-				var x = talnet.talnetArray[6] as MaxEnergy;
-				if((int)x.level < (int)x.levelMax)
+				var maxEnergy = talnet.talnetArray[6] as MaxEnergy;
+				if(maxEnergy.level < maxEnergy.levelMax)
 				{
-					x.level++;
-					ptrCannon.UpgradeMP((float)x.Value());
-					PlayerData.Talnet_PointsLeft -= x.requires[x.level-1];
-					PlayerData.Talnet_PointsUsed += x.requires[x.level-1];
+					maxEnergy.level++;
+					ptrCannon.UpgradeMP(maxEnergy.Value());
+					PlayerData.Talnet_PointsLeft -= maxEnergy.requires[maxEnergy.level-1];
+					PlayerData.Talnet_PointsUsed += maxEnergy.requires[maxEnergy.level-1];
 				}
 				else
 					return;
@@ -455,13 +455,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 7)
 			{
 				//Armor
-				var y = talnet.talnetArray[7] as Armor;
-				if((int)y.level < (int)y.levelMax)
+				var armor = talnet.talnetArray[7] as Armor;
+				if(armor.level < armor.levelMax)
 				{
-					y.level++;
-					ptrCannon.UpgradeArmor((float)y.Value());
-					PlayerData.Talnet_PointsLeft -= y.requires[y.level-1];
-					PlayerData.Talnet_PointsUsed += y.requires[y.level-1];
+					armor.level++;
+					ptrCannon.UpgradeArmor(armor.Value());
+					PlayerData.Talnet_PointsLeft -= armor.requires[armor.level-1];
+					PlayerData.Talnet_PointsUsed += armor.requires[armor.level-1];
 				}
 				else
 					return;
@@ -469,12 +469,12 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 8)
 			{
 				//TimeStop
-				var z = talnet.talnetArray[8] as TimeStop;
-				if((int)z.level < (int)z.levelMax)
+				var timeStop = talnet.talnetArray[8] as TimeStop;
+				if(timeStop.level < timeStop.levelMax)
 				{
-					z.level++;
-					PlayerData.Talnet_PointsLeft -= z.requires[z.level-1];
-					PlayerData.Talnet_PointsUsed += z.requires[z.level-1];
+					timeStop.level++;
+					PlayerData.Talnet_PointsLeft -= timeStop.requires[timeStop.level-1];
+					PlayerData.Talnet_PointsUsed += timeStop.requires[timeStop.level-1];
 				}
 				else
 					return;
@@ -482,12 +482,12 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 9)
 			{
 				//Shield
-				var @as = talnet.talnetArray[9] as Shield;
-				if((int)@as.level < (int)@as.levelMax)
+				var shield = talnet.talnetArray[9] as Shield;
+				if(shield.level < shield.levelMax)
 				{
-					@as.level++;
-					PlayerData.Talnet_PointsLeft -= @as.requires[@as.level-1];
-					PlayerData.Talnet_PointsUsed += @as.requires[@as.level-1];
+					shield.level++;
+					PlayerData.Talnet_PointsLeft -= shield.requires[shield.level-1];
+					PlayerData.Talnet_PointsUsed += shield.requires[shield.level-1];
 				}
 				else
 					return;
@@ -495,13 +495,13 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 10)
 			{
 				//ReduceEngConsume
-				var bk = talnet.talnetArray[10] as ReduceEngConsume;
-				if((int)bk.level < (int)bk.levelMax)
+				var reduceEngConsume = talnet.talnetArray[10] as ReduceEngConsume;
+				if(reduceEngConsume.level < reduceEngConsume.levelMax)
 				{
-					bk.level++;
-					ptrCannon.UpgradeReduceEnergy((float)bk.Value());
-					PlayerData.Talnet_PointsLeft -= bk.requires[bk.level-1];
-					PlayerData.Talnet_PointsUsed += bk.requires[bk.level-1];
+					reduceEngConsume.level++;
+					ptrCannon.UpgradeReduceEnergy(reduceEngConsume.Value());
+					PlayerData.Talnet_PointsLeft -= reduceEngConsume.requires[reduceEngConsume.level-1];
+					PlayerData.Talnet_PointsUsed += reduceEngConsume.requires[reduceEngConsume.level-1];
 				}
 				else
 					return;
@@ -509,12 +509,12 @@ public class TalnetStateManager : MonoBehaviour
 			else if(curSelected == 11)
 			{
 				//Atomic
-				var bl = talnet.talnetArray[11] as Atomic;
-				if((int)bl.level < (int)bl.levelMax)
+				var atomicBomb = talnet.talnetArray[11] as Atomic;
+				if(atomicBomb.level < atomicBomb.levelMax)
 				{
-					bl.level++;
-					PlayerData.Talnet_PointsLeft -= bl.requires[bl.level-1];
-					PlayerData.Talnet_PointsUsed += bl.requires[bl.level-1];
+					atomicBomb.level++;
+					PlayerData.Talnet_PointsLeft -= atomicBomb.requires[atomicBomb.level-1];
+					PlayerData.Talnet_PointsUsed += atomicBomb.requires[atomicBomb.level-1];
 				}
 				else
 					return;
@@ -534,75 +534,75 @@ public class TalnetStateManager : MonoBehaviour
 		
 		if(curSelected == 0)
 		{
-			var a = talnet.talnetArray[0] as InjectionEnergy;
-			return	( (int)a.level < (int)a.levelMax && talnetUI[0].gameObject.active == act 
-			 		  && PlayerData.Talnet_PointsLeft >= a.Require() );
+			var injectionEnergy = talnet.talnetArray[0] as InjectionEnergy;
+			return	( injectionEnergy.level < injectionEnergy.levelMax && talnetUI[0].gameObject.active == act 
+			 		  && PlayerData.Talnet_PointsLeft >= injectionEnergy.Require() );
 		}
 		else if(curSelected == 1)
 		{
-			var b = talnet.talnetArray[1] as BaseAttack;
-			return	( (int)b.level < (int)b.levelMax && talnetUI[1].StateNum == 0 
-			 		  && PlayerData.Talnet_PointsLeft >= b.Require() );
+			var baseAttack = talnet.talnetArray[1] as BaseAttack;
+			return	( baseAttack.level < baseAttack.levelMax && talnetUI[1].StateNum == 0 
+			 		  && PlayerData.Talnet_PointsLeft >= baseAttack.Require() );
 		}
 		else if(curSelected == 2)
 		{
-			var g = talnet.talnetArray[2] as MaxHP;
-			return	( (int)g.level < (int)g.levelMax && talnetUI[2].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= g.Require() );
+			var maxHP = talnet.talnetArray[2] as MaxHP;
+			return	( maxHP.level < maxHP.levelMax && talnetUI[2].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= maxHP.Require() );
 		}
 		else if(curSelected == 3)
 		{
-			var i = talnet.talnetArray[3] as Double;
-			return	( (int)i.level < (int)i.levelMax && talnetUI[3].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= i.Require() );
+			var doubled = talnet.talnetArray[3] as Double;
+			return	( doubled.level < doubled.levelMax && talnetUI[3].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= doubled.Require() );
 		}
 		else if(curSelected == 4)
 		{
-			var r = talnet.talnetArray[4] as CriticalStrike;
-			return	( (int)r.level < (int)r.levelMax && talnetUI[4].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= r.Require() );
+			var criticalStrike = talnet.talnetArray[4] as CriticalStrike;
+			return	( criticalStrike.level < criticalStrike.levelMax && talnetUI[4].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= criticalStrike.Require() );
 		}
 		else if(curSelected == 5)
 		{
-			var w = talnet.talnetArray[5] as AttackRange;
-			return	( (int)w.level < (int)w.levelMax && talnetUI[5].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= w.Require() );
+			var attackRange = talnet.talnetArray[5] as AttackRange;
+			return	( attackRange.level < attackRange.levelMax && talnetUI[5].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= attackRange.Require() );
 		}
 		else if(curSelected == 6)
 		{
-			var x = talnet.talnetArray[6] as MaxEnergy;
-			return	( (int)x.level < (int)x.levelMax && talnetUI[6].StateNum == 0 
-			 		  && PlayerData.Talnet_PointsLeft >= x.Require() );
+			var maxEnergy = talnet.talnetArray[6] as MaxEnergy;
+			return	( maxEnergy.level < maxEnergy.levelMax && talnetUI[6].StateNum == 0 
+			 		  && PlayerData.Talnet_PointsLeft >= maxEnergy.Require() );
 		}
 		else if(curSelected == 7)
 		{
-			var y = talnet.talnetArray[7] as Armor;
-			return	( (int)y.level < (int)y.levelMax && talnetUI[7].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= y.Require() );
+			var armor = talnet.talnetArray[7] as Armor;
+			return	( armor.level < armor.levelMax && talnetUI[7].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= armor.Require() );
 		}
 		else if(curSelected == 8)
 		{
-			var z = talnet.talnetArray[8] as TimeStop;
-			return	( (int)z.level < (int)z.levelMax && talnetUI[8].StateNum == 0 
-			 		  && PlayerData.Talnet_PointsLeft >= z.Require() );
+			var timeStop = talnet.talnetArray[8] as TimeStop;
+			return	( timeStop.level < timeStop.levelMax && talnetUI[8].StateNum == 0 
+			 		  && PlayerData.Talnet_PointsLeft >= timeStop.Require() );
 		}
 		else if(curSelected == 9)
 		{
-			var @as = talnet.talnetArray[9] as Shield;
-			return	( (int)@as.level < (int)@as.levelMax && talnetUI[9].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= @as.Require() );
+			var shield = talnet.talnetArray[9] as Shield;
+			return	( shield.level < shield.levelMax && talnetUI[9].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= shield.Require() );
 		}
 		else if(curSelected == 10)
 		{
-			var bk = talnet.talnetArray[10] as ReduceEngConsume;
-			return	( (int)bk.level < (int)bk.levelMax && talnetUI[10].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= bk.Require() );
+			var reduceEngConsume = talnet.talnetArray[10] as ReduceEngConsume;
+			return	( reduceEngConsume.level < reduceEngConsume.levelMax && talnetUI[10].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= reduceEngConsume.Require() );
 		}
 		else if(curSelected == 11)
 		{
-			var bl = talnet.talnetArray[11] as Atomic;
-			return	( (int)bl.level < (int)bl.levelMax && talnetUI[11].StateNum == 0  
-			 		  && PlayerData.Talnet_PointsLeft >= bl.Require() );
+			var atomicBomb = talnet.talnetArray[11] as Atomic;
+			return	( atomicBomb.level < atomicBomb.levelMax && talnetUI[11].StateNum == 0  
+			 		  && PlayerData.Talnet_PointsLeft >= atomicBomb.Require() );
 		}
 		return false;
 	}
@@ -676,14 +676,12 @@ public class TalnetStateManager : MonoBehaviour
 		
 		selectCircle.Value = 0;
 		var vec = selectCircle.transform.position;
-		var temp = talnetUI[curSelected].transform.position.x;
-		vec.x = temp;
+		vec.x = talnetUI[curSelected].transform.position.x;
 		selectCircle.transform.position = vec;
 		
 		
 		vec = selectCircle.transform.position;
-		var temp2 = talnetUI[curSelected].transform.position.y;
-		vec.y = temp2;
+		vec.y = talnetUI[curSelected].transform.position.y;
 		selectCircle.transform.position = vec;
 		
 		if(PlayerData.Audio == 1)
