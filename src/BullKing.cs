@@ -5,11 +5,11 @@ using Runtime = Boo.Lang.Runtime;
 
 public class BullKing : MonoBehaviour
 {
-	public float HP = (float)100;
+	public float HP = 100;
 
-	public float speed = (float)1;
+	public float speed = 1;
 
-	public float moveSpeed = (float)10;
+	public float moveSpeed = 10;
 
 	public float gravity = 9.8f;
 
@@ -23,7 +23,7 @@ public class BullKing : MonoBehaviour
 
 	public Transform birthEffectPrefab;
 
-	public float birthTime = (float)2;
+	public float birthTime = 2;
 
 	public float destroyEffectTime = 2.5f;
 
@@ -35,7 +35,7 @@ public class BullKing : MonoBehaviour
 
 	public AudioClip deadSound;
 
-	private int num;
+	private int trackIndex;
 
 	private Transform attackTarget;
 
@@ -129,9 +129,9 @@ public class BullKing : MonoBehaviour
 			{
 				current = Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.AnimationState));
 			}
-			AnimationState a = (UnityEngine.AnimationState)current;
-			a.speed = (float)0;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)a);
+			AnimationState animationState = (UnityEngine.AnimationState)current;
+			animationState.speed = 0;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, animationState);
 		}
 	}
 
@@ -150,9 +150,9 @@ public class BullKing : MonoBehaviour
 			{
 				current = Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.AnimationState));
 			}
-			AnimationState a = (UnityEngine.AnimationState)current;
-			a.speed = (float)1;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)a);
+			AnimationState animationState = (UnityEngine.AnimationState)current;
+			animationState.speed = 1;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, animationState);
 		}
 	}
 
@@ -162,14 +162,14 @@ public class BullKing : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0;
+		float animSpeed = 0;
 		if (@bool)
 		{
-			num = 0;
+			animSpeed = 0;
 		}
 		else
 		{
-			num = 1;
+			animSpeed = 1;
 		}
 		IEnumerator enumerator = base.animation.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -180,8 +180,8 @@ public class BullKing : MonoBehaviour
 				current = Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.AnimationState));
 			}
 			AnimationState animationState = (UnityEngine.AnimationState)current;
-			animationState.speed = num;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)animationState);
+			animationState.speed = animSpeed;
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, animationState);
 		}
 	}
 
@@ -191,7 +191,7 @@ public class BullKing : MonoBehaviour
 		this.attackTarget = GobalGameObjects.GetAt(5).transform;
 		if (this.trackScript != null && this.trackScript.monsterTrack.Length > 1)
 		{
-			this.destination = this.trackScript.monsterTrack[this.num].transform;
+			this.destination = this.trackScript.monsterTrack[this.trackIndex].transform;
 		}
 		else
 		{
@@ -227,12 +227,9 @@ public class BullKing : MonoBehaviour
 			this.bulletPoint = this.ptrWeapon.GetAttachPoint();
 		}
 		this.blinkPosition = new Vector3[3];
-		Vector3 vector = new Vector3(32.80774f, -79.83499f, -20.41424f);
-		this.blinkPosition[0] = vector;
-		Vector3 vector2 = new Vector3(-6.184755f, -80.19897f, -19.48264f);
-		this.blinkPosition[1] = vector2;
-		Vector3 vector3 = new Vector3(14.42913f, -80.19897f, -17.2475f);
-		this.blinkPosition[2] = vector3;
+		this.blinkPosition[0] = new Vector3(32.80774f, -79.83499f, -20.41424f);
+		this.blinkPosition[1] = new Vector3(-6.184755f, -80.19897f, -19.48264f);
+		this.blinkPosition[2] = new Vector3(14.42913f, -80.19897f, -17.2475f);
 		this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager));
 		this.ptrWanderManager = (WanderManager)base.GetComponent(typeof(WanderManager));
 		this.ptrHPText = (HPTextControl)GobalGameObjects.GetAt(9).GetComponent(typeof(HPTextControl));
@@ -242,21 +239,17 @@ public class BullKing : MonoBehaviour
 	{
 		Component[] componentsInChildren = base.gameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 		int i = 0;
-		Component[] array = componentsInChildren;
-		int length = array.Length;
-		while (i < length)
+		while (i < componentsInChildren.Length)
 		{
-			SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)array[i];
+			SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)componentsInChildren[i];
 			skinnedMeshRenderer.enabled = @bool;
 			i++;
 		}
 		Component[] componentsInChildren2 = base.gameObject.GetComponentsInChildren(typeof(MeshRenderer));
 		int j = 0;
-		Component[] array2 = componentsInChildren2;
-		int length2 = array2.Length;
-		while (j < length2)
+		while (j < componentsInChildren2.Length)
 		{
-			MeshRenderer meshRenderer = (MeshRenderer)array2[j];
+			MeshRenderer meshRenderer = (MeshRenderer)componentsInChildren2[j];
 			meshRenderer.enabled = @bool;
 			j++;
 		}
@@ -274,22 +267,21 @@ public class BullKing : MonoBehaviour
 			return;
 		}
 		this.moveDirection = this.moveDirection.normalized;
-		Vector3 vector = default(Vector3);
+		Vector3 move;
 		if (this.state == BossState.Attack)
 		{
 			base.transform.rotation = Quaternion.LookRotation(this.moveDirection, Vector3.up);
-			vector = this.moveDirection * this.moveSpeed * Time.deltaTime;
+			move = this.moveDirection * this.moveSpeed * Time.deltaTime;
 		}
 		else
 		{
-			vector = this.moveDirection * this.speed * Time.deltaTime;
+			move = this.moveDirection * this.speed * Time.deltaTime;
 		}
-		this.controller.Move(vector);
+		this.controller.Move(move);
 	}
 
 	public virtual void Update()
 	{
-		BullKing bullKing = this;
 		if (this.state == BossState.Dead || this.state == BossState.TimeStop)
 		{
 			return;
@@ -313,17 +305,17 @@ public class BullKing : MonoBehaviour
 		{
 			if (this.state == BossState.Attack)
 			{
-				UnityScript.Lang.Array array = this.ptrWanderManager.GetDestination();
-				if (!Runtime.RuntimeServices.UnboxBoolean(array[0]))
+				UnityScript.Lang.Array dest = this.ptrWanderManager.GetDestination();
+				if (!Runtime.RuntimeServices.UnboxBoolean(dest[0]))
 				{
-					bullKing.Move();
-					float num = this.moveSpeed * Time.deltaTime;
-					float num2 = Vector3.Distance(this.destination.position, base.transform.position);
-					if (num > num2)
+					this.Move();
+					float step = this.moveSpeed * Time.deltaTime;
+					float distance = Vector3.Distance(this.destination.position, base.transform.position);
+					if (step > distance)
 					{
-						Vector3 vector = this.attackTarget.position - base.transform.position;
-						vector.y = 0;
-						base.transform.rotation = Quaternion.LookRotation(vector, Vector3.up);
+						Vector3 dir = this.attackTarget.position - base.transform.position;
+						dir.y = 0;
+						base.transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
 						this.ptrWanderManager.Arrive();
 						if (!base.animation.IsPlaying("roar"))
 						{
@@ -335,29 +327,29 @@ public class BullKing : MonoBehaviour
 				}
 				else
 				{
-					Transform transform = this.wanderDest.transform;
-					transform.position = (Vector3)array[1];
-					this.destination = transform;
+					Transform destWander = this.wanderDest.transform;
+					destWander.position = (Vector3)dest[1];
+					this.destination = destWander;
 				}
 			}
 			else
 			{
-				bullKing.Move();
-				float num3 = this.speed * Time.deltaTime;
-				float num4 = Vector3.Distance(this.destination.position, base.transform.position);
-				if (num3 > num4)
+				this.Move();
+				float step = this.speed * Time.deltaTime;
+				float distance = Vector3.Distance(this.destination.position, base.transform.position);
+				if (step > distance)
 				{
 					base.transform.position = this.destination.position;
 					base.transform.rotation = this.destination.rotation;
-					this.num++;
-					if (this.num >= this.trackScript.monsterTrack.Length)
+					this.trackIndex++;
+					if (this.trackIndex >= this.trackScript.monsterTrack.Length)
 					{
 						this.bStand = false;
 						this.state = BossState.Attack;
 					}
 					else
 					{
-						this.destination = this.trackScript.monsterTrack[this.num].transform;
+						this.destination = this.trackScript.monsterTrack[this.trackIndex].transform;
 					}
 				}
 			}
@@ -383,10 +375,10 @@ public class BullKing : MonoBehaviour
 		}
 		if (this.trackScript.monsterTrack.Length > 0)
 		{
-			this.num = 0;
-			base.transform.position = this.trackScript.monsterTrack[this.num].transform.position;
-			base.transform.rotation = this.trackScript.monsterTrack[this.num].transform.rotation;
-			this.num++;
+			this.trackIndex = 0;
+			base.transform.position = this.trackScript.monsterTrack[this.trackIndex].transform.position;
+			base.transform.rotation = this.trackScript.monsterTrack[this.trackIndex].transform.rotation;
+			this.trackIndex++;
 		}
 	}
 
@@ -397,35 +389,33 @@ public class BullKing : MonoBehaviour
 
 	public virtual void Attack()
 	{
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(this.bulletPrefab, this.bulletPoint.position, this.bulletPoint.rotation);
-		MonsterBullet monsterBullet = (MonsterBullet)transform.gameObject.GetComponent(typeof(MonsterBullet));
-		float num = this.attack;
+		Transform bullet = (Transform)UnityEngine.Object.Instantiate(this.bulletPrefab, this.bulletPoint.position, this.bulletPoint.rotation);
+		MonsterBullet monsterBullet = (MonsterBullet)bullet.gameObject.GetComponent(typeof(MonsterBullet));
+		float damage = this.attack;
 		if (this.isFurying)
 		{
-			Vector3 v = this.attackTarget.position - transform.position;
-			transform.forward = Vector3.Normalize(v);
-			num = this.attack * 1.5f;
+			Vector3 v = this.attackTarget.position - bullet.position;
+			bullet.forward = Vector3.Normalize(v);
+			damage = this.attack * 1.5f;
 			monsterBullet.blow = true;
 			monsterBullet.selfRotation = true;
 			monsterBullet.rotateAxis = RotateAxis.X;
-			monsterBullet.rotateSpeed = (float)800;
+			monsterBullet.rotateSpeed = 800;
 		}
-		monsterBullet.Init(this.bulletPoint.position, this.attackTarget.position, num);
+		monsterBullet.Init(this.bulletPoint.position, this.attackTarget.position, damage);
 	}
 
 	public virtual UnityScript.Lang.Array Attacked(float damValue)
 	{
 		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-		float num = this.curHP / this.HP;
-		array[0] = num;
+		array[0] = this.curHP / this.HP;
 		if (this.state == BossState.Dead)
 		{
 			array[1] = false;
 			return array;
 		}
 		this.curHP -= damValue;
-		num = this.curHP / this.HP;
-		array[0] = num;
+		array[0] = this.curHP / this.HP;
 		this.ptrHPText.ReduceHPOnUI(base.transform, (int)damValue);
 		if (!(this.curHP > this.HP * .8f) && !this.eventOn80 && this.curHP > 0)
 		{
@@ -474,7 +464,7 @@ public class BullKing : MonoBehaviour
 	public virtual void Dead()
 	{
 		this.TimeResume();
-		this.num = 0;
+		this.trackIndex = 0;
 		this.isFurying = false;
 		this.state = BossState.Dead;
 		this.ShowFireOnBullKing(false);
@@ -495,9 +485,9 @@ public class BullKing : MonoBehaviour
 		{
 			base.audio.PlayOneShot(this.deadSound);
 		}
-		GameObject at = GobalGameObjects.GetAt(4);
-		Cannon_Player cannon_Player = (Cannon_Player)at.GetComponent(typeof(Cannon_Player));
-		cannon_Player.ChangeEnergy((float)100);
+		GameObject cannon = GobalGameObjects.GetAt(4);
+		Cannon_Player cannon_Player = (Cannon_Player)cannon.GetComponent(typeof(Cannon_Player));
+		cannon_Player.ChangeEnergy(100);
 	}
 
 	public virtual void DestroyModel()
@@ -517,10 +507,10 @@ public class BullKing : MonoBehaviour
 		this.eventOn40 = true;
 		this.eventOn20 = true;
 		base.animation.Play("idle");
-		Vector3 vector = this.attackTarget.position - base.transform.position;
-		vector.y = 0;
-		vector = vector.normalized;
-		base.transform.rotation = Quaternion.LookRotation(vector, Vector3.up);
+		Vector3 dir = this.attackTarget.position - base.transform.position;
+		dir.y = 0;
+		dir = dir.normalized;
+		base.transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
 		this.seaLionQueen = @object;
 		this.ptrSeaLionQueen = (SeaLionQueen)seaLionQueen.GetComponent(typeof(SeaLionQueen));
 		this.curHP = this.HP * .5f;
@@ -532,8 +522,7 @@ public class BullKing : MonoBehaviour
 			this.ptrSubLevelManager = (SubLevelManager)GobalGameObjects.GetAt((int)GobalObjectName.SUBLEVEL_MANAGER).GetComponent(typeof(SubLevelManager));
 		}
 		this.ptrSubLevelManager.ptrBullKingProgress.Init(1);
-		float num = this.curHP / this.HP;
-		this.ptrSubLevelManager.ptrBullKingProgress.UpdateProgress(num);
+		this.ptrSubLevelManager.ptrBullKingProgress.UpdateProgress(this.curHP / this.HP);
 		if (base.gameObject.GetComponent(typeof(CharacterController)) == null)
 		{
 			this.controller = (CharacterController)base.gameObject.AddComponent(typeof(CharacterController));
@@ -544,20 +533,19 @@ public class BullKing : MonoBehaviour
 			this.controller.center = center;
 		}
 		MonsterManagerFather monsterManagerFather = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
-		GameObject gameObject = GameObject.Find("BullKingManager");
-		if (gameObject != null)
+		GameObject bullKingManager = GameObject.Find("BullKingManager");
+		if (bullKingManager != null)
 		{
-			monsterManagerFather.Add(gameObject);
+			monsterManagerFather.Add(bullKingManager);
 		}
-		this.num = this.trackScript.monsterTrack.Length;
+		this.trackIndex = this.trackScript.monsterTrack.Length;
 		this.destination = base.transform;
 	}
 
 	public virtual void AddHp(float value)
 	{
 		this.curHP += value;
-		float num = this.curHP / this.HP;
-		this.ptrSubLevelManager.ptrBullKingProgress.UpdateProgress(num);
+		this.ptrSubLevelManager.ptrBullKingProgress.UpdateProgress(this.curHP / this.HP);
 	}
 
 	public virtual void BlinkStart()
@@ -565,13 +553,13 @@ public class BullKing : MonoBehaviour
 		this.bStand = true;
 		base.animation.Stop();
 		this.state = BossState.Drama;
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(this.blinkEffect, base.transform.position, Quaternion.identity);
-		Vector3 effectPosition = transform.position;
+		Transform effect = (Transform)UnityEngine.Object.Instantiate(this.blinkEffect, base.transform.position, Quaternion.identity);
+		Vector3 effectPosition = effect.position;
 		effectPosition.y = effectPosition.y + 10;
-		transform.position = effectPosition;
-		BlinkEffect blinkEffect = (BlinkEffect)transform.GetComponent(typeof(BlinkEffect));
-		blinkEffect.BlinkStart();
-		base.transform.position = new Vector3((float)1000, (float)1000, (float)-200);
+		effect.position = effectPosition;
+		BlinkEffect ptrBlinkEffect = (BlinkEffect)effect.GetComponent(typeof(BlinkEffect));
+		ptrBlinkEffect.BlinkStart();
+		base.transform.position = new Vector3(1000, 1000, -200);
 		if (this.eventOn80 && !this.eventOn60)
 		{
 			this.CallJay(1);
@@ -590,20 +578,18 @@ public class BullKing : MonoBehaviour
 	{
 		this.bStand = false;
 		this.state = BossState.Attack;
-		int num = UnityEngine.Random.Range(0, this.blinkPosition.Length);
-		Vector3 vector = this.blinkPosition[num];
-		Transform transform = (Transform)UnityEngine.Object.Instantiate(this.blinkEffect, vector, Quaternion.identity);
-		BlinkEffect blinkEffect = (BlinkEffect)transform.GetComponent(typeof(BlinkEffect));
-		blinkEffect.BlinkEnd();
-		transform.Rotate(Vector3.forward, (float)180);
-		Vector3 effectPosition = transform.position;
+		Vector3 position = this.blinkPosition[UnityEngine.Random.Range(0, this.blinkPosition.Length)];
+		Transform effect = (Transform)UnityEngine.Object.Instantiate(this.blinkEffect, position, Quaternion.identity);
+		BlinkEffect ptrBlinkEffect = (BlinkEffect)effect.GetComponent(typeof(BlinkEffect));
+		ptrBlinkEffect.BlinkEnd();
+		effect.Rotate(Vector3.forward, 180);
+		Vector3 effectPosition = effect.position;
 		effectPosition.y = effectPosition.y + 20;
-		transform.position = effectPosition;
-		base.transform.position = vector;
-		Vector3 vector2 = this.attackTarget.position - base.transform.position;
-		vector2.y = 0;
-		Quaternion quaternion = Quaternion.LookRotation(vector2, Vector3.up);
-		base.transform.rotation = quaternion;
+		effect.position = effectPosition;
+		base.transform.position = position;
+		Vector3 dir = this.attackTarget.position - base.transform.position;
+		dir.y = 0;
+		base.transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
 	}
 
 	public virtual void ShowFireOnBullKing(bool value)
@@ -631,21 +617,20 @@ public class BullKing : MonoBehaviour
 
 	public virtual void CallJay(int index)
 	{
-		GameObject gameObject = null;
-		int num = index;
-		if (num == 1)
+		GameObject jayManager = null;
+		if (index == 1)
 		{
-			gameObject = this.bullJayManager1;
+			jayManager = this.bullJayManager1;
 		}
-		else if (num == 2)
+		else if (index == 2)
 		{
-			gameObject = this.bullJayManager2;
+			jayManager = this.bullJayManager2;
 		}
-		else if (num == 3)
+		else if (index == 3)
 		{
-			gameObject = this.bullJayManager3;
+			jayManager = this.bullJayManager3;
 		}
-		MonsterManager monsterManager = (MonsterManager)gameObject.GetComponent(typeof(MonsterManager));
+		MonsterManager monsterManager = (MonsterManager)jayManager.GetComponent(typeof(MonsterManager));
 		monsterManager.CreateMonster();
 	}
 
@@ -667,10 +652,9 @@ public class BullKing : MonoBehaviour
 	public virtual void SetBody()
 	{
 		this.state = BossState.Dead;
-		Vector3 vector = this.attackTarget.position - base.transform.position;
-		vector.y = 0;
-		Quaternion quaternion = Quaternion.LookRotation(vector, Vector3.up);
-		base.transform.rotation = quaternion;
+		Vector3 dir = this.attackTarget.position - base.transform.position;
+		dir.y = 0;
+		base.transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
 		base.transform.position = new Vector3(PlayerData.BullKingDeadPointX, PlayerData.BullKingDeadPointY, PlayerData.BullKingDeadPointZ);
 		this.ShowFireOnBullKing(false);
 		base.animation.Play("ground");
@@ -690,10 +674,9 @@ public class BullKing : MonoBehaviour
 		}
 		else
 		{
-			int num = this.trackScript.monsterTrack.Length - 1;
-			Transform transform = this.trackScript.monsterTrack[num].transform;
-			base.transform.position = transform.position;
-			base.transform.rotation = transform.rotation;
+			Transform lastPoint = this.trackScript.monsterTrack[this.trackScript.monsterTrack.Length - 1].transform;
+			base.transform.position = lastPoint.position;
+			base.transform.rotation = lastPoint.rotation;
 		}
 		this.state = BossState.Attack;
 		this.bStand = false;

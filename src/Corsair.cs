@@ -23,7 +23,7 @@ public class Corsair : MonoBehaviour
 	
 	private float curHP;
 	private BossState state = BossState.Drama;
-	private int num;
+	private int trackIndex;
 	private Transform attackTarget;
 	private Transform destination;
 	
@@ -96,7 +96,7 @@ public class Corsair : MonoBehaviour
 		attackTarget = GobalGameObjects.GetAt(5).transform;
 		
 		if(trackScript != null && trackScript.monsterTrack.Length > 1)
-			destination = trackScript.monsterTrack[num].transform;
+			destination = trackScript.monsterTrack[trackIndex].transform;
 		else
 			destination = attackTarget;
 		
@@ -228,12 +228,12 @@ public class Corsair : MonoBehaviour
 						transform.position = destination.position;
 						this.transform.rotation = destination.rotation;
 						
-						num = num + 1;
+						trackIndex = trackIndex + 1;
 				
-						if (num >= trackScript.monsterTrack.Length)
+						if (trackIndex >= trackScript.monsterTrack.Length)
 							bStand = true;
 						else
-							destination = trackScript.monsterTrack[num].transform;
+							destination = trackScript.monsterTrack[trackIndex].transform;
 					}
 				}
 			}
@@ -242,7 +242,7 @@ public class Corsair : MonoBehaviour
 	
 	public virtual void Dead()
 	{
-		num = 0;
+		trackIndex = 0;
 		
 		state = BossState.Dead;
 		
@@ -273,11 +273,11 @@ public class Corsair : MonoBehaviour
 		
 		if(trackScript.monsterTrack.Length > 0)
 		{
-			num = 0;
-			transform.position = trackScript.monsterTrack[num].transform.position;
-			this.transform.rotation = trackScript.monsterTrack[num].transform.rotation;
+			trackIndex = 0;
+			transform.position = trackScript.monsterTrack[trackIndex].transform.position;
+			this.transform.rotation = trackScript.monsterTrack[trackIndex].transform.rotation;
 			//skip the first track
-			num = num + 1;
+			trackIndex = trackIndex + 1;
 		}
 	}
 	

@@ -28,7 +28,7 @@ public class IceDragon : MonoBehaviour
 	
 	private int stage = 0;	//0-init, 1-ground, 2-sky
 	
-	private int num = 0;
+	private int trackIndex = 0;
 	private Transform attackTarget;	//the target to attack
 	private Transform destination;
 	
@@ -144,7 +144,7 @@ public class IceDragon : MonoBehaviour
 		attackTarget = GobalGameObjects.GetAt(5).transform;
 		
 		if(trackScript != null && trackScript.monsterTrack.Length > 1)
-			destination = trackScript.monsterTrack[num].transform;
+			destination = trackScript.monsterTrack[trackIndex].transform;
 		else
 			destination = attackTarget;
 		
@@ -279,9 +279,9 @@ public class IceDragon : MonoBehaviour
 					
 						else
 						{
-							num = num + 1;
+							trackIndex = trackIndex + 1;
 							
-							if (num >= trackScript.monsterTrack.Length)
+							if (trackIndex >= trackScript.monsterTrack.Length)
 							{
 								bStand = true;
 							
@@ -296,7 +296,7 @@ public class IceDragon : MonoBehaviour
 							}
 							else
 							{
-								destination = trackScript.monsterTrack[num].transform;
+								destination = trackScript.monsterTrack[trackIndex].transform;
 							
 								if(PlayerData.Audio==1)
 									audio.PlayOneShot(blowSound[1]);
@@ -312,7 +312,7 @@ public class IceDragon : MonoBehaviour
 	{
 		TimeResume();	
 		
-		num = 0;
+		trackIndex = 0;
 		
 		state = BossState.Dead;
 		
@@ -336,11 +336,11 @@ public class IceDragon : MonoBehaviour
 		
 		if(trackScript.monsterTrack.Length > 0)
 		{
-			num = 0;
-			transform.position = trackScript.monsterTrack[num].transform.position;
-			this.transform.rotation = trackScript.monsterTrack[num].transform.rotation;
+			trackIndex = 0;
+			transform.position = trackScript.monsterTrack[trackIndex].transform.position;
+			this.transform.rotation = trackScript.monsterTrack[trackIndex].transform.rotation;
 			//skip the first track
-			num = num + 1;
+			trackIndex = trackIndex + 1;
 		}
 	}
 	

@@ -52,7 +52,7 @@ public class Monsters : MonoBehaviour {
 	private float curHP; 				// 当前生命值
 	private Transform cannon; 		// 城堡炮台
 	private Transform village; 		// 村庄
-	private int num = 0;				// 轨迹计数
+	private int trackIndex = 0;				// 轨迹计数
 	private Track trackScript; 	// 轨道组
 	private GameObject track; 	// 轨道组
 	private Vector3 moveDirection; 	// 移动方向
@@ -175,7 +175,7 @@ public class Monsters : MonoBehaviour {
 
 		// 初始化怪物的目标坐标
 		if (trackScript != null && trackScript.monsterTrack.Length > 1)
-			destination = trackScript.monsterTrack[num].transform;
+			destination = trackScript.monsterTrack[trackIndex].transform;
 		else destination = ptrDestManger.FindDest(gameObject.transform);
 
 		// 挂载武器
@@ -367,8 +367,8 @@ public class Monsters : MonoBehaviour {
 					{
 						animation.Play("fly");
 						// 燕子特有的动画效果：有时还会停下来等一等，然后再飞
-						if (isBird && num != 0)
-							if (num % 2 == 1)
+						if (isBird && trackIndex != 0)
+							if (trackIndex % 2 == 1)
 								animation["fly"].speed = 1;
 							else
 								animation["fly"].speed = 3;
@@ -401,11 +401,11 @@ public class Monsters : MonoBehaviour {
 						transform.rotation = destination.rotation;
 						
 						// 继续前往下一个点
-						num++;
+						trackIndex++;
 						if(trackScript == null) destination = attackTarget;
-						else if(num == trackScript.monsterTrack.Length) destination = ptrDestManger.FindDest(gameObject.transform);
-						else if(num > trackScript.monsterTrack.Length) destination = attackTarget;
-						else destination = trackScript.monsterTrack[num].transform;
+						else if(trackIndex == trackScript.monsterTrack.Length) destination = ptrDestManger.FindDest(gameObject.transform);
+						else if(trackIndex > trackScript.monsterTrack.Length) destination = attackTarget;
+						else destination = trackScript.monsterTrack[trackIndex].transform;
 					}
 				}
 			}
@@ -484,10 +484,10 @@ public class Monsters : MonoBehaviour {
 		if (trackScript == null) return;
 
 		if (trackScript.monsterTrack.Length > 0){
-			num = 0;
-			transform.position = trackScript.monsterTrack[num].transform.position;
-			transform.rotation = trackScript.monsterTrack[num].transform.rotation;
-			num++;
+			trackIndex = 0;
+			transform.position = trackScript.monsterTrack[trackIndex].transform.position;
+			transform.rotation = trackScript.monsterTrack[trackIndex].transform.rotation;
+			trackIndex++;
 		}
 	}
 

@@ -19,7 +19,7 @@ public class SeaLionQueen : MonoBehaviour
   public AudioClip changeStateSound;
   private float curHP;
   private BossState  state = BossState.Drama;
-  private int  num = 0;
+  private int  trackIndex = 0;
   private Transform  destination;
   private Transform  attackTarget;
   private Track  trackScript;
@@ -84,7 +84,7 @@ public class SeaLionQueen : MonoBehaviour
     attackType = 0;
     attackTarget = GobalGameObjects.GetAt(5).transform; 
         if(trackScript.monsterTrack.Length>1)
-            destination = trackScript.monsterTrack[num].transform;
+            destination = trackScript.monsterTrack[trackIndex].transform;
         else 
             destination = attackTarget;
     bullKing = GameObject.FindWithTag("BullKing"); 
@@ -193,15 +193,15 @@ public class SeaLionQueen : MonoBehaviour
       {
         transform.position = destination.position;
         transform.rotation = destination.rotation;
-        num++;
-        if(num >= trackScript.monsterTrack.Length)
+        trackIndex++;
+        if(trackIndex >= trackScript.monsterTrack.Length)
         {
           bStand = true;
           if(hasReviveBullKing == false)
             animation.Play("revive");
         }
         else
-           destination = trackScript.monsterTrack[num].transform;
+           destination = trackScript.monsterTrack[trackIndex].transform;
       } 
     }
   } 
@@ -209,7 +209,7 @@ public class SeaLionQueen : MonoBehaviour
 
   public virtual void Dead(){ 
     TimeResume();
-    num = 0;
+    trackIndex = 0;
     state = BossState.Dead; 
     Destroy(controller); 
     animation.Play("die"); 
@@ -222,10 +222,10 @@ public class SeaLionQueen : MonoBehaviour
         return; 
     if(trackScript.monsterTrack.Length > 0)
     {
-      num = 0;
-      transform.position = trackScript.monsterTrack[num].transform.position; 
-            transform.rotation = trackScript.monsterTrack[num].transform.rotation; 
-            num++;
+      trackIndex = 0;
+      transform.position = trackScript.monsterTrack[trackIndex].transform.position; 
+            transform.rotation = trackScript.monsterTrack[trackIndex].transform.rotation; 
+            trackIndex++;
     }
   } 
 

@@ -23,7 +23,7 @@ public class SwordMaster : MonoBehaviour
 	public AudioClip deadSound;				//剑圣死亡时播放音效
 
 	//当前路径点，有路径时使用
-	private int num = 0;
+	private int trackIndex = 0;
 	
 	//剑圣状态
 	private BossState state = BossState.Drama;
@@ -151,7 +151,7 @@ public class SwordMaster : MonoBehaviour
 		attackTarget = GobalGameObjects.GetAt(5).transform;
 		//最终的目的地设置
 		if(trackScript != null && trackScript.monsterTrack.Length > 1)
-			{destination = trackScript.monsterTrack[num].transform;}
+			{destination = trackScript.monsterTrack[trackIndex].transform;}
 		else
 			{destination = attackTarget;}
 		bladeMasterMirrorManager = GameObject.Find("SwordMasterMirrorManager");
@@ -288,7 +288,7 @@ public class SwordMaster : MonoBehaviour
 		//死亡时取消时间暂停
 		TimeResume();
 		
-		num = 0;
+		trackIndex = 0;
 		
 		//剑圣的状态
 		state = BossState.Dead;
@@ -345,11 +345,11 @@ public class SwordMaster : MonoBehaviour
 		if(trackScript.monsterTrack.Length > 0)
 		{
 			//设置剑圣的开始位置
-			transform.position = trackScript.monsterTrack[num].transform.position;
-			transform.rotation = trackScript.monsterTrack[num].transform.rotation;
+			transform.position = trackScript.monsterTrack[trackIndex].transform.position;
+			transform.rotation = trackScript.monsterTrack[trackIndex].transform.rotation;
 
 			//使num指向序列中的下一个结点
-			num++;
+			trackIndex++;
 		}
 	}
 	
