@@ -84,10 +84,10 @@ public class MainCamera : MonoBehaviour
 	{
 		cannonTubeRotation = (Quaternion[])new UnityScript.Lang.Array (cannonTube.Length).ToBuiltin (typeof(Quaternion));
 		cannonOrginRotation = cannon.transform.localRotation;
-		int num = 0;
-		while (num < cannonTube.Length) {
-			cannonTubeRotation[num] = cannonTube[num].transform.localRotation;
-			num++;
+		int i = 0;
+		while (i < cannonTube.Length) {
+			cannonTubeRotation[i] = cannonTube[i].transform.localRotation;
+			i++;
 		}
 		ptrShoot = (Shoot)cannonTube[0].GetComponent (typeof(Shoot));
 		sensitivityX = PlayerData.Sensitive;
@@ -108,14 +108,12 @@ public class MainCamera : MonoBehaviour
 	public virtual void Reset ()
 	{
 		if (cameraMode == CameraMode.ThirdPerson) {
-			float num = (angle - rotationY) * 0.017453292f;
-			transform.position = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (num);
-			float num2 = cannon.transform.position.y + distance * Mathf.Sin (num);
-			var vector = transform.position;
-			vector.y = num2;
-			transform.position = vector;
-			var quaternion = Quaternion.AngleAxis (rotationY - 30, Vector3.left);
-			transform.rotation = originalRotation * xQuaternion * quaternion;
+			float radians = (angle - rotationY) * Mathf.Deg2Rad;
+			transform.position = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (radians);
+			var position = transform.position;
+			position.y = cannon.transform.position.y + distance * Mathf.Sin (radians);
+			transform.position = position;
+			transform.rotation = originalRotation * xQuaternion * Quaternion.AngleAxis (rotationY - 30, Vector3.left);
 		} else if (cameraMode == CameraMode.FirstPerson) {
 			transform.position = firstPersonTrans.position;
 			transform.rotation = firstPersonTrans.rotation;
@@ -129,8 +127,7 @@ public class MainCamera : MonoBehaviour
 			if (cameraMode == CameraMode.ThirdPerson) {
 				transform.position = Vector3.Lerp (transform.position, firstPersonTrans.position, Time.deltaTime * 5);
 				transform.rotation = Quaternion.Lerp (transform.rotation, firstPersonTrans.rotation, Time.deltaTime * 5);
-				float num = Quaternion.Angle (transform.rotation, firstPersonTrans.rotation);
-				if (num < (float)0.5) {
+				if (Quaternion.Angle (transform.rotation, firstPersonTrans.rotation) < 0.5f) {
 					cameraMode = CameraMode.FirstPerson;
 					switchingMode = false;
 					ptrShoot.Active (true);
@@ -139,8 +136,7 @@ public class MainCamera : MonoBehaviour
 				CalcTrans_ThirdPerson ();
 				transform.position = Vector3.Lerp (transform.position, thirdPersonPosition, Time.deltaTime * 5);
 				transform.rotation = Quaternion.Lerp (transform.rotation, thirdPersonRotation, Time.deltaTime * 5);
-				float num = Quaternion.Angle (transform.rotation, thirdPersonRotation);
-				if (num < (float)0.5) {
+				if (Quaternion.Angle (transform.rotation, thirdPersonRotation) < 0.5f) {
 					cameraMode = CameraMode.ThirdPerson;
 					switchingMode = false;
 					ptrShoot.Active (true);
@@ -172,56 +168,53 @@ public class MainCamera : MonoBehaviour
 	
 	private void CalcTrans_ThirdPerson ()
 	{
-		float num = (angle - rotationY) * 0.017453292f;
-		thirdPersonPosition = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (num);
-		thirdPersonPosition.y = cannon.transform.position.y + distance * Mathf.Sin (num);
-		var quaternion = Quaternion.AngleAxis (rotationY - 30, Vector3.left);
-		thirdPersonRotation = originalRotation * xQuaternion * quaternion;
+		float radians = (angle - rotationY) * Mathf.Deg2Rad;
+		thirdPersonPosition = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (radians);
+		thirdPersonPosition.y = cannon.transform.position.y + distance * Mathf.Sin (radians);
+		thirdPersonRotation = originalRotation * xQuaternion * Quaternion.AngleAxis (rotationY - 30, Vector3.left);
 	}
 	
 	private void Attack ()
 	{
-		if ((bool)cannon) {
+		if (cannon) {
 			if (Time.timeScale == 0 || Teach.stage == 0 || Teach.stage == 1) {
 				return;
 			}
 			if (!Application.isEditor) {
 				if (controlMode == ControlMode.Contoll_Joystick) {
-					rotationX = rotationX + ((float)moveTouchPad.position.x * PlayerData.Sensitive);
-					rotationY = rotationY + ((float)moveTouchPad.position.y * PlayerData.Sensitive);
+					rotationX = rotationX + (moveTouchPad.position.x * PlayerData.Sensitive);
+					rotationY = rotationY + (moveTouchPad.position.y * PlayerData.Sensitive);
 				} else {
 					AccelerationScript accelerationScript = null;
-					if ((bool)Acceleration) {
+					if (Acceleration) {
 						accelerationScript = (AccelerationScript)Acceleration.GetComponent ("AccelerationScript");
-						if ((bool)accelerationScript) {
+						if (accelerationScript) {
 							rotationX = rotationX + accelerationScript.Horizontal * (PlayerData.Sensitive / 2);
 							rotationY = rotationY - accelerationScript.Vertical * (PlayerData.Sensitive / 2);
 						}
 					}
 				}
 			} else {
-				rotationX = rotationX + Input.GetAxis ("Mouse X") * (float)sensitivityX;
-				rotationY = rotationY + Input.GetAxis ("Mouse Y") * (float)sensitivityY;
+				rotationX = rotationX + Input.GetAxis ("Mouse X") * sensitivityX;
+				rotationY = rotationY + Input.GetAxis ("Mouse Y") * sensitivityY;
 			}
 			rotationX = ClampAngle (rotationX, minimumX, maximumX);
 			rotationY = ClampAngle (rotationY, minimumY, maximumY);
 			xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
 			yQuaternion = Quaternion.AngleAxis (rotationY, Vector3.left);
 			cannon.transform.rotation = cannonOrginRotation * xQuaternion;
-			int num = 0;
-			while (num < cannonTube.Length) {
-				cannonTube[num].transform.localRotation = cannonTubeRotation[num] * yQuaternion;
-				num++;
+			int i = 0;
+			while (i < cannonTube.Length) {
+				cannonTube[i].transform.localRotation = cannonTubeRotation[i] * yQuaternion;
+				i++;
 			}
 			if (cameraMode == CameraMode.ThirdPerson) {
-				float num2 = (angle - rotationY) * 0.017453292f;
-				transform.position = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (num2);
-				float num3 = cannon.transform.position.y + distance * Mathf.Sin (num2);
-				var vector = transform.position;
-				vector.y = num3;
-				transform.position = vector;
-				var quaternion = Quaternion.AngleAxis (rotationY - 30, Vector3.left);
-				transform.rotation = originalRotation * xQuaternion * quaternion;
+				float radians = (angle - rotationY) * Mathf.Deg2Rad;
+				transform.position = cannon.transform.position + (-cannon.transform.forward) * distance * Mathf.Cos (radians);
+				var position = transform.position;
+				position.y = cannon.transform.position.y + distance * Mathf.Sin (radians);
+				transform.position = position;
+				transform.rotation = originalRotation * xQuaternion * Quaternion.AngleAxis (rotationY - 30, Vector3.left);
 			} else if (cameraMode == CameraMode.FirstPerson) {
 				transform.position = firstPersonTrans.position;
 				transform.rotation = firstPersonTrans.rotation;
@@ -248,9 +241,9 @@ public class MainCamera : MonoBehaviour
 		float shakeDistance = startingShakeDistance;
 		while (shake != 0) {
 			float timer = (Time.time - hitTime) * shakeSpeed;
-			var vector = transform.localPosition;
-			vector.x = originalPosition + Mathf.Sin (timer) * shakeDistance;
-			transform.localPosition = vector;
+			var position = transform.localPosition;
+			position.x = originalPosition + Mathf.Sin (timer) * shakeDistance;
+			transform.localPosition = position;
 			if (timer > Mathf.PI * 2) {
 				hitTime = Time.time;
 				shakeDistance *= decreasePercentage;
