@@ -34,7 +34,7 @@ public class MonsterManager : MonoBehaviour
 	private Corsair ptrCorsair;
 	private TrackManager ptrTrackManager;
 	private float clockTimer;
-	private int num;
+	private int curNum;
 	private IList monsters;
 	private bool hasCreate;
 	private bool createOver;
@@ -71,7 +71,7 @@ public class MonsterManager : MonoBehaviour
 			maxNum = mg.maxNum;	
 		}
 			
-		num = 0;	
+		curNum = 0;	
 		hasCreate = false;
 		clockTimer = clock;
 		
@@ -97,7 +97,7 @@ public class MonsterManager : MonoBehaviour
 	
 	public virtual void RetryFreshData()
 	{
-		num = 0;
+		curNum = 0;
 		appearTimer = 0;
 		clockTimer = clock;	
 		hasCreate = false;
@@ -256,7 +256,7 @@ public class MonsterManager : MonoBehaviour
 				j ++;
 		}
 		
-		num += monsters.Count;
+		curNum += monsters.Count;
 		
 		MonsterManagerFather mf = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
 		mf.Add(gameObject);
@@ -296,8 +296,8 @@ public class MonsterManager : MonoBehaviour
 				m.SetFightWhenCalled(true);
 		}
 		
-		num = 0;
-		num += monsters.Count;
+		curNum = 0;
+		curNum += monsters.Count;
 		
 		MonsterManagerFather mf = (MonsterManagerFather)GobalGameObjects.GetAt((int)GobalObjectName.MONSTERMANAGER_FATHER).GetComponent(typeof(MonsterManagerFather));
 		mf.Add(gameObject);
@@ -311,9 +311,9 @@ public class MonsterManager : MonoBehaviour
 		
 		int rand = Random.Range(1, maxNum + 1);
 		
-		if(rand + num > maxNum)
+		if(rand + curNum > maxNum)
 		{
-			rand = maxNum - num;
+			rand = maxNum - curNum;
 			if(rand == 0) return;
 		}
 		
@@ -341,7 +341,7 @@ public class MonsterManager : MonoBehaviour
 			
 			Create(monsterPrefab[index]);
 			monsterNum[index] --;
-			num ++;
+			curNum ++;
 		}
 		
 		//清除私有track
@@ -365,9 +365,9 @@ public class MonsterManager : MonoBehaviour
 		int gradeNum = mg.gradeIndex.Length;
 		int rand = Random.Range(1, maxNum + 1);
 		
-		if(rand + num > maxNum)
+		if(rand + curNum > maxNum)
 		{
-			rand = maxNum - num;
+			rand = maxNum - curNum;
 			if(rand == 0) return;
 		}
 		
@@ -377,7 +377,7 @@ public class MonsterManager : MonoBehaviour
 			int r = UnityEngine.Random.Range(0, gradeNum);
 
 			Create(mg.gradeIndex[r]);
-			num ++;
+			curNum ++;
 		}
 		
 		//清除私有track
@@ -588,8 +588,8 @@ public class MonsterManager : MonoBehaviour
 		
 		if(monster.Attacked(damValue))
 		{
-			num --;
-			if(num == 0 && createOver)
+			curNum --;
+			if(curNum == 0 && createOver)
 			{
 				monsters.Clear();
 
@@ -962,7 +962,7 @@ public class MonsterManager : MonoBehaviour
 	
 	public virtual void RunAway()
 	{
-		num --;
+		curNum --;
 	}
 	
 	
