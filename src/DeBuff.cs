@@ -84,9 +84,9 @@ public class DeBuff : UnityEngine.MonoBehaviour
 		// attachPoint_Fire stays null.
 		UnityEngine.Component[] transforms = base.gameObject.GetComponentsInChildren(typeof(UnityEngine.Transform));
 		UnityEngine.Transform t;
-		for (int item = 0; item < transforms.Length; item++)
+		for (int i = 0; i < transforms.Length; i++)
 		{
-			t = ((UnityEngine.Transform)transforms[item]);
+			t = ((UnityEngine.Transform)transforms[i]);
 			if (t.name == "FirePoint")
 			{
 				this.attachPoint_Fire = t;
@@ -101,7 +101,7 @@ public class DeBuff : UnityEngine.MonoBehaviour
 	public virtual void Buffed(Buff buff, UnityEngine.GameObject @object)
 	{
 		// Buffs that arrive before Start has created the arrays are ignored.
-		if (RuntimeServices.EqualityOperator(this.arrBuff, null))
+		if (this.arrBuff == null)
 		{
 			return;
 		}
@@ -217,7 +217,7 @@ public class DeBuff : UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		if (RuntimeServices.EqualityOperator(this.arrBuff, null))
+		if (this.arrBuff == null)
 		{
 			return;
 		}
