@@ -47,11 +47,11 @@ public class GameOverGUI : MonoBehaviour
 					this.reportState.Text = "Reporting Score...";
 				}
 				best = this.ptrScore.GetScore();
-				GameObject gameObject = GameObject.Find("GameCenterReportScore");
-				if (gameObject != null)
+				GameObject reporter = GameObject.Find("GameCenterReportScore");
+				if (reporter != null)
 				{
-					gameObject.SendMessage("SetLeadBoardId", this.leadBoardId);
-					gameObject.SendMessage("ReportScore", best);
+					reporter.SendMessage("SetLeadBoardId", this.leadBoardId);
+					reporter.SendMessage("ReportScore", best);
 				}
 			}
 			this.bestScore.Text =  string.Empty + best;

@@ -222,11 +222,10 @@ public class MainMenu : MonoBehaviour
 
 	public virtual void OpenOfferWall()
 	{
-		GameObject gameObject = null;
-		gameObject = GameObject.Find("TapjoyObj");
-		if (gameObject != null)
+		GameObject tapjoyObj = GameObject.Find("TapjoyObj");
+		if (tapjoyObj != null)
 		{
-			TapjoyController tapjoyController = (TapjoyController) gameObject.GetComponent("TapjoyController");
+			TapjoyController tapjoyController = (TapjoyController) tapjoyObj.GetComponent("TapjoyController");
 			if (tapjoyController != null)
 			{
 				tapjoyController.OpenOfferWall();

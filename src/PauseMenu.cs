@@ -32,11 +32,10 @@ public class PauseMenu : MonoBehaviour
 	public virtual void Start()
 	{
 		PlayerData.Talnet_PointsLeft = PlayerPrefs.GetInt("Talnet_PointsLeft");
-		GameObject gameObject = null;
-		gameObject = GameObject.Find("FreshPoint");
-		if (gameObject != null)
+		GameObject freshPointObj = GameObject.Find("FreshPoint");
+		if (freshPointObj != null)
 		{
-			TalentPointsLeft freshPoint = (TalentPointsLeft) gameObject.GetComponent(typeof(TalentPointsLeft));
+			TalentPointsLeft freshPoint = (TalentPointsLeft) freshPointObj.GetComponent(typeof(TalentPointsLeft));
 			if (freshPoint != null)
 			{
 				freshPoint.FreshPoint();
@@ -105,11 +104,10 @@ public class PauseMenu : MonoBehaviour
 	public virtual void OpenOfferWall()
 	{
 		print("OpenOfferWall");
-		GameObject gameObject = null;
-		gameObject = GameObject.Find("TapjoyObj");
-		if (gameObject != null)
+		GameObject tapjoyObj = GameObject.Find("TapjoyObj");
+		if (tapjoyObj != null)
 		{
-			TapjoyController tapjoyController = (TapjoyController) gameObject.GetComponent("TapjoyController");
+			TapjoyController tapjoyController = (TapjoyController) tapjoyObj.GetComponent("TapjoyController");
 			if (tapjoyController != null)
 			{
 				tapjoyController.OpenOfferWall();

@@ -26,8 +26,8 @@ public class PowerTower : MonoBehaviour {
 	// 当通过Add增加之后发射激光炮
 	public void Attack()
 	{
-		GameObject obj = GobalGameObjects.GetAt(4);
-		Cannon_Player ptrPlayer = obj.GetComponent<Cannon_Player>();
+		GameObject cannon = GobalGameObjects.GetAt(4);
+		Cannon_Player ptrPlayer = cannon.GetComponent<Cannon_Player>();
 
 		ptrPlayer.ChangeHP(-attackValue);
 
