@@ -42,9 +42,8 @@ public class Piranha : MonoBehaviour {
 		Render(false);
 		birthEffect = Instantiate( preAppearPrefab, transform.position, Quaternion.identity ) as Transform;
 		
-		float tempPos = transform.position.y - yOffset;
 		Vector3 tempPosition = transform.position;
-		tempPosition.y = tempPos;
+		tempPosition.y -= yOffset;
 		transform.position = tempPosition;
 	}
 	

@@ -60,13 +60,11 @@ public class Survival : MonoBehaviour
 		else
 		{
 			this.selectCircle.active = true;
-			float x = this.survival1.transform.position.x;
 			Vector3 position = this.selectCircle.transform.position;
-			position.x = x;
+			position.x = this.survival1.transform.position.x;
 			this.selectCircle.transform.position = position;
-			float y = this.survival1.transform.position.y;
 			position = this.selectCircle.transform.position;
-			position.y = y;
+			position.y = this.survival1.transform.position.y;
 			this.selectCircle.transform.position = position;
 			this.selectIndex = 1;
 			if (PlayerData.Audio == 1)
@@ -87,13 +85,11 @@ public class Survival : MonoBehaviour
 		else
 		{
 			this.selectCircle.active = true;
-			float x = this.survival2.transform.position.x;
 			Vector3 position = this.selectCircle.transform.position;
-			position.x = x;
+			position.x = this.survival2.transform.position.x;
 			this.selectCircle.transform.position = position;
-			float y = this.survival2.transform.position.y;
 			position = this.selectCircle.transform.position;
-			position.y = y;
+			position.y = this.survival2.transform.position.y;
 			this.selectCircle.transform.position = position;
 			this.selectIndex = 2;
 			if (PlayerData.Audio == 1)
@@ -114,13 +110,11 @@ public class Survival : MonoBehaviour
 		else
 		{
 			this.selectCircle.active = true;
-			float x = this.survival3.transform.position.x;
 			Vector3 position = this.selectCircle.transform.position;
-			position.x = x;
+			position.x = this.survival3.transform.position.x;
 			this.selectCircle.transform.position = position;
-			float y = this.survival3.transform.position.y;
 			position = this.selectCircle.transform.position;
-			position.y = y;
+			position.y = this.survival3.transform.position.y;
 			this.selectCircle.transform.position = position;
 			this.selectIndex = 3;
 			if (PlayerData.Audio == 1)

@@ -21,22 +21,18 @@ public class UIAdjust : MonoBehaviour
         float scaley = Screen.height / 320.0f;
         if (guiTexture != null)
         {
-            float x = guiTexture.pixelInset.x * scalex;
             Rect pixelInset = guiTexture.pixelInset;
-            pixelInset.x = x;
+            pixelInset.x *= scalex;
             guiTexture.pixelInset = pixelInset;
-            float y = guiTexture.pixelInset.y * scaley;
-            Rect pixelInset2 = guiTexture.pixelInset;
-            pixelInset2.y = y;
-            guiTexture.pixelInset = pixelInset2;
-            float width2 = guiTexture.pixelInset.width * scalex;
-            Rect pixelInset3 = guiTexture.pixelInset;
-            pixelInset3.width = width2;
-            guiTexture.pixelInset = pixelInset3;
-            float height2 = guiTexture.pixelInset.height * scaley;
-            Rect pixelInset4 = guiTexture.pixelInset;
-            pixelInset4.height = height2;
-            guiTexture.pixelInset = pixelInset4;
+            pixelInset = guiTexture.pixelInset;
+            pixelInset.y *= scaley;
+            guiTexture.pixelInset = pixelInset;
+            pixelInset = guiTexture.pixelInset;
+            pixelInset.width *= scalex;
+            guiTexture.pixelInset = pixelInset;
+            pixelInset = guiTexture.pixelInset;
+            pixelInset.height *= scaley;
+            guiTexture.pixelInset = pixelInset;
         }
         if (guiText != null)
         {

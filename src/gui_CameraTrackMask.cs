@@ -46,9 +46,8 @@ public class gui_CameraTrackMask : MonoBehaviour {
 		
 		if( type == Type.Start )
 		{
-			float tempAlpha = guiTexture.color.a - delta;
 			Color tempColor = guiTexture.color;
-			tempColor.a	= tempAlpha;
+			tempColor.a	-= delta;
 			guiTexture.color = tempColor;
 			
 			if( guiTexture.color.a < 0 )
@@ -61,9 +60,8 @@ public class gui_CameraTrackMask : MonoBehaviour {
 		
 		else if( type == Type.Dest ) 
 		{
-			float tempAlpha2 = guiTexture.color.a + delta;
 			Color tempColor3 = guiTexture.color;
-			tempColor3.a = tempAlpha2;
+			tempColor3.a += delta;
 			guiTexture.color = tempColor3;
 			
 			
