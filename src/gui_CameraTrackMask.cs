@@ -33,10 +33,10 @@ public class gui_CameraTrackMask : MonoBehaviour {
 		
 		else if( type == Type.Dest )
 		{
-			Color tempColor2 = guiTexture.color;
-			tempColor2.a = 0;
+			Color tempColor = guiTexture.color;
+			tempColor.a = 0;
 			
-			guiTexture.color = tempColor2;
+			guiTexture.color = tempColor;
 		}
 	}
 	
@@ -52,24 +52,24 @@ public class gui_CameraTrackMask : MonoBehaviour {
 			
 			if( guiTexture.color.a < 0 )
 			{
-				Color tempColor2 = guiTexture.color;
-				tempColor2.a = 0;
-				guiTexture.color = tempColor2;
+				tempColor = guiTexture.color;
+				tempColor.a = 0;
+				guiTexture.color = tempColor;
 			}
 		}
 		
 		else if( type == Type.Dest ) 
 		{
-			Color tempColor3 = guiTexture.color;
-			tempColor3.a += delta;
-			guiTexture.color = tempColor3;
+			Color tempColor = guiTexture.color;
+			tempColor.a += delta;
+			guiTexture.color = tempColor;
 			
 			
 			if( guiTexture.color.a > 0.5f )
 			{
-				Color tempColor4 = guiTexture.color;
-				tempColor4.a = 0.5f;
-				guiTexture.color = tempColor4;
+				tempColor = guiTexture.color;
+				tempColor.a = 0.5f;
+				guiTexture.color = tempColor;
 			}
 		}
 	}
