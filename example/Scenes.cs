@@ -969,7 +969,9 @@ public static class Scenes
 		subLevels.unlockSurvival = Obj("UnlockSurvival");
 		subLevels.unlockSurvival.active = false;
 
-		foreach (GameObject g in new[] { talents.content, pause.options, stones.gameObject, pause.ControlModeUIs, clear.gameObject })
+		foreach (GameObject g in new[] { talents.content, talents.requireReview, talents.button_NextLevel, talents.button_Menu,
+			talents.button_Back, talents.TapjoyButton, talents.selectCircle.gameObject, pause.options, stones.gameObject,
+			pause.ControlModeUIs, clear.gameObject })
 			g.SetActiveRecursively(false);
 		foreach (Transform part in gameOver.gameObject.GetComponentsInChildren<Transform>())
 			if (part != gameOver.transform) part.gameObject.active = false;

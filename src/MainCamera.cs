@@ -51,7 +51,7 @@ public class MainCamera : MonoBehaviour
 	
 	private int frameCount;
 	
-	private Quaternion xQuaternion;
+	private Quaternion xQuaternion = Quaternion.identity;
 	
 	private Quaternion yQuaternion;
 	

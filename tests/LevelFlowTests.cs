@@ -235,6 +235,7 @@ public class LevelFlowTests : World
 		Assert.Null(GameObject.Find("Teach"));
 		Host.RunFrames(1);
 		var teach = Find<Teach>("Teach");
+		Assert.Equal("(0.26, 0.00, 0.00, 0.97)", GameObject.Find("Main Camera").transform.rotation.ToString());
 		GameObject wave = teach.monsterManager;
 		Transform[] pupils = Host.All<Monsters>().Select(m => m.transform).ToArray();
 		Assert.Equal(5, pupils.Length);
